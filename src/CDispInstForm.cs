@@ -10,8 +10,8 @@ using System.Collections.Generic;
 using PW_Communicator.Properties;
 using System.Linq;
 using System.Threading;
-using BRILAVEL_PWlink;
-using ChartElement = BRILAVEL_PWlink.ChartElement;
+using HIOKI_PWlink;
+using ChartElement = HIOKI_PWlink.ChartElement;
 
 namespace PW_Communicator
 {

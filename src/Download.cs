@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Threading;
 using System.IO;
-using BRILAVEL_PWlink;
+using HIOKI_PWlink;
 
 namespace PW_Communicator
 {
@@ -1639,7 +1639,7 @@ namespace PW_Communicator
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label labelProgressNum;
-        private BRILAVEL_PWlink.DownloadSizeDispProgressBar progressBarDownload;
+        private HIOKI_PWlink.DownloadSizeDispProgressBar progressBarDownload;
         private System.Windows.Forms.Button buttonCancel;
         private System.Windows.Forms.Button buttonDownload;
         private System.Windows.Forms.TextBox textBoxFileSize;
@@ -1669,7 +1669,7 @@ namespace PW_Communicator
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Download));
             this.labelProgressNum = new System.Windows.Forms.Label();
-            this.progressBarDownload = new BRILAVEL_PWlink.DownloadSizeDispProgressBar();
+            this.progressBarDownload = new HIOKI_PWlink.DownloadSizeDispProgressBar();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonDownload = new System.Windows.Forms.Button();
             this.textBoxFileSize = new System.Windows.Forms.TextBox();

@@ -1,4 +1,4 @@
-using BRILAVEL_PWlink;
+using HIOKI_PWlink;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -689,7 +689,7 @@ namespace PW_Communicator
         /// may appear anywhere after the PW3336 prefix. An unknown maker or model gives a base
         /// CCommTarget, or null when retrun_default_object is false.
         /// </summary>
-        public static CCommTarget CreateCommTargetLookModel(BRILAVEL_PWlink.CCommTarget original, bool retrun_default_object = true)
+        public static CCommTarget CreateCommTargetLookModel(HIOKI_PWlink.CCommTarget original, bool retrun_default_object = true)
         {
             CCommTarget connect_target = null;
             CIdnData idn = original.m_IdnData;

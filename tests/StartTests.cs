@@ -1,0 +1,43 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PW_Communicator.Tests
+{
+    /// <summary>The start job: the main window as Program creates it.</summary>
+    public class StartTests
+    {
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void MainWindowOpensWithSlotsAndListsAndKeepsSettings()
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Show();
+                Application.DoEvents();
+
+                DataGridView grid = Find<DataGridView>(window, "dgvTargetList");
+                Assert.Equal(new[] { "A", "B", "C", "D", "E", "F", "G", "H" },
+                    grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colmnId"].Value.ToString()).ToArray());
+                Assert.Equal(14, Find<ComboBox>(window, "cmbIntervalTime").Items.Count);
+                Assert.Equal(7, Find<ComboBox>(window, "cmbbxFileSplit").Items.Count);
+                Assert.Contains("Ver.", window.Text);
+
+                Find<ComboBox>(window, "cmbbxFileSplit").SelectedIndex = 2;
+                window.Close();
+            }
+
+            using (MainWindow again = new MainWindow())
+            {
+                again.Show();
+                Application.DoEvents();
+                Assert.Equal(2, Find<ComboBox>(again, "cmbbxFileSplit").SelectedIndex);
+                again.Close();
+            }
+        }
+    }
+}
