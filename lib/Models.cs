@@ -6,7 +6,7 @@ namespace HIOKI_PWlink
     /// Target of model PW3335.
     /// </summary>
     [Serializable]
-    public class CPw3335 : CCommTarget
+    public partial class CPw3335 : CCommTarget
     {
         /// <summary>
         /// Makes a PW3335 target from a target whose identification named this model.
@@ -21,7 +21,7 @@ namespace HIOKI_PWlink
     /// Target of model PW3336.
     /// </summary>
     [Serializable]
-    public class CPw3336 : CCommTarget
+    public partial class CPw3336 : CCommTarget
     {
         /// <summary>
         /// Makes a PW3336 target from a target whose identification named this model.
@@ -36,7 +36,7 @@ namespace HIOKI_PWlink
     /// Target of model PW3336S001.
     /// </summary>
     [Serializable]
-    public class CPw3336S001 : CCommTarget
+    public partial class CPw3336S001 : CCommTarget
     {
         /// <summary>
         /// Makes a PW3336S001 target from a target whose identification named this model.
@@ -51,7 +51,7 @@ namespace HIOKI_PWlink
     /// Target of model PW3337.
     /// </summary>
     [Serializable]
-    public class CPw3337 : CCommTarget
+    public partial class CPw3337 : CCommTarget
     {
         /// <summary>
         /// Makes a PW3337 target from a target whose identification named this model.
@@ -66,7 +66,7 @@ namespace HIOKI_PWlink
     /// Target of model PW6001.
     /// </summary>
     [Serializable]
-    public class CPw6001 : CCommTarget
+    public partial class CPw6001 : CCommTarget
     {
         /// <summary>
         /// Set while the instrument setting dialog updates all its controls at once, so the
@@ -193,7 +193,7 @@ namespace HIOKI_PWlink
     /// Target of model 3332.
     /// </summary>
     [Serializable]
-    public class C3332 : CCommTarget
+    public partial class C3332 : CCommTarget
     {
         /// <summary>
         /// Makes a 3332 target from a target whose identification named this model.
@@ -208,7 +208,7 @@ namespace HIOKI_PWlink
     /// Target of model 3333.
     /// </summary>
     [Serializable]
-    public class C3333 : CCommTarget
+    public partial class C3333 : CCommTarget
     {
         /// <summary>
         /// Makes a 3333 target from a target whose identification named this model.
@@ -223,7 +223,7 @@ namespace HIOKI_PWlink
     /// Target of model PQ3100.
     /// </summary>
     [Serializable]
-    public class CPq3100 : CCommTarget
+    public partial class CPq3100 : CCommTarget
     {
         /// <summary>
         /// Makes a PQ3100 target from a target whose identification named this model.
@@ -238,7 +238,7 @@ namespace HIOKI_PWlink
     /// Target of model PW3390.
     /// </summary>
     [Serializable]
-    public class CPw3390 : CCommTarget
+    public partial class CPw3390 : CCommTarget
     {
         /// <summary>
         /// Makes a PW3390 target from a target whose identification named this model.
@@ -253,7 +253,7 @@ namespace HIOKI_PWlink
     /// Target of model 3390.
     /// </summary>
     [Serializable]
-    public class C3390 : CCommTarget
+    public partial class C3390 : CCommTarget
     {
         /// <summary>
         /// Makes a 3390 target from a target whose identification named this model.
