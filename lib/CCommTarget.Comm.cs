@@ -17,6 +17,9 @@ namespace HIOKI_PWlink
     /// when they are separate calls.</para>
     /// <para>A command on a closed connection opens it first, so a target that a dialog closed
     /// keeps working for the communication thread.</para>
+    /// <para><see cref="m_Status"/> follows the communication: ERROR when the connection cannot
+    /// be opened, a send fails or an awaited reply does not come; READY again when a reply
+    /// comes. Reading it needs no I/O.</para>
     /// </remarks>
     public partial class CCommTarget
     {
@@ -54,7 +57,9 @@ namespace HIOKI_PWlink
         public int m_timeout = 1;
 
         /// <summary>
-        /// Name the user gives the target (the CSV header); the model name until changed.
+        /// Name the user gives the target (the list's information column, the window titles and
+        /// the CSV file's "SERIAL" header row); "model serial" (e.g. "PW3335 110000001") until
+        /// changed.
         /// </summary>
         public string m_InformationString = string.Empty;
 
@@ -144,11 +149,12 @@ namespace HIOKI_PWlink
         /// <param name="stop_bits">Stop bits.</param>
         public void SetSerialPortIf(string port_name, int baud_rate, Parity parity, int data_bits, StopBits stop_bits)
         {
+            CSerialPortIf com = new CSerialPortIf(port_name, baud_rate, parity, data_bits, stop_bits);
             CCommSetting setting = new CCommSetting();
             setting.if_type = "COM";
-            setting.inf1 = port_name ?? string.Empty;
+            setting.inf1 = com.PortName;
             setting.inf2 = baud_rate.ToString(CultureInfo.InvariantCulture);
-            SetInterface(new CSerialPortIf(port_name, baud_rate, parity, data_bits, stop_bits), setting);
+            SetInterface(com, setting);
         }
 
         /// <summary>
@@ -234,7 +240,9 @@ namespace HIOKI_PWlink
 
         /// <summary>
         /// Copies the communication part of another target: identification, setting, timeout,
-        /// name and an interface of its own to the same instrument (closed).
+        /// name and, when the instrument was identified, an interface of its own to it (closed).
+        /// A target whose instrument did not answer gives a copy without an interface, so
+        /// registering it leaves the slot empty.
         /// </summary>
         /// <param name="original">Target to copy.</param>
         protected void CopyCommFrom(CCommTarget original)
@@ -244,7 +252,7 @@ namespace HIOKI_PWlink
             m_timeout = original.m_timeout;
             m_InformationString = original.m_InformationString;
             m_Opened = false;
-            m_If = (original.m_If != null) ? MakeIf(m_CommSetting) : null;
+            m_If = original.IsAliveTarget() ? MakeIf(m_CommSetting) : null;
         }
 
         /// <summary>
@@ -264,6 +272,7 @@ namespace HIOKI_PWlink
                 m_IdnData = new CIdnData();
                 m_CommSetting = new CCommSetting();
                 m_InformationString = string.Empty;
+                m_Status = STATUS.READY;
                 RecieveBuffer.Clear();
             }
         }
@@ -366,7 +375,7 @@ namespace HIOKI_PWlink
                     }
                     if (string.IsNullOrEmpty(m_InformationString))
                     {
-                        m_InformationString = data.ModelName;
+                        m_InformationString = (data.ModelName + " " + data.SerialNo).Trim();
                     }
                     return true;
                 }
@@ -423,6 +432,14 @@ namespace HIOKI_PWlink
             lock (CommLock)
             {
                 string line = RecieveLine(short_wait ? SHORT_WAIT_MS : TimeoutMs);
+                if (line != null)
+                {
+                    m_Status = STATUS.READY;
+                }
+                else if (!short_wait)
+                {
+                    m_Status = STATUS.ERROR;
+                }
                 return line ?? string.Empty;
             }
         }
@@ -456,6 +473,14 @@ namespace HIOKI_PWlink
                     }
                 }
                 int count = Math.Min(size, buffer.Count);
+                if (count == size)
+                {
+                    m_Status = STATUS.READY;
+                }
+                else if (!short_wait)
+                {
+                    m_Status = STATUS.ERROR;
+                }
                 byte[] result = buffer.GetRange(0, count).ToArray();
                 buffer.RemoveRange(0, count);
                 return result;
@@ -478,6 +503,10 @@ namespace HIOKI_PWlink
                 RecieveBuffer.Clear();
             }
             m_Opened = m_If.Open(TimeoutMs);
+            if (!m_Opened)
+            {
+                m_Status = STATUS.ERROR;
+            }
             return m_Opened;
         }
 
@@ -491,6 +520,7 @@ namespace HIOKI_PWlink
             if (n <= 0)
             {
                 m_Opened = false;
+                m_Status = STATUS.ERROR;
             }
             return n;
         }
@@ -508,7 +538,9 @@ namespace HIOKI_PWlink
             {
                 return string.Empty;
             }
-            return RecieveLine(TimeoutMs) ?? string.Empty;
+            string line = RecieveLine(TimeoutMs);
+            m_Status = (line != null) ? STATUS.READY : STATUS.ERROR;
+            return line ?? string.Empty;
         }
 
         /// <summary>

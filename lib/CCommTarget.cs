@@ -61,15 +61,6 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Hold state of the instrument.
-        /// </summary>
-        public enum HOLD_STATE
-        {
-            OFF,
-            POST_HOLD_RELEASE,
-        }
-
-        /// <summary>
         /// Functions the instrument has.
         /// </summary>
         [Flags]
@@ -111,50 +102,6 @@ namespace HIOKI_PWlink
         {
             VOLTAGE,
             CURRENT,
-        }
-
-        /// <summary>
-        /// Buttons the media file download window shows.
-        /// </summary>
-        [Flags]
-        public enum MediaFileDownloadDisp
-        {
-            disp_Media_Information = 0x01,
-            disp_Media_Download = 0x02,
-            disp_Media_delete = 0x04,
-            disp_UnderDownloading = 0x08,
-        }
-
-        /// <summary>
-        /// Names a file or folder on the instrument's storage media.
-        /// </summary>
-        public class ExecQueryEvenArgs : EventArgs
-        {
-            /// <summary>
-            /// Folder path on the media.
-            /// </summary>
-            public string m_FolderPath;
-
-            /// <summary>
-            /// File name in the folder.
-            /// </summary>
-            public string m_FileName;
-
-            /// <summary>
-            /// Separator used between the folders of m_FolderPath.
-            /// </summary>
-            public string treeView_PathSeparator = "\\";
-
-            /// <summary>
-            /// Names a file or folder.
-            /// </summary>
-            /// <param name="folder_path">Folder path on the media.</param>
-            /// <param name="file_name">File name in the folder.</param>
-            public ExecQueryEvenArgs(string folder_path, string file_name)
-            {
-                m_FolderPath = folder_path;
-                m_FileName = file_name;
-            }
         }
 
         #endregion
@@ -275,121 +222,6 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Integration state, as last read from the instrument.
-        /// </summary>
-        public virtual INTEG_STATE IntegState
-        {
-            get
-            {
-                return m_IntegState;
-            }
-        }
-
-        /// <summary>
-        /// Hold state, as last read from the instrument.
-        /// </summary>
-        public virtual HOLD_STATE HoldState
-        {
-            get
-            {
-                return m_HoldState;
-            }
-        }
-
-        /// <summary>
-        /// Text of the synchronization role for the target list. A master's text contains
-        /// "MASTER" and a slave's text "SLAVE".
-        /// </summary>
-        public virtual string SyncStateString
-        {
-            get
-            {
-                string text;
-                switch (m_SyncControl)
-                {
-                    case SYNC_CONT.SYNC_MASTER:
-                        text = "MASTER";
-                        break;
-                    case SYNC_CONT.SYNC_SLAVE:
-                    case SYNC_CONT.SAMPLE_SLAVE:
-                        text = "SLAVE";
-                        break;
-                    case SYNC_CONT.SYNC_MASTER_MEAS:
-                        text = "MASTER MEAS.";
-                        break;
-                    case SYNC_CONT.SYNC_MASTER_WAVE:
-                        text = "MASTER WAVE";
-                        break;
-                    case SYNC_CONT.SAMPLE_SLAVE_MEAS:
-                        text = "SLAVE MEAS.";
-                        break;
-                    case SYNC_CONT.SAMPLE_SLAVE_WAVE:
-                        text = "SLAVE WAVE";
-                        break;
-                    default:
-                        text = "OFF";
-                        break;
-                }
-                return text;
-            }
-        }
-
-        /// <summary>
-        /// True when the instrument is a synchronization master.
-        /// </summary>
-        public bool IsSyncMaster
-        {
-            get
-            {
-                return (m_SyncControl == SYNC_CONT.SYNC_MASTER)
-                    || (m_SyncControl == SYNC_CONT.SYNC_MASTER_MEAS)
-                    || (m_SyncControl == SYNC_CONT.SYNC_MASTER_WAVE);
-            }
-        }
-
-        /// <summary>
-        /// True when the instrument is a synchronization slave.
-        /// </summary>
-        public bool IsSyncSlave
-        {
-            get
-            {
-                return (m_SyncControl == SYNC_CONT.SYNC_SLAVE)
-                    || (m_SyncControl == SYNC_CONT.SAMPLE_SLAVE)
-                    || (m_SyncControl == SYNC_CONT.SAMPLE_SLAVE_MEAS)
-                    || (m_SyncControl == SYNC_CONT.SAMPLE_SLAVE_WAVE);
-            }
-        }
-
-        /// <summary>
-        /// True while a calculation uses an item of this target.
-        /// </summary>
-        [field: NonSerialized]
-        public bool IsCalcTarget { get; set; }
-
-        /// <summary>
-        /// True when the instrument can be operated through the remote dialog.
-        /// </summary>
-        public virtual bool IsRemoteControlEnable
-        {
-            get
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// True when files can be downloaded from the instrument's storage media.
-        /// </summary>
-        public virtual bool IsMediaFileDownLoadEnable
-        {
-            get
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
         /// True when waveforms can be saved to the instrument's USB memory.
         /// </summary>
         public virtual bool IsWaveFileSaveEnable
@@ -485,15 +317,6 @@ namespace HIOKI_PWlink
             return m_IdnData.ModelName;
         }
 
-        /// <summary>
-        /// Encoding of the CSV files the program writes.
-        /// </summary>
-        /// <param name="is_wave_data">True for waveform data files.</param>
-        public static Encoding GetEncodeForFileOutput(bool is_wave_data = false)
-        {
-            throw new NotImplementedException();
-        }
-
         #endregion
 
         #region Events
@@ -544,14 +367,6 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Carries out the pending request. Called by the communication thread every cycle.
-        /// </summary>
-        public virtual void ExecOperationRequest()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
         /// Lock object that guards the measured values.
         /// </summary>
         public object GetMeasDataSyncObject()
@@ -574,107 +389,12 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Sets the synchronization role of the instrument, opening the target if needed.
-        /// </summary>
-        /// <param name="state">The new role.</param>
-        /// <returns>True on success.</returns>
-        public virtual bool SetSyncState(SYNC_CONT state)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads the synchronization role from the instrument into m_SyncControl.
-        /// </summary>
-        public virtual void UpdateSyncState()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads from the instrument which channels are valid.
-        /// </summary>
-        public virtual void UpdateValidCH()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Sets up the list of items read every cycle from the display, save and calculation
-        /// settings.
-        /// </summary>
-        public virtual void SetItemListForDataUpdate()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Number of items read every cycle.
-        /// </summary>
-        public virtual int GetCommItemNumAll()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Tells the target that data acquisition starts.
-        /// </summary>
-        /// <param name="alive_target_num">Number of targets polled.</param>
-        public virtual void DataAquisitionStartNotify(int alive_target_num)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Starts one synchronized cycle.
-        /// </summary>
-        /// <param name="alive_target_num">Number of targets polled.</param>
-        public virtual void SyncStart(int alive_target_num)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Prepares the end of a synchronized cycle.
-        /// </summary>
-        /// <param name="alive_target_num">Number of targets polled.</param>
-        public virtual void SyncFin_Preprocess(int alive_target_num)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Ends a synchronized cycle.
-        /// </summary>
-        public virtual void SyncFin()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads the measured values of the item list from the instrument.
-        /// </summary>
-        /// <param name="alive_target_num">Number of targets polled.</param>
-        public virtual void UpdateMeasValue(int alive_target_num)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads waveform data when a window asked for it.
-        /// </summary>
-        /// <returns>True when waveform data was read.</returns>
-        public virtual bool UpdateWaveformData()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
         /// The saved measured values joined by the CSV delimiter, without a leading one.
         /// </summary>
         public virtual string GetMeasDataCsvString()
         {
-            throw new NotImplementedException();
+            // Minimal until the CSV save is written: the thread caches this every cycle.
+            return string.Empty;
         }
 
         /// <summary>
@@ -707,96 +427,6 @@ namespace HIOKI_PWlink
         /// </summary>
         [NonSerialized]
         public HARM_ORD_RANGE m_HarmOrd;
-
-        /// <summary>
-        /// Harmonic order range edited by the save item setting opened from the instrument
-        /// setting.
-        /// </summary>
-        [field: NonSerialized]
-        public HARM_ORD_RANGE HarmOrdTmp { get; set; }
-
-        /// <summary>
-        /// Number of groups of the item table.
-        /// </summary>
-        public virtual int GetGroupNum()
-        {
-            return (m_MeasItems != null) ? m_MeasItems.Length : 0;
-        }
-
-        /// <summary>
-        /// Number of items in a group; 0 for a group that does not exist.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public virtual int GetGroupItemNum(int grp)
-        {
-            int num = 0;
-            if ((0 <= grp) && (grp < GetGroupNum()) && (m_MeasItems[grp] != null))
-            {
-                num = m_MeasItems[grp].Length;
-            }
-            return num;
-        }
-
-        /// <summary>
-        /// Number of items in a group.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public virtual int GetMeasItemNum(int grp)
-        {
-            return GetGroupItemNum(grp);
-        }
-
-        /// <summary>
-        /// An item, or null past the end of the group.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        /// <param name="item_no">Item number in the group.</param>
-        public virtual CMeasItem GetMeasItem(int grp, int item_no)
-        {
-            CMeasItem item = null;
-            if ((0 <= item_no) && (item_no < GetGroupItemNum(grp)))
-            {
-                item = m_MeasItems[grp][item_no];
-            }
-            return item;
-        }
-
-        /// <summary>
-        /// Label of a group.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public virtual string GetGroupLabal(int grp)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Group number of a group label.
-        /// </summary>
-        /// <param name="label">The group label.</param>
-        public virtual int GetGroupIndex(string label)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Item number of an item label in a group.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        /// <param name="label">The item label.</param>
-        public virtual int GetGroupItemIndex(int grp, string label)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Channel or data type number of a channel or type label.
-        /// </summary>
-        /// <param name="label">The label.</param>
-        public virtual int GetMeasItemChNo(string label)
-        {
-            throw new NotImplementedException();
-        }
 
         /// <summary>
         /// True when a group holds harmonic items.
@@ -832,71 +462,10 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// True when a channel is valid with the instrument's present wiring.
-        /// </summary>
-        /// <param name="ch">Channel number from 0.</param>
-        public virtual bool IsAvailableCh(int ch)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Label of a channel of an item.
-        /// </summary>
-        /// <param name="item">The item.</param>
-        /// <param name="ch">Channel number from 0.</param>
-        /// <param name="all_3phase">True to label all three phases together.</param>
-        public virtual string GetMeasItemChLabel(CMeasItem item, int ch, bool all_3phase = false)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Label of a channel.
-        /// </summary>
-        /// <param name="ch">Channel number from 0.</param>
-        /// <param name="all_3phase">True to label all three phases together.</param>
-        public virtual string GetMeasItemChLabel(int ch, bool all_3phase)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Label of a display item.
-        /// </summary>
-        /// <param name="item">The display item.</param>
-        /// <param name="with_meas_value">True to add the measured value.</param>
-        /// <param name="separator">Text between the parts of the label.</param>
-        /// <param name="ddc_output">True to add the data type.</param>
-        public virtual string GetMeasItemLabel(CDispSetting.MEAS_ITEM_LIST_ELEMENT item, bool with_meas_value, string separator, bool ddc_output)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Item menu of the measured value window; null to use the generic menu.
-        /// </summary>
-        /// <param name="handler">Handler of the item entries.</param>
-        public virtual ContextMenuStrip CreateMeasItemMenu(EventHandler handler)
-        {
-            return null;
-        }
-
-        /// <summary>
         /// Item menu of the harmonics window; null to use the generic menu.
         /// </summary>
         /// <param name="handler">Handler of the item entries.</param>
         public virtual ContextMenuStrip CreateHarmMeasItemMenu(EventHandler handler)
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// Submenu of the target in the calculation operand menu; null to use the generic menu.
-        /// </summary>
-        /// <param name="target_letter">Letter of the target's slot.</param>
-        /// <param name="handler">Handler of the item entries.</param>
-        public virtual ToolStripMenuItem CreateCalcFactorItemMenu(string target_letter, EventHandler handler)
         {
             return null;
         }
@@ -977,15 +546,6 @@ namespace HIOKI_PWlink
         /// </summary>
         /// <param name="source">The edited copy.</param>
         public virtual void CopySaveSetting(CCommTarget source)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Takes over the instrument-side CSV save settings of the dialog's copy.
-        /// </summary>
-        /// <param name="source">The edited copy.</param>
-        public virtual void CopyCSVSaveSetting(CCommTarget source)
         {
             throw new NotImplementedException();
         }
@@ -1163,40 +723,6 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Clears the rows of a window's item lists.
-        /// </summary>
-        /// <param name="disp_no">Window type.</param>
-        /// <param name="limit">Number of rows to clear; -1 for all.</param>
-        public virtual void ClearDispItem(int disp_no, int limit)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Sets a window's item lists back to the model's default items. The base target has no
-        /// items, so every row is set OFF.
-        /// </summary>
-        /// <param name="disp_no">Window type.</param>
-        public virtual void ResetDispItem(int disp_no)
-        {
-            CDispSetting setting = m_DispSetting[disp_no];
-            if (setting.m_DispItemList != null)
-            {
-                for (int row = 0; row < setting.m_DispItemList.Length; row++)
-                {
-                    setting.m_DispItemList[row] = new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, -1);
-                }
-            }
-            if (setting.m_DispHarmItemList != null)
-            {
-                for (int row = 0; row < setting.m_DispHarmItemList.Length; row++)
-                {
-                    setting.m_DispHarmItemList[row] = new CDispSetting.HARM_ITEM_LIST_ELEMENT(-1, -1, 0, 0, 0);
-                }
-            }
-        }
-
-        /// <summary>
         /// Sets the item lists of all windows back to the model's default items.
         /// </summary>
         public void ResetDispItemAll()
@@ -1208,126 +734,6 @@ namespace HIOKI_PWlink
                     ResetDispItem(disp_no);
                 }
             }
-        }
-
-        #endregion
-
-        #region Waveforms
-
-        /// <summary>
-        /// Waveform data of the display; null when the instrument has none.
-        /// </summary>
-        [NonSerialized]
-        public InstWave m_InstWave;
-
-        /// <summary>
-        /// Copy of the waveform data for CSV output.
-        /// </summary>
-        [NonSerialized]
-        public InstWave m_InstWaveforCSVOut;
-
-        /// <summary>
-        /// False skips drawing the voltage and current waveforms for one update.
-        /// </summary>
-        [NonSerialized]
-        public bool bWaveDispUpdate = true;
-
-        /// <summary>
-        /// False skips reading the voltage and current waveforms for one update.
-        /// </summary>
-        [NonSerialized]
-        public bool bUnitWaveDataUpdate = true;
-
-        /// <summary>
-        /// True when the instrument's present settings allow a waveform display.
-        /// </summary>
-        public virtual bool WaveDataCondition
-        {
-            get
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// Text added to the label of the waveform display check box.
-        /// </summary>
-        public virtual string WaveDispLabelAddInfoString
-        {
-            get
-            {
-                return string.Empty;
-            }
-        }
-
-        /// <summary>
-        /// Creates m_InstWave for the instrument. The base target has no waveforms and leaves
-        /// it null.
-        /// </summary>
-        public virtual void InisializeInstWaveData()
-        {
-        }
-
-        /// <summary>
-        /// Chart elements of a waveform kind, the same objects as m_InstWave.m_ChartElements;
-        /// null without waveform data.
-        /// </summary>
-        /// <param name="wave_index">An InstWave.WAVE_INDEX value.</param>
-        public ChartElement[] GetInstWave(int wave_index)
-        {
-            return (m_InstWave != null) ? m_InstWave.m_ChartElements[wave_index] : null;
-        }
-
-        /// <summary>
-        /// Display setting of the chart an axis belongs to.
-        /// </summary>
-        /// <param name="axis">X axis of the chart.</param>
-        public virtual InstWaveChartSetting GetInstWaveChartSetting(Axis axis)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Releases waveform buffers.
-        /// </summary>
-        /// <param name="disp_data">True to release the display data.</param>
-        /// <param name="csv_data">True to release the copy for CSV output.</param>
-        public virtual void DisposeWaveformData(bool disp_data, bool csv_data)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Creates m_InstWaveforCSVOut.
-        /// </summary>
-        public virtual void InitializeInstWaveformDataforCSVOut()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Copies the waveform data into m_InstWaveforCSVOut.
-        /// </summary>
-        public virtual void MakeWaveformDataforCSVOut()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Chart elements of a waveform kind of the copy for CSV output; null without a copy.
-        /// </summary>
-        /// <param name="wave_index">An InstWave.WAVE_INDEX value.</param>
-        public ChartElement[] GetInstWaveforCSVOut(int wave_index)
-        {
-            return (m_InstWaveforCSVOut != null) ? m_InstWaveforCSVOut.m_ChartElements[wave_index] : null;
-        }
-
-        /// <summary>
-        /// Drops the copy for CSV output.
-        /// </summary>
-        public void ClearWaveformDataforCSVOut()
-        {
-            m_InstWaveforCSVOut = null;
         }
 
         #endregion
@@ -1360,213 +766,6 @@ namespace HIOKI_PWlink
             {
                 return 0;
             }
-        }
-
-        /// <summary>
-        /// Builds m_SettingItems.
-        /// </summary>
-        /// <param name="rebuild">True to build again when already built.</param>
-        public virtual void BuildSettingItems(bool rebuild)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads the settings from the instrument.
-        /// </summary>
-        /// <param name="page">Display position of the page to read; -1 for all.</param>
-        /// <param name="only_page">True to read only that page.</param>
-        /// <returns>True on success.</returns>
-        public virtual bool DownloadSetting(int page, bool only_page = false)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Sends the settings to the instrument.
-        /// </summary>
-        /// <returns>True on success.</returns>
-        public virtual bool UploadSetting()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Writes the settings to a file.
-        /// </summary>
-        /// <param name="file_name">Path of the file.</param>
-        /// <returns>True on success.</returns>
-        public virtual bool SaveSettingFile(string file_name)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads the settings from a file.
-        /// </summary>
-        /// <param name="file_name">Path of the file.</param>
-        /// <returns>True on success.</returns>
-        public virtual bool LoadSettingFile(string file_name)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Shows the settings in the controls.
-        /// </summary>
-        public virtual void UpdateSettingControls()
-        {
-            throw new NotImplementedException();
-        }
-
-        #endregion
-
-        #region Storage media
-
-        /// <summary>
-        /// Message about the last failed DownloadFilePart; blank when none.
-        /// </summary>
-        [NonSerialized]
-        public string m_DownloadFilePart_ErrorMsg = string.Empty;
-
-        /// <summary>
-        /// Buttons the download window shows.
-        /// </summary>
-        public virtual MediaFileDownloadDisp MFDDisp
-        {
-            get
-            {
-                return 0;
-            }
-        }
-
-        /// <summary>
-        /// Names of the storage media the instrument can have.
-        /// </summary>
-        public virtual List<string> GetUseMediaNameList
-        {
-            get
-            {
-                return new List<string>();
-            }
-        }
-
-        /// <summary>
-        /// True when a medium is inserted.
-        /// </summary>
-        /// <param name="media_name">Name of the medium.</param>
-        public virtual bool IsMediaExist(string media_name)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Comma-separated names of the folders in a folder.
-        /// </summary>
-        /// <param name="media_name">Name of the medium.</param>
-        /// <param name="args">The folder.</param>
-        public virtual string CmdExecQueryFolderName(string media_name, ExecQueryEvenArgs args)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Comma-separated names of the files in a folder.
-        /// </summary>
-        /// <param name="media_name">Name of the medium.</param>
-        /// <param name="args">The folder.</param>
-        public virtual string CmdExecQueryFileName(string media_name, ExecQueryEvenArgs args)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Size of a file in bytes, as decimal text.
-        /// </summary>
-        /// <param name="media_name">Name of the medium.</param>
-        /// <param name="args">The file.</param>
-        public virtual string CmdExecQueryFileSize(string media_name, ExecQueryEvenArgs args)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Deletes a file or folder; the answer is "1" on success.
-        /// </summary>
-        /// <param name="media_name">Name of the medium.</param>
-        /// <param name="args">The file or folder.</param>
-        public virtual string CmdExecQueryFileDelete(string media_name, ExecQueryEvenArgs args)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Reads the instrument's event status register, as decimal text.
-        /// </summary>
-        public virtual string CmdExecSESR()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// True when a folder is shown in the download window.
-        /// </summary>
-        /// <param name="folder_name">Name of the folder.</param>
-        public virtual bool IsFolderDisplayEnable(string folder_name)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// True when a file is shown in the download window.
-        /// </summary>
-        /// <param name="file_name">Name of the file.</param>
-        public virtual bool IsFileDisplayEnable(string file_name)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// True when a folder may be downloaded.
-        /// </summary>
-        /// <param name="folder_path">Path of the folder without separators.</param>
-        public virtual bool IsFolderDownloadEnable(string folder_path)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// True when a file may be downloaded.
-        /// </summary>
-        /// <param name="file_name">Name of the file.</param>
-        public virtual bool IsFileDownloadEnable(string file_name)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// True when a folder may be deleted.
-        /// </summary>
-        /// <param name="folder_path">Path of the folder.</param>
-        /// <param name="path_separator">Separator used in folder_path.</param>
-        public virtual bool IsFolderDeletePermission(string folder_path, string path_separator)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Downloads the next part of a file and writes it to a stream.
-        /// </summary>
-        /// <param name="fs">Stream to write to.</param>
-        /// <param name="offset">Bytes received so far.</param>
-        /// <param name="total_size">Size of the file.</param>
-        /// <param name="file_name">Name of the file.</param>
-        /// <param name="folder_path">Folder of the file.</param>
-        /// <param name="media_name">Name of the medium.</param>
-        /// <returns>Bytes written; negative on failure.</returns>
-        public virtual int DownloadFilePart(FileStream fs, int offset, int total_size, string file_name, string folder_path, string media_name)
-        {
-            throw new NotImplementedException();
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace HIOKI_PWlink
@@ -109,33 +110,77 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
+        /// Names of the data types, one per type; "" for the only type of a one-type item.
+        /// </summary>
+        public string[] m_DataTypeNames = new string[] { string.Empty };
+
+        /// <summary>
+        /// Name the instrument knows the item by in the value query; the channel's query suffix
+        /// (and the data type's) completes it, e.g. "U" + "1" for the voltage of channel 1.
+        /// </summary>
+        public string m_QueryName = string.Empty;
+
+        /// <summary>
+        /// Query suffix of each data type, added to m_QueryName before the channel's suffix.
+        /// </summary>
+        public string[] m_DataTypeQueryNames = new string[] { string.Empty };
+
+        /// <summary>
+        /// Latest values by channel, data type and order (see ValueIndex); NaN where none.
+        /// </summary>
+        [NonSerialized]
+        private double[] m_Values = null;
+
+        /// <summary>
         /// Whether the item can be chosen on a channel.
         /// </summary>
         /// <param name="ch">channel</param>
         /// <param name="use_old_setting">passed by the harmonic list and the calculation menus</param>
         public bool IsEnable(int ch, bool use_old_setting = false)
         {
-            throw new NotImplementedException();
+            return (0 <= ch) && (ch < m_ChNum) && (ch < 31) && ((m_ChExistAttr & (1u << ch)) != 0);
         }
 
         /// <summary>
-        /// Name of a data type as shown at the given place.
+        /// Name of a data type as shown at the given place. The save and type lists name the
+        /// only type of a one-type item by the item's label, so its check box has a text.
         /// </summary>
         public string GetDataTypeString(int type, MEAS_ITEM_TYPE_PURPOSE purpose = MEAS_ITEM_TYPE_PURPOSE.ITEM)
         {
-            throw new NotImplementedException();
+            string name = string.Empty;
+            if ((m_DataTypeNames != null) && (0 <= type) && (type < m_DataTypeNames.Length))
+            {
+                name = m_DataTypeNames[type];
+            }
+            if (string.IsNullOrEmpty(name) && (type < m_DataTypeNum)
+                && ((purpose == MEAS_ITEM_TYPE_PURPOSE.FOR_SAVE_SETTING) || (purpose == MEAS_ITEM_TYPE_PURPOSE.TYPE_OF_LIST)))
+            {
+                name = m_DispLabel;
+            }
+            return name;
         }
 
         /// <summary>
-        /// Data type index of a data type name.
+        /// Data type index of a data type name; 0 when no type has the name.
         /// </summary>
         public int GetDataType(string type_name)
         {
-            throw new NotImplementedException();
+            int type = 0;
+            if (m_DataTypeNames != null)
+            {
+                int found = Array.IndexOf(m_DataTypeNames, type_name);
+                if (found >= 0)
+                {
+                    type = found;
+                }
+            }
+            return type;
         }
 
         /// <summary>
-        /// Latest measured value as text; an empty string when there is no value.
+        /// Latest measured value as text; an empty string when there is no value. Values with a
+        /// unit get five significant digits and an SI prefix ("100.02 V", "1.7321 kW"); without
+        /// the unit the plain number is given ("50.000").
         /// </summary>
         /// <param name="ch">channel</param>
         /// <param name="type">data type</param>
@@ -143,18 +188,118 @@ namespace HIOKI_PWlink
         /// <param name="with_unit">true appends the unit</param>
         public string GetMeasValueString(int ch, int type, int ord, bool with_unit)
         {
-            throw new NotImplementedException();
+            double value = GetMeasValue(ch, type, ord);
+            if (double.IsNaN(value))
+            {
+                return string.Empty;
+            }
+            string prefix = string.Empty;
+            if (with_unit && IsPrefixedUnit(m_MeasUnit))
+            {
+                double abs = Math.Abs(value);
+                if (abs >= 1e6)
+                {
+                    value /= 1e6;
+                    prefix = "M";
+                }
+                else if (abs >= 1e3)
+                {
+                    value /= 1e3;
+                    prefix = "k";
+                }
+                else if ((abs < 1.0) && (abs >= 1e-3))
+                {
+                    value *= 1e3;
+                    prefix = "m";
+                }
+            }
+            int int_digits = (Math.Abs(value) < 1.0) ? 1 : (int)Math.Floor(Math.Log10(Math.Abs(value))) + 1;
+            int decimals = Math.Max(0, 5 - int_digits);
+            if ((decimals > 0) && (Math.Round(Math.Abs(value), decimals) >= Math.Pow(10, Math.Max(1, int_digits))))
+            {
+                // Rounding adds a digit (99.9996 gives 100.00, not 100.000).
+                decimals--;
+            }
+            string text = value.ToString("F" + decimals, CultureInfo.InvariantCulture);
+            if (with_unit && ((prefix.Length > 0) || (m_MeasUnit.Length > 0)))
+            {
+                text += " " + prefix + m_MeasUnit;
+            }
+            return text;
         }
 
         /// <summary>
-        /// Latest measured value.
+        /// Latest measured value; NaN when there is none.
         /// </summary>
         /// <param name="ch">channel</param>
         /// <param name="type">data type</param>
         /// <param name="ord">harmonic order (0 for items without orders)</param>
         public double GetMeasValue(int ch, int type, int ord)
         {
-            throw new NotImplementedException();
+            int index = ValueIndex(ch, type, ord);
+            double[] values = m_Values;
+            if ((index < 0) || (values == null))
+            {
+                return double.NaN;
+            }
+            return values[index];
+        }
+
+        /// <summary>
+        /// Stores a value read from the instrument; NaN marks it as missing. The caller holds the
+        /// target's measured data lock.
+        /// </summary>
+        internal void SetMeasValue(int ch, int type, int ord, double value)
+        {
+            int index = ValueIndex(ch, type, ord);
+            if (index < 0)
+            {
+                return;
+            }
+            if (m_Values == null)
+            {
+                m_Values = new double[Math.Max(1, m_ChNum) * Math.Max(1, m_DataTypeNum) * (m_MaxOrd + 1)];
+                for (int i = 0; i < m_Values.Length; i++)
+                {
+                    m_Values[i] = double.NaN;
+                }
+            }
+            m_Values[index] = value;
+        }
+
+        /// <summary>
+        /// Position of a value in m_Values; -1 outside the item. A Σ-only item keeps its value
+        /// at channel 0.
+        /// </summary>
+        private int ValueIndex(int ch, int type, int ord)
+        {
+            int ch_num = Math.Max(1, m_ChNum);
+            int type_num = Math.Max(1, m_DataTypeNum);
+            if ((ch < 0) || (ch >= ch_num) || (type < 0) || (type >= type_num) || (ord < 0) || (ord > m_MaxOrd))
+            {
+                return -1;
+            }
+            return ((ch * type_num) + type) * (m_MaxOrd + 1) + ord;
+        }
+
+        /// <summary>
+        /// True for units shown with an SI prefix (k, M, m).
+        /// </summary>
+        private static bool IsPrefixedUnit(string unit)
+        {
+            switch (unit)
+            {
+                case "V":
+                case "A":
+                case "W":
+                case "VA":
+                case "var":
+                case "Wh":
+                case "Ah":
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         /// <summary>

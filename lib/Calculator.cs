@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace HIOKI_PWlink
 {
@@ -82,8 +83,11 @@ namespace HIOKI_PWlink
 
         /// <summary>
         /// Makes a loaded calculator usable: attaches the targets, keeps calc_num operations
-        /// (adding disabled ones or dropping the last ones) and points the measured operands at
-        /// the targets in their slots.
+        /// (adding disabled ones or dropping the last ones), points the measured operands at the
+        /// targets in their slots and registers with those targets the items the operands need.
+        /// An operand whose slot holds no registered target, whose item the target does not
+        /// have, or that refers to a result of its own or a later row is removed. Results are
+        /// not kept across a load.
         /// </summary>
         /// <param name="calc_num">number of operations to keep</param>
         /// <param name="comm_targets">targets the operands refer to</param>
@@ -110,25 +114,64 @@ namespace HIOKI_PWlink
 
             for (int i = 0; i < m_CalcNum; i++)
             {
-                AttachTarget(m_Operations[i].m_Factor1);
-                AttachTarget(m_Operations[i].m_Factor2);
+                CalcOperationBase operation = m_Operations[i];
+                operation.Repair(i);
+                operation.m_Factor1 = RepairFactor(operation.m_Factor1, i);
+                operation.m_Factor2 = RepairFactor(operation.m_Factor2, i);
             }
+
+            ClearFactorCommSetting();
+            UpdateFactorCommSetting();
         }
 
         /// <summary>
-        /// Points a measured operand at the target in its slot.
+        /// An operand of row calc_no made usable after loading, or null when it can no longer
+        /// be used. A measured operand is pointed at the target in its slot.
         /// </summary>
-        private void AttachTarget(CalcFactor factor)
+        private CalcFactor RepairFactor(CalcFactor factor, int calc_no)
         {
-            if (factor != null && factor.IsMeasFactor)
+            if (factor == null)
             {
-                CCommTarget target = null;
-                if (m_CommTargets != null && factor.m_TargetNo < m_CommTargets.m_TargetNum)
-                {
-                    target = m_CommTargets.m_CommTarget[factor.m_TargetNo];
-                }
-                factor.m_CommTarget = target;
+                return null;
             }
+            factor.m_Exp3Value = null;
+            if (factor.IsCalcResultFactor)
+            {
+                if (factor.m_GrpNo < 0 || factor.m_GrpNo >= calc_no)
+                {
+                    factor = null;
+                }
+            }
+            else if (factor.IsMeasFactor)
+            {
+                CCommTarget target = GetTarget(factor.m_TargetNo);
+                factor.m_CommTarget = target;
+                if (target == null || !target.IsAliveTarget()
+                    || (target.GetGroupNum() > 0 && factor.GetMeasItem() == null))
+                {
+                    factor = null;
+                }
+            }
+            else if (!factor.IsConstFactor)
+            {
+                factor = null;
+            }
+            return factor;
+        }
+
+        /// <summary>
+        /// Target in a slot; null when there is none.
+        /// </summary>
+        private CCommTarget GetTarget(int target_no)
+        {
+            CCommTarget target = null;
+            if (m_CommTargets != null && m_CommTargets.m_CommTarget != null
+                && target_no >= 0 && target_no < m_CommTargets.m_TargetNum
+                && target_no < m_CommTargets.m_CommTarget.Length)
+            {
+                target = m_CommTargets.m_CommTarget[target_no];
+            }
+            return target;
         }
 
         /// <summary>
@@ -232,14 +275,15 @@ namespace HIOKI_PWlink
             CalcOperationBase operation = m_Operations[calc_no];
             operation.m_Factor1 = factor1;
             operation.m_Factor2 = factor2;
+            operation.ClearResult();
         }
 
         /// <summary>
-        /// Sets the label of a row.
+        /// Sets the label of a row; null is taken as no label.
         /// </summary>
         public void SetLabelString(int calc_no, string label)
         {
-            m_Operations[calc_no].m_InfoString = label;
+            m_Operations[calc_no].m_InfoString = label ?? string.Empty;
         }
 
         /// <summary>
@@ -248,6 +292,10 @@ namespace HIOKI_PWlink
         public void SetCalcEnable(int calc_no, bool enable)
         {
             m_Operations[calc_no].m_ExecEnable = enable;
+            if (!enable)
+            {
+                m_Operations[calc_no].ClearResult();
+            }
         }
 
         /// <summary>
@@ -284,59 +332,134 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Fetches the current values of the operands of a row. Returns true when the operation can
-        /// run.
+        /// Fetches the current values of the operands of a row, reading measured items from their
+        /// instruments and working out earlier results the row uses that have none yet. Returns
+        /// true when every operand the operation uses is set and has a value.
         /// </summary>
         /// <param name="calc_no">row</param>
-        /// <param name="is_default_image">passed by the calculation setting</param>
+        /// <param name="is_default_image">passed by the calculation setting; the values are
+        /// fetched the same way either way</param>
         public bool StandbyCalculation(int calc_no, bool is_default_image)
         {
-            throw new NotImplementedException();
+            bool ready = false;
+            CalcOperationBase operation = GetCalcOperation(calc_no);
+            if (operation != null && operation.m_FactNum > 0)
+            {
+                ready = true;
+                for (int fact_no = 0; fact_no < operation.m_FactNum; fact_no++)
+                {
+                    CalcFactor factor = operation.GetFactor(fact_no);
+                    if (factor == null)
+                    {
+                        ready = false;
+                        continue;
+                    }
+                    UpdateCalculationFactor(factor, true, true);
+                    if (factor.m_Exp3Value == null)
+                    {
+                        ready = false;
+                    }
+                }
+            }
+            return ready;
         }
 
         /// <summary>
-        /// Fetches the current value of one operand.
+        /// Works out the current value of one operand: multiplier × unary(raw value), where the
+        /// raw value of a measured item is its latest measured value (a harmonic item: the sum of
+        /// the chosen orders of its order range) and that of a result operand the result of the
+        /// earlier row; a constant is unary(Constant). The value stays null when the raw value is
+        /// missing.
         /// </summary>
         /// <param name="factor">operand</param>
         /// <param name="clear">true clears the old value first</param>
-        /// <param name="force">true fetches even when the value is current</param>
+        /// <param name="force">true reads a measured item from its instrument first, and works
+        /// out an earlier result that has no value yet</param>
         public void UpdateCalculationFactor(CalcFactor factor, bool clear, bool force)
         {
-            throw new NotImplementedException();
+            if (factor == null)
+            {
+                return;
+            }
+            if (clear)
+            {
+                factor.m_Exp3Value = null;
+            }
+
+            double raw = 0.0;
+            bool found = false;
+            if (factor.IsConstFactor)
+            {
+                raw = (double)factor.Constant;
+                found = true;
+            }
+            else if (factor.IsCalcResultFactor)
+            {
+                CalcOperationBase source = GetCalcOperation(factor.m_GrpNo);
+                if (source != null)
+                {
+                    if (force && source.m_Result.m_Exp3Value == null && source.Enable)
+                    {
+                        if (StandbyCalculation(factor.m_GrpNo, true))
+                        {
+                            source.ExecOperation();
+                        }
+                    }
+                    if (source.m_Result.m_Exp3Value != null)
+                    {
+                        raw = source.m_Result.m_Exp3Value.m_Value;
+                        found = true;
+                    }
+                }
+            }
+            else if (factor.IsMeasFactor)
+            {
+                // The target now in the slot: a slot may have been given a new target object.
+                CCommTarget target = GetTarget(factor.m_TargetNo);
+                if (target != null)
+                {
+                    factor.m_CommTarget = target;
+                }
+                found = (factor.m_CommTarget != null) && factor.ReadMeasValue(force, out raw);
+            }
+
+            if (found)
+            {
+                double value = CalcFactor.ExecUnaryOperation(factor.OpeType, raw);
+                if (!factor.IsConstFactor)
+                {
+                    value = (double)factor.Constant * value;
+                }
+                factor.m_Exp3Value = Exp3Value.FromValue(value);
+            }
         }
 
         /// <summary>
-        /// Removes from the targets the items the measured operands asked them to send.
+        /// Removes from the targets the items the operands asked them to send.
         /// </summary>
         public void ClearFactorCommSetting()
         {
-            // Registration with the targets is not written yet. Without measured operands there is
-            // nothing to remove.
-            if (HasMeasFactor())
+            if (m_CommTargets == null || m_CommTargets.m_CommTarget == null)
             {
-                throw new NotImplementedException();
+                return;
+            }
+            for (int target_no = 0; target_no < m_CommTargets.m_TargetNum; target_no++)
+            {
+                CCommTarget target = GetTarget(target_no);
+                if (target != null)
+                {
+                    target.ClearCalcFactorItems();
+                }
             }
         }
 
         /// <summary>
-        /// Asks the targets to send the items the measured operands of enabled operations need.
+        /// Registers with the targets the items the measured operands of enabled operations need
+        /// (one entry per channel, data type and, for a harmonic item, each chosen order), so
+        /// that the targets read them every cycle and count as calculation targets.
         /// </summary>
         public void UpdateFactorCommSetting()
         {
-            // Registration with the targets is not written yet. Without measured operands there is
-            // nothing to register.
-            if (HasMeasFactor())
-            {
-                throw new NotImplementedException();
-            }
-        }
-
-        /// <summary>
-        /// Whether an enabled operation has a measured operand.
-        /// </summary>
-        private bool HasMeasFactor()
-        {
-            bool found = false;
             for (int i = 0; i < m_CalcNum; i++)
             {
                 CalcOperationBase operation = m_Operations[i];
@@ -347,27 +470,44 @@ namespace HIOKI_PWlink
                 for (int fact_no = 0; fact_no < operation.m_FactNum; fact_no++)
                 {
                     CalcFactor factor = operation.GetFactor(fact_no);
-                    if (factor != null && factor.IsMeasFactor)
+                    if (factor == null || !factor.IsMeasFactor)
                     {
-                        found = true;
+                        continue;
+                    }
+                    CCommTarget target = GetTarget(factor.m_TargetNo);
+                    if (target != null)
+                    {
+                        factor.m_CommTarget = target;
+                        target.AddCalcFactorItems(factor.GetMeasItemElements());
                     }
                 }
             }
-            return found;
         }
 
         /// <summary>
-        /// Runs every enabled operation, in row order.
+        /// Runs every enabled operation, in row order, on the latest measured values, so that a
+        /// row using an earlier row's result gets the result of this cycle. A row whose operand
+        /// has no value has no result.
         /// </summary>
         public void ExecAllCalc()
         {
             for (int i = 0; i < m_CalcNum; i++)
             {
                 CalcOperationBase operation = m_Operations[i];
-                if (operation != null && operation.Enable)
+                if (operation == null)
                 {
-                    operation.ExecOperation();
+                    continue;
                 }
+                if (!operation.Enable)
+                {
+                    operation.ClearResult();
+                    continue;
+                }
+                for (int fact_no = 0; fact_no < operation.m_FactNum; fact_no++)
+                {
+                    UpdateCalculationFactor(operation.GetFactor(fact_no), true, false);
+                }
+                operation.ExecOperation();
             }
         }
 
@@ -398,6 +538,12 @@ namespace HIOKI_PWlink
     [Serializable]
     public class CalcOperationBase
     {
+        /// <summary>
+        /// Text shown for a result that is not a number (for example after a division by zero
+        /// or the logarithm of a negative value)
+        /// </summary>
+        internal const string INVALID_VALUE_STRING = "-----";
+
         /// <summary>
         /// ID, "CAL1" for the first row
         /// </summary>
@@ -471,6 +617,37 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
+        /// Makes a loaded row usable: fills what a stored row may lack and forgets its result.
+        /// </summary>
+        /// <param name="calc_no">row, from 0</param>
+        internal void Repair(int calc_no)
+        {
+            m_IdString = "CAL" + (calc_no + 1).ToString();
+            if (m_InfoString == null)
+            {
+                m_InfoString = string.Empty;
+            }
+            if (m_UnitStringManual == null)
+            {
+                m_UnitStringManual = string.Empty;
+            }
+            if (m_ResultValueBkup == null)
+            {
+                m_ResultValueBkup = new Exp3Value();
+            }
+            if (m_Result == null)
+            {
+                m_Result = new CalcFactor(null, new CDispSetting.MEAS_ITEM_LIST_ELEMENT(CalcFactor.CALC_RESULT_TARGET_NO, calc_no));
+            }
+            if (!Enum.IsDefined(typeof(Calculator.OpeType), m_OpeType))
+            {
+                m_OpeType = Calculator.OpeType.INVALID;
+            }
+            SetOpeType(m_OpeType);
+            ClearResult();
+        }
+
+        /// <summary>
         /// Whether the operation runs: switched on and with a kind of operation.
         /// </summary>
         public bool Enable
@@ -479,11 +656,12 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Unit shown with the result
+        /// Unit shown with the result: the SI prefix chosen for the result followed by the unit
+        /// text given by the user, for example "kW". Empty when neither is set.
         /// </summary>
         public string UnitString
         {
-            get { throw new NotImplementedException(); }
+            get { return Exp3Value.Exp2SubUnit(m_ResultValueBkup.m_ExpDisp) + m_UnitStringManual; }
         }
 
         /// <summary>
@@ -528,29 +706,107 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Runs the operation on the given operands and stores the result.
+        /// Runs the operation on the current values of the given operands and stores the result
+        /// with the row's prefix and decimals; also keeps it as the last result. Returns false,
+        /// and clears the result, when an operand the operation uses is missing or has no value.
+        /// A division by zero or a function outside its domain gives a result that is not a
+        /// number, shown as "-----".
         /// </summary>
         public bool ExecOperation(CalcFactor factor1, CalcFactor factor2)
         {
-            throw new NotImplementedException();
+            bool done = false;
+            double x = 0.0;
+            double y = 0.0;
+            bool ready = m_FactNum > 0;
+            if (m_FactNum >= 1)
+            {
+                ready &= (factor1 != null && factor1.m_Exp3Value != null);
+                if (ready)
+                {
+                    x = factor1.m_Exp3Value.m_Value;
+                }
+            }
+            if (m_FactNum >= 2)
+            {
+                ready &= (factor2 != null && factor2.m_Exp3Value != null);
+                if (ready)
+                {
+                    y = factor2.m_Exp3Value.m_Value;
+                }
+            }
+
+            if (ready)
+            {
+                double result;
+                switch (m_OpeType)
+                {
+                    case Calculator.OpeType.X:
+                        result = x;
+                        break;
+                    case Calculator.OpeType.ADD:
+                        result = x + y;
+                        break;
+                    case Calculator.OpeType.SUB:
+                        result = x - y;
+                        break;
+                    case Calculator.OpeType.MUL:
+                        result = x * y;
+                        break;
+                    case Calculator.OpeType.DIV:
+                        result = x / y;
+                        break;
+                    default:
+                        result = double.NaN;
+                        break;
+                }
+                m_ResultValueBkup.m_Value = result;
+                m_Result.m_Exp3Value = m_ResultValueBkup.Copy();
+                done = true;
+            }
+            else
+            {
+                ClearResult();
+            }
+            return done;
         }
 
         /// <summary>
-        /// Runs the operation on its own operands and stores the result.
+        /// Runs the operation on the current values of its own operands and stores the result.
         /// </summary>
         public bool ExecOperation()
         {
-            throw new NotImplementedException();
+            return ExecOperation(m_Factor1, m_Factor2);
         }
 
         /// <summary>
-        /// Result as text.
+        /// Result as text, scaled to the row's SI prefix with its number of decimals, for
+        /// example "1.235" or with the unit "1.235 kW". Empty while there is no result. A result
+        /// that is not a number is "-----" when omit is true (the displays) and empty when it is
+        /// false (the CSV file).
         /// </summary>
-        /// <param name="with_unit">true appends the unit</param>
-        /// <param name="omit">passed by the displays</param>
+        /// <param name="with_unit">true appends a space and UnitString</param>
+        /// <param name="omit">true shows a result that is not a number as "-----"</param>
         public string GetResultValueString(bool with_unit, bool omit)
         {
-            throw new NotImplementedException();
+            string text = string.Empty;
+            Exp3Value value = m_Result.m_Exp3Value;
+            if (value != null)
+            {
+                if (value.IsValid)
+                {
+                    text = value.GetScaledValueString();
+                    string unit = UnitString;
+                    if (with_unit && !string.IsNullOrEmpty(unit))
+                    {
+                        text += " " + unit;
+                    }
+                }
+                else if (omit)
+                {
+                    text = INVALID_VALUE_STRING;
+                }
+            }
+            return text;
         }
 
         /// <summary>
@@ -571,7 +827,8 @@ namespace HIOKI_PWlink
     public class CalcFactor
     {
         /// <summary>
-        /// Unary function applied to the operand
+        /// Unary function applied to the operand. Angles of the trigonometric functions are in
+        /// degrees, as the instruments give phase angles.
         /// </summary>
         public enum UnaryOpeType
         {
@@ -581,7 +838,7 @@ namespace HIOKI_PWlink
             abs,
             /// <summary>square root</summary>
             sqrt,
-            /// <summary>logarithm</summary>
+            /// <summary>common logarithm (as the log key of a calculator)</summary>
             log,
             /// <summary>common logarithm</summary>
             log10,
@@ -589,13 +846,13 @@ namespace HIOKI_PWlink
             ln,
             /// <summary>exponential function</summary>
             exp,
-            /// <summary>decibel</summary>
+            /// <summary>decibel: 20 × log10(x)</summary>
             dB,
-            /// <summary>sine</summary>
+            /// <summary>sine of an angle in degrees</summary>
             sin,
-            /// <summary>cosine</summary>
+            /// <summary>cosine of an angle in degrees</summary>
             cos,
-            /// <summary>tangent</summary>
+            /// <summary>tangent of an angle in degrees</summary>
             tan,
             /// <summary>hyperbolic sine</summary>
             sinh,
@@ -603,11 +860,11 @@ namespace HIOKI_PWlink
             cosh,
             /// <summary>hyperbolic tangent</summary>
             tanh,
-            /// <summary>arcsine</summary>
+            /// <summary>arcsine in degrees</summary>
             asin,
-            /// <summary>arccosine</summary>
+            /// <summary>arccosine in degrees</summary>
             acos,
-            /// <summary>arctangent</summary>
+            /// <summary>arctangent in degrees</summary>
             atan,
             /// <summary>square</summary>
             square,
@@ -753,11 +1010,208 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Text naming the operand's item.
+        /// Whether the operand is a harmonic item, whose value sums the orders of HarmOrd.
         /// </summary>
+        private bool IsHarmFactor
+        {
+            get { return IsMeasFactor && m_CommTarget != null && m_CommTarget.IsHarmonicGourp(m_GrpNo); }
+        }
+
+        /// <summary>
+        /// Item of a measured operand; null for other operands or when the target does not have
+        /// it.
+        /// </summary>
+        internal CMeasItem GetMeasItem()
+        {
+            CMeasItem item = null;
+            if (IsMeasFactor && m_CommTarget != null)
+            {
+                item = m_CommTarget.GetMeasItem(m_GrpNo, m_ItemNo);
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// Harmonic orders of HarmOrd that count: lower..upper filtered by sel.
+        /// </summary>
+        private int[] GetOrders()
+        {
+            int[] orders = new int[Math.Max(0, m_HarmOrd.ItemNum)];
+            int index = 0;
+            for (long order = m_HarmOrd.lower; order <= m_HarmOrd.upper && index < orders.Length; order++)
+            {
+                if (m_HarmOrd.sel == HARM_ORD_RANGE.ORD_SEL.EVEN && (order % 2) != 0)
+                {
+                    continue;
+                }
+                if (m_HarmOrd.sel == HARM_ORD_RANGE.ORD_SEL.ODD && (order % 2) == 0)
+                {
+                    continue;
+                }
+                orders[index++] = (int)order;
+            }
+            return orders;
+        }
+
+        /// <summary>
+        /// The measured items a measured operand needs from its target: its channel and data
+        /// type, once per chosen order for a harmonic item (ord 0 otherwise). Empty for other
+        /// operands.
+        /// </summary>
+        internal CDispSetting.MEAS_ITEM_LIST_ELEMENT[] GetMeasItemElements()
+        {
+            CDispSetting.MEAS_ITEM_LIST_ELEMENT[] elements = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[0];
+            if (IsMeasFactor)
+            {
+                int[] orders = IsHarmFactor ? GetOrders() : new int[] { 0 };
+                elements = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[orders.Length];
+                for (int i = 0; i < orders.Length; i++)
+                {
+                    elements[i] = new CDispSetting.MEAS_ITEM_LIST_ELEMENT(m_TargetNo, m_GrpNo, m_ItemNo, m_Ch, m_Type, orders[i]);
+                }
+            }
+            return elements;
+        }
+
+        /// <summary>
+        /// Latest measured value of a measured operand, before multiplier and function: the
+        /// item's value on its channel and data type, or for a harmonic item the sum over the
+        /// chosen orders. False when the item or a value is missing.
+        /// </summary>
+        /// <param name="force">true reads the item from the instrument first</param>
+        /// <param name="raw">the value</param>
+        internal bool ReadMeasValue(bool force, out double raw)
+        {
+            raw = 0.0;
+            bool found = false;
+            CMeasItem item = GetMeasItem();
+            if (item != null)
+            {
+                CDispSetting.MEAS_ITEM_LIST_ELEMENT[] elements = GetMeasItemElements();
+                if (force)
+                {
+                    m_CommTarget.ReadCalcFactorItems(elements);
+                }
+                lock (m_CommTarget.GetMeasDataSyncObject())
+                {
+                    found = elements.Length > 0;
+                    foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in elements)
+                    {
+                        double value = item.GetMeasValue(element.ch, element.type, element.ord);
+                        if (double.IsNaN(value))
+                        {
+                            found = false;
+                            break;
+                        }
+                        raw += value;
+                    }
+                }
+            }
+            if (!found)
+            {
+                raw = 0.0;
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// A unary function of a value. A value outside the function's domain (the square root
+        /// or logarithm of a negative value, the reciprocal of zero) gives NaN or an infinity,
+        /// never an exception.
+        /// </summary>
+        internal static double ExecUnaryOperation(UnaryOpeType ope_type, double x)
+        {
+            const double deg2rad = Math.PI / 180.0;
+            double value;
+            switch (ope_type)
+            {
+                case UnaryOpeType.abs:
+                    value = Math.Abs(x);
+                    break;
+                case UnaryOpeType.sqrt:
+                    value = Math.Sqrt(x);
+                    break;
+                case UnaryOpeType.log:
+                case UnaryOpeType.log10:
+                    value = Math.Log10(x);
+                    break;
+                case UnaryOpeType.ln:
+                    value = Math.Log(x);
+                    break;
+                case UnaryOpeType.exp:
+                    value = Math.Exp(x);
+                    break;
+                case UnaryOpeType.dB:
+                    value = 20.0 * Math.Log10(x);
+                    break;
+                case UnaryOpeType.sin:
+                    value = Math.Sin(x * deg2rad);
+                    break;
+                case UnaryOpeType.cos:
+                    value = Math.Cos(x * deg2rad);
+                    break;
+                case UnaryOpeType.tan:
+                    value = Math.Tan(x * deg2rad);
+                    break;
+                case UnaryOpeType.sinh:
+                    value = Math.Sinh(x);
+                    break;
+                case UnaryOpeType.cosh:
+                    value = Math.Cosh(x);
+                    break;
+                case UnaryOpeType.tanh:
+                    value = Math.Tanh(x);
+                    break;
+                case UnaryOpeType.asin:
+                    value = Math.Asin(x) / deg2rad;
+                    break;
+                case UnaryOpeType.acos:
+                    value = Math.Acos(x) / deg2rad;
+                    break;
+                case UnaryOpeType.atan:
+                    value = Math.Atan(x) / deg2rad;
+                    break;
+                case UnaryOpeType.square:
+                    value = x * x;
+                    break;
+                case UnaryOpeType.reciprocal:
+                    value = 1.0 / x;
+                    break;
+                default:
+                    value = x;
+                    break;
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Text naming the operand's item: for a measured item the target's label of it (item,
+        /// channel and data type as the values windows show it, for example "P CH1"), for a
+        /// result "CAL" and its number, for a constant "CONST"; empty for an item the target
+        /// does not have.
+        /// </summary>
+        /// <param name="is_with_phase_a">passed by the menus; the label is the same either way</param>
+        /// <param name="is_with_thd_f">passed by the menus; the label is the same either way</param>
         public string GetDispString(bool is_with_phase_a, bool is_with_thd_f)
         {
-            throw new NotImplementedException();
+            string text = string.Empty;
+            if (IsCalcResultFactor)
+            {
+                text = "CAL" + (m_GrpNo + 1).ToString();
+            }
+            else if (IsConstFactor)
+            {
+                text = "CONST";
+            }
+            else if (IsMeasFactor)
+            {
+                if (GetMeasItem() != null)
+                {
+                    CDispSetting.MEAS_ITEM_LIST_ELEMENT element = new CDispSetting.MEAS_ITEM_LIST_ELEMENT(m_TargetNo, m_GrpNo, m_ItemNo, m_Ch, m_Type);
+                    text = m_CommTarget.GetMeasItemLabel(element, false, " ", true);
+                }
+            }
+            return text;
         }
 
         /// <summary>
@@ -814,11 +1268,65 @@ namespace HIOKI_PWlink
         public int m_Keta = 3;
 
         /// <summary>
-        /// Value as text with its prefix.
+        /// The value in its base unit
+        /// </summary>
+        internal double m_Value = 0.0;
+
+        /// <summary>
+        /// A value shown with the SI prefix that puts it between 1 and 1000 (m to G; a smaller
+        /// value uses m and a larger G, zero and a value that is not a number no prefix) and
+        /// three decimals, as the operands' values are shown.
+        /// </summary>
+        internal static Exp3Value FromValue(double value)
+        {
+            Exp3Value exp3_value = new Exp3Value();
+            exp3_value.m_Value = value;
+            double abs = Math.Abs(value);
+            if (abs > 0.0 && !double.IsNaN(abs) && !double.IsInfinity(abs))
+            {
+                int exp = (int)Math.Floor(Math.Log10(abs) / 3.0) * 3;
+                exp3_value.m_ExpDisp = Math.Min(9, Math.Max(-3, exp));
+            }
+            return exp3_value;
+        }
+
+        /// <summary>
+        /// Whether the value is a number (not NaN or an infinity).
+        /// </summary>
+        internal bool IsValid
+        {
+            get { return !double.IsNaN(m_Value) && !double.IsInfinity(m_Value); }
+        }
+
+        /// <summary>
+        /// The value divided by 10^m_ExpDisp with m_Keta decimals, in the current culture, for
+        /// example 1234.5 with m_ExpDisp 3 and m_Keta 3 gives "1.235"; "-----" for a value that
+        /// is not a number.
+        /// </summary>
+        internal string GetScaledValueString()
+        {
+            string text = CalcOperationBase.INVALID_VALUE_STRING;
+            if (IsValid)
+            {
+                int keta = Math.Min(5, Math.Max(0, m_Keta));
+                double scaled = m_Value / Math.Pow(10.0, m_ExpDisp);
+                text = scaled.ToString("F" + keta.ToString(CultureInfo.InvariantCulture), CultureInfo.CurrentCulture);
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Value as text with its prefix: 1234.5 with m_ExpDisp 3 and m_Keta 3 gives "1.235k";
+        /// "-----" for a value that is not a number.
         /// </summary>
         public string GetValueStringEng()
         {
-            throw new NotImplementedException();
+            string text = GetScaledValueString();
+            if (IsValid)
+            {
+                text += Exp2SubUnit(m_ExpDisp);
+            }
+            return text;
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System;
 namespace HIOKI_PWlink
 {
     /// <summary>
-    /// Target of model PW3335.
+    /// Target of model PW3335: a single-phase power meter: one input channel; LAN port 3300.
     /// </summary>
     [Serializable]
     public partial class CPw3335 : CCommTarget
@@ -14,11 +14,24 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public CPw3335(CCommTarget original) : base(original)
         {
+            m_InputChNum = 1;
+            m_ChNum = 1;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC;
+            }
         }
     }
 
     /// <summary>
-    /// Target of model PW3336.
+    /// Target of model PW3336: a power meter with two input channels and their sum; LAN port 3300.
     /// </summary>
     [Serializable]
     public partial class CPw3336 : CCommTarget
@@ -29,11 +42,25 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public CPw3336(CCommTarget original) : base(original)
         {
+            m_InputChNum = 2;
+            m_ChNum = 3;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC;
+            }
         }
     }
 
     /// <summary>
-    /// Target of model PW3336S001.
+    /// Target of model PW3336S001: the S001 variant of the PW3336 (its model name starts with "PW3336" and contains
+    /// "PW3336S001"): two input channels and their sum; LAN port 3300.
     /// </summary>
     [Serializable]
     public partial class CPw3336S001 : CCommTarget
@@ -44,11 +71,24 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public CPw3336S001(CCommTarget original) : base(original)
         {
+            m_InputChNum = 2;
+            m_ChNum = 3;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC;
+            }
         }
     }
 
     /// <summary>
-    /// Target of model PW3337.
+    /// Target of model PW3337: a power meter with three input channels and their sum; LAN port 3300.
     /// </summary>
     [Serializable]
     public partial class CPw3337 : CCommTarget
@@ -59,11 +99,25 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public CPw3337(CCommTarget original) : base(original)
         {
+            m_InputChNum = 3;
+            m_ChNum = 4;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC;
+            }
         }
     }
 
     /// <summary>
-    /// Target of model PW6001.
+    /// Target of model PW6001: a power analyzer with six input channels and the sums of their pairs and
+    /// triples; LAN port 23. Options: motor analysis (OPT243) and motor signal input (MOTOR).
     /// </summary>
     [Serializable]
     public partial class CPw6001 : CCommTarget
@@ -89,22 +143,14 @@ namespace HIOKI_PWlink
 
         /// <summary>
         /// Number of measurement units connected; channels from this number on are not shown.
+        /// Every input channel is one unit, and the simulated instruments have all of them.
         /// </summary>
         public int UnitNum
         {
             get
             {
-                throw new NotImplementedException();
+                return m_InputChNum;
             }
-        }
-
-        /// <summary>
-        /// Takes over the save flags of another CSV save item table.
-        /// </summary>
-        /// <param name="items">The table to copy, indexed by group and item.</param>
-        public void SetMeasItems_Pw6001(CMeasItem[][] items)
-        {
-            throw new NotImplementedException();
         }
 
         /// <summary>
@@ -139,15 +185,6 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Label of a group of the CSV save item table.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public string GetGroupLabal_Pw6001(int grp)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
         /// An item of the CSV save item table, or null past the end of the group.
         /// </summary>
         /// <param name="grp">Group number.</param>
@@ -163,34 +200,40 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Number of columns the instrument's CSV file gets from the CSV save item table.
-        /// </summary>
-        public int GetMeasDataCsvItemNum_Pw6001()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Number of columns the instrument's CSV file gets from one group of the CSV save item
-        /// table.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public int GetMeasDataCsvItemNum_Pw6001(int grp)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
         /// Makes a PW6001 target from a target whose identification named this model.
         /// </summary>
         /// <param name="original">The target to take the communication settings from.</param>
         public CPw6001(CCommTarget original) : base(original)
         {
+            m_InputChNum = 6;
+            m_ChNum = 12;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC;
+            }
+        }
+
+        /// <summary>
+        /// Options named in the identification's option string (see <see cref="ModelOptions"/>).
+        /// </summary>
+        public override OPT_INFO OptInfo
+        {
+            get
+            {
+                return ModelOptions.Parse(m_IdnData.OptionString);
+            }
         }
     }
 
     /// <summary>
-    /// Target of model 3332.
+    /// Target of model 3332: a single-phase power meter without harmonics: one input channel; LAN port 3300.
     /// </summary>
     [Serializable]
     public partial class C3332 : CCommTarget
@@ -201,11 +244,13 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public C3332(CCommTarget original) : base(original)
         {
+            m_InputChNum = 1;
+            m_ChNum = 1;
         }
     }
 
     /// <summary>
-    /// Target of model 3333.
+    /// Target of model 3333: a single-phase power meter without harmonics: one input channel; LAN port 3300.
     /// </summary>
     [Serializable]
     public partial class C3333 : CCommTarget
@@ -216,11 +261,13 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public C3333(CCommTarget original) : base(original)
         {
+            m_InputChNum = 1;
+            m_ChNum = 1;
         }
     }
 
     /// <summary>
-    /// Target of model PQ3100.
+    /// Target of model PQ3100: a power quality analyzer with four input channels and a sum; LAN port 3100.
     /// </summary>
     [Serializable]
     public partial class CPq3100 : CCommTarget
@@ -231,11 +278,25 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public CPq3100(CCommTarget original) : base(original)
         {
+            m_InputChNum = 4;
+            m_ChNum = 5;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC;
+            }
         }
     }
 
     /// <summary>
-    /// Target of model PW3390.
+    /// Target of model PW3390: a power analyzer with four input channels and a sum and a sync terminal (master
+    /// or slave); LAN port 3390. Options: motor analysis (OPT243) and motor signal input (MOTOR).
     /// </summary>
     [Serializable]
     public partial class CPw3390 : CCommTarget
@@ -246,11 +307,36 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public CPw3390(CCommTarget original) : base(original)
         {
+            m_InputChNum = 4;
+            m_ChNum = 5;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement and a sync terminal.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC | FUNCTION.VPEAK;
+            }
+        }
+
+        /// <summary>
+        /// Options named in the identification's option string (see <see cref="ModelOptions"/>).
+        /// </summary>
+        public override OPT_INFO OptInfo
+        {
+            get
+            {
+                return ModelOptions.Parse(m_IdnData.OptionString);
+            }
         }
     }
 
     /// <summary>
-    /// Target of model 3390.
+    /// Target of model 3390: a power analyzer with four input channels and a sum and a sync terminal (master
+    /// or sample slave); LAN port 3390.
     /// </summary>
     [Serializable]
     public partial class C3390 : CCommTarget
@@ -261,6 +347,49 @@ namespace HIOKI_PWlink
         /// <param name="original">The target to take the communication settings from.</param>
         public C3390(CCommTarget original) : base(original)
         {
+            m_InputChNum = 4;
+            m_ChNum = 5;
+        }
+
+        /// <summary>
+        /// Functions of the model: harmonic measurement and a sync terminal.
+        /// </summary>
+        public override FUNCTION Func
+        {
+            get
+            {
+                return FUNCTION.MEASFUNC | FUNCTION.VPEAK;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Options an instrument reports in its option string (*OPT?: names joined by ',').
+    /// "OPT243" is the motor analysis option, whose motor waveforms the measured value window
+    /// draws; "MOTOR" is the motor signal input, which adds the motor entries to the chart menu.
+    /// </summary>
+    internal static class ModelOptions
+    {
+        /// <summary>
+        /// The option flags named in an option string; unknown names are ignored.
+        /// </summary>
+        /// <param name="option_string">Option names joined by ','; empty or null for none.</param>
+        public static CCommTarget.OPT_INFO Parse(string option_string)
+        {
+            CCommTarget.OPT_INFO info = 0;
+            foreach (string name in (option_string ?? string.Empty).Split(','))
+            {
+                switch (name.Trim().ToUpperInvariant())
+                {
+                    case "OPT243":
+                        info |= CCommTarget.OPT_INFO.OPT243;
+                        break;
+                    case "MOTOR":
+                        info |= CCommTarget.OPT_INFO.OPT_MOTOR_SIG;
+                        break;
+                }
+            }
+            return info;
         }
     }
 }

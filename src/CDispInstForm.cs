@@ -1195,15 +1195,16 @@ namespace PW_Communicator
         /// <summary>
         /// Pixel font size that fits char_num characters across width_px and line_num lines into
         /// height_px. The width term is max(8, width / char_num) * 2 and the height term is max(16,
-        /// height / line_num), so the result is never below 16. Example: 120 px wide with 8
-        /// characters and 60 px high with 3 lines gives min(30, 20) = 20.
+        /// height / line_num) * 0.75, so a line fits its row (a text taller than its cell is not
+        /// drawn at all under Mono) and the result is never below 12. Example: 120 px wide with 8
+        /// characters and 60 px high with 3 lines gives min(30, 15) = 15.
         /// </summary>
         private int CalcFontSize(int height_px, int width_px, int char_num, int line_num = 1)
         {
             int les_font_size = MIN_FONT_SIZE;
             int margin_w = 0;
             int margin_h = 0;
-            float correct_rate = 1.0f;
+            float correct_rate = 0.75f;
             try
             {
                 int font_size_x = Math.Max(MIN_FONT_SIZE, (width_px - margin_w) / char_num) * 2;
@@ -2299,8 +2300,9 @@ namespace PW_Communicator
                 m_CommTarget.m_InstWave.WavePointNumForDisp = point_num;
             }
             // POINT_NUM rebuilds points from the data already held, without a new fetch.
-            // Appearance is not reapplied.
-            UpdateChart(UPDATE_CHART_ITEM.CHART_ALL | UPDATE_CHART_ITEM.POINT_NUM);
+            // Appearance is reapplied too: the PW6001 rebuilds its series, which then plot by
+            // index with default colours and every channel shown until appearance is set.
+            UpdateChart(UPDATE_CHART_ITEM.CHART_ALL | UPDATE_CHART_ITEM.POINT_NUM | UPDATE_CHART_ITEM.APPEARANCE);
         }
 
         private void splitContainer1_Panel2_Paint(object sender, PaintEventArgs e)

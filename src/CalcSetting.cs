@@ -468,10 +468,18 @@ namespace PW_Communicator
                     ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnId"]).Value = calcOperation.m_IdString;
                     ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnLabel"]).Value = calcOperation.m_InfoString;
                     DataGridViewCheckBoxCell dataGridViewCheckBoxCell = (DataGridViewCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnEnableCheck"];
-                    dataGridViewCheckBoxCell.Value = calcOperation.m_ExecEnable;
+                    // Written only when it differs: Mono raises CellValueChanged for an equal value
+                    // too, and its handler calls back here.
+                    if (!Equals(dataGridViewCheckBoxCell.Value, calcOperation.m_ExecEnable))
+                    {
+                        dataGridViewCheckBoxCell.Value = calcOperation.m_ExecEnable;
+                    }
                     dataGridViewCheckBoxCell.ReadOnly = false;
                     DataGridViewDisableCheckBoxCell dataGridViewDisableCheckBoxCell = (DataGridViewDisableCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnSaveEnable"];
-                    dataGridViewDisableCheckBoxCell.Value = calcOperation.m_FileSaveEnable;
+                    if (!Equals(dataGridViewDisableCheckBoxCell.Value, calcOperation.m_FileSaveEnable))
+                    {
+                        dataGridViewDisableCheckBoxCell.Value = calcOperation.m_FileSaveEnable;
+                    }
                     dataGridViewDisableCheckBoxCell.ReadOnly = !calcOperation.Enable;
                     dataGridViewDisableCheckBoxCell.Enabled = calcOperation.Enable;
                     DataGridViewDisableComboBoxCell dataGridViewDisableComboBoxCell = (DataGridViewDisableComboBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnCalcSelect"];
@@ -881,8 +889,9 @@ namespace PW_Communicator
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnEnableCheck"].Index)
                     {
                         bool isEnable = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"]).Value;
-                        // Unchecking is refused when CheckRelation reports the row in use. The
-                        // space key sent to the current checkbox toggles it back.
+                        // Unchecking is refused when CheckRelation reports the row in use, and the
+                        // check is set back (a space key sent to the check box did not reach it
+                        // under Mono).
                         if (!isEnable && m_Calculator.CheckRelation(rowIndex))
                         {
                             flag2 = true;
@@ -896,7 +905,7 @@ namespace PW_Communicator
                         else
                         {
                             MessageBox.Show(Resources.IDS_RESULT_OTHER_USE);
-                            SendKeys.Send(" ");
+                            ((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"]).Value = true;
                         }
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnSaveEnable"].Index)
@@ -1132,7 +1141,9 @@ namespace PW_Communicator
             this.tableLayoutPanel_CalcSetting.SetColumnSpan(this.dgvCalcSetting, 2);
             this.dgvCalcSetting.Name = "dgvCalcSetting";
             this.dgvCalcSetting.RowHeadersVisible = false;
-            this.dgvCalcSetting.RowTemplate.Height = 21;
+            // 23 rather than 21: Mono draws no text of the result column's 12-point font in a
+            // lower row.
+            this.dgvCalcSetting.RowTemplate.Height = 23;
             this.dgvCalcSetting.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvCalcSetting.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvCalcSetting_CellContentClick);
             this.dgvCalcSetting.CellEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvCalcSetting_CellEnter);

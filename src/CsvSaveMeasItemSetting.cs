@@ -377,7 +377,7 @@ namespace PW_Communicator
             try
             {
                 
-                TableLayoutPanelCellPosition cellpos = tlp_VoltageList.GetCellPosition(chkbox);
+                TableLayoutPanelCellPosition cellpos = ((TableLayoutPanel)chkbox.Parent).GetCellPosition(chkbox);
                 int gno = GetSelectedGroupNo();
 
                 //列は0列目が項目名のため-1する

@@ -179,9 +179,10 @@ namespace PW_Communicator
             string strCommand = string.Empty;
             try
             {
-                // Clearing the tree also clears SelectedNode, so AddFolderNode rebuilds the media
-                // list from the top.
+                // Clearing the tree and its selection (Mono keeps SelectedNode when the nodes are
+                // cleared) makes AddFolderNode rebuild the media list from the top.
                 treeViewUSB.Nodes.Clear();
+                treeViewUSB.SelectedNode = null;
 
                 AddFolderNode(treeViewUSB);
 

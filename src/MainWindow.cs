@@ -317,6 +317,25 @@ namespace PW_Communicator
                 contextMenuStrip_Main.Opening += new CancelEventHandler(this.contextMenuStrip_Main_Opening);
                 BuildMainContextMenu();
 
+                // Mono's DataGridView neither raises CellContextMenuStripNeeded nor shows a column's
+                // ContextMenuStrip (the sync column's menu), so a right-click on a cell does both here.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    dgvTargetList.CellMouseClick += (s, e) =>
+                    {
+                        if ((e.Button == MouseButtons.Right) && (e.RowIndex >= 0) && (e.ColumnIndex >= 0))
+                        {
+                            DataGridViewCellContextMenuStripNeededEventArgs args = new DataGridViewCellContextMenuStripNeededEventArgs(e.ColumnIndex, e.RowIndex);
+                            args.ContextMenuStrip = dgvTargetList.Columns[e.ColumnIndex].ContextMenuStrip;
+                            dgvTargetList_CellContextMenuStripNeeded(dgvTargetList, args);
+                            if (args.ContextMenuStrip != null)
+                            {
+                                args.ContextMenuStrip.Show(Cursor.Position);
+                            }
+                        }
+                    };
+                }
+
                 for (int i = 0; i < m_MaxTargetNum; i++)
                 {
                     m_MeasValueCounter[i] = 0;

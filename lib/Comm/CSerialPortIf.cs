@@ -9,12 +9,12 @@ namespace HIOKI_PWlink
     /// RS-232C interface: a serial port, no handshake.
     /// </summary>
     /// <remarks>
-    /// Under Mono on Linux, <see cref="SerialPort"/> opens its port name as a file path: "COM3" is
-    /// the file COM3 in the current working folder ("/dev/ttyUSB0" is used as it is), and
-    /// <see cref="SerialPort.GetPortNames"/> lists only /dev/tty* devices, so type the number.
-    /// To reach an instrument simulator, join a pseudo terminal of that name to its TCP port, in
-    /// the folder the program is started from:
-    /// <code>socat PTY,link=COM3,raw,echo=0,ignoreeof TCP:127.0.0.1:5025</code>
+    /// Under Mono on Linux, <see cref="SerialPort"/> opens its port name as a file path, and
+    /// <see cref="SerialPort.GetPortNames"/> lists the devices /dev/ttyS*, /dev/ttyUSB* and
+    /// /dev/ttyACM*. The dialog puts "COM" before a listed name that lacks it ("COM/dev/ttyUSB0"),
+    /// so a "COM" before a path is dropped here. To reach an instrument simulator, join a pseudo
+    /// terminal under such a name to its TCP port:
+    /// <code>socat PTY,link=/dev/ttyUSB9,raw,echo=0,ignoreeof TCP:127.0.0.1:5025</code>
     /// (ignoreeof keeps socat and its terminal alive when the port is closed, so it can be opened
     /// again). Mono's Open() also sets DTR and RTS, which a pseudo terminal refuses; run the
     /// program with the stand-in stubs/ptyserial preloaded
@@ -35,7 +35,7 @@ namespace HIOKI_PWlink
         /// <summary>
         /// Creates the interface; the port is not opened yet.
         /// </summary>
-        /// <param name="port_name">Port name, e.g. "COM3".</param>
+        /// <param name="port_name">Port name, e.g. "COM3" or "/dev/ttyUSB0" (also "COM/dev/ttyUSB0").</param>
         /// <param name="baud_rate">Baud rate.</param>
         /// <param name="parity">Parity.</param>
         /// <param name="data_bits">Data bits.</param>
@@ -43,6 +43,10 @@ namespace HIOKI_PWlink
         public CSerialPortIf(string port_name, int baud_rate, Parity parity, int data_bits, StopBits stop_bits)
         {
             m_PortName = port_name ?? string.Empty;
+            if (m_PortName.StartsWith("COM/", StringComparison.Ordinal))
+            {
+                m_PortName = m_PortName.Substring(3);
+            }
             m_BaudRate = baud_rate;
             m_Parity = parity;
             m_DataBits = data_bits;

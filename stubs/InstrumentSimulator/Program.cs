@@ -14,7 +14,8 @@ namespace InstrumentSimulator
             + "                               [--media DIR] [--address 127.0.0.1] [--verbose]\n"
             + "  MODEL: PW3335, PW3336, PW3336S001, PW3337, PW6001, 3332, 3333, PQ3100, PW3390, 3390\n"
             + "         (any name starting with one of these; PW3336...S001 names the S001 variant)\n"
-            + "  PORT : TCP port (default: the model's LAN port: 3300, 23 for PW6001, 3390, 3100 for PQ3100)";
+            + "  PORT : TCP port (default: the model's LAN port: 3300, 23 for PW6001, 3390, 3100 for PQ3100)\n"
+            + "  --options: what *OPT? answers, e.g. OPT243,MOTOR (motor analysis, motor signal input)";
 
         /// <summary>
         /// Starts one simulator and serves until Ctrl+C.

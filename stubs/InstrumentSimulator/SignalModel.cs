@@ -56,6 +56,41 @@ namespace InstrumentSimulator
             return s;
         }
 
+        /// <summary>Relative swing of the voltage over time (see <see cref="At"/>).</summary>
+        public double VoltageSwing = 0.005;
+
+        /// <summary>Relative swing of the current over time (see <see cref="At"/>).</summary>
+        public double CurrentSwing = 0.05;
+
+        /// <summary>Swing of the frequency over time in Hz (see <see cref="At"/>).</summary>
+        public double FrequencySwing = 0.05;
+
+        /// <summary>Swing of the phase shift over time in degrees (see <see cref="At"/>).</summary>
+        public double PhaseSwingDeg = 2.0;
+
+        /// <summary>Period of the swings in seconds.</summary>
+        public double SwingPeriod = 10.0;
+
+        /// <summary>
+        /// The signals as they are <paramref name="t"/> seconds after the simulator started: a
+        /// copy whose fundamental voltage, current, frequency and phase shift swing slowly around
+        /// their values (sinusoidally by VoltageSwing, CurrentSwing, FrequencySwing and
+        /// PhaseSwingDeg over SwingPeriod; the current a quarter period later), so the measured
+        /// values move with time.
+        /// </summary>
+        public SignalModel At(double t)
+        {
+            SignalModel s = (SignalModel)MemberwiseClone();
+            s.VoltageHarmonics = (double[])VoltageHarmonics.Clone();
+            s.CurrentHarmonics = (double[])CurrentHarmonics.Clone();
+            double angle = 2.0 * Math.PI * t / SwingPeriod;
+            s.VoltageRms = VoltageRms * (1.0 + VoltageSwing * Math.Sin(angle));
+            s.CurrentRms = CurrentRms * (1.0 + CurrentSwing * Math.Cos(angle));
+            s.Frequency = Frequency + FrequencySwing * Math.Sin(angle);
+            s.PhaseShiftDeg = PhaseShiftDeg + PhaseSwingDeg * Math.Sin(angle);
+            return s;
+        }
+
         /// <summary>RMS voltage of harmonic <paramref name="order"/> (0 = DC).</summary>
         public double HarmonicVoltage(int order)
         {

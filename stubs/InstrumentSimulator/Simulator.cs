@@ -20,6 +20,61 @@
 //   *CLS                  clears the event status register
 //   *RST                  returns the state to its defaults (every [Reset] method runs)
 //   *ESR?                 event status register as a decimal integer, cleared by the read
+//   :SYNChronize:CONTrol R  role at the sync terminal, R = OFF|MASTER|SLAVE|SAMPLE (sample slave);
+//                         PW3390: OFF, MASTER, SLAVE; 3390: OFF, MASTER, SAMPLE; others: OFF only
+//   :SYNChronize:CONTrol? the role
+//   :SYNChronize:HOLD ON|OFF  a master holds (ON) and releases (OFF) one synchronized cycle
+//   :SYNChronize:HOLD?    "ON" or "OFF" (Simulator.Sync.cs; the sync cable is not simulated)
+//   Storage media (Simulator.Media.cs; PW6001, PW3390, 3390 have "USB" and "CF"): --media DIR holds one
+//   subfolder per medium (DIR/USB, DIR/CF); a medium without its subfolder is not inserted. A PATH names
+//   the medium first, then folders, joined by '/' or '\' ("USB/DATA/SUB"); without a medium name it is on
+//   USB ("" = the top of USB, "DATA" = USB/DATA); it never leads outside the medium's folder. A path that
+//   is not there is an execution error (no answer).
+//   :FILE:MEDIa? M        "1" when medium M is inserted, else "0"
+//   :FILE:FOLDer? PATH    names of the folders in PATH joined by ',', or "NO_FOLDER"
+//   :FILE:FILE? PATH      "name,size,name,size,..." of the files in PATH (size in bytes), or "NO_FILE"
+//   :FILE:SIZE? PATH/NAME size of the file in bytes
+//   :FILE:PICK? NAME,OFFSET,LENGTH,PATH  raw bytes of PATH/NAME from OFFSET (LENGTH, fewer at its end),
+//                         then "\r\n"
+//   :FILE:DELete? PATH[/NAME]  deletes the file or the empty folder: "1"; else "0" and execution error
+//   Measured values (Simulator.Measure.cs), computed from the signal model at the moment of the query
+//   (they move with time; held while :HOLD is ON). A NAME is a base, for peaks a sign, then the input
+//   channels it covers: "U1" CH1, "P123" sum of CH1..CH3. Bases: U (rms), UFND (fundamental), UPK+ UPK-
+//   (peaks), UTHD (%), UUNB (% unbalance, three channels), the same with I; P, S, Q, PF, DEG (phase
+//   angle, + lagging), FREQ. Sums give the mean of U/UFND/I/IFND, the sum of P/S/Q, and PF/DEG from them;
+//   peaks, THD and FREQ exist for one channel only. An unknown NAME is an execution error (no answer).
+//   :MEASure? NAME,NAME,...  the values in the same order joined by ',', each as "+1.23456E+02"
+//   :MEASure:CHANnel?     valid input channels as a decimal bit mask (bit 0 = CH1)
+//   Waveforms (Simulator.Wave.cs; PW6001: 10000 points at 100000/s, PW3390: 5000 at 50000/s), a record of
+//   the signal model frozen at the capture (kept while :HOLD is ON). CH names: U1.., I1.. and, with option
+//   OPT243, the motor inputs CHA, CHB (analog, V) and CHC, CHD (pulses). Values are integer counts, 10000
+//   counts = the channel's range (the smallest 1-2-5 step holding the record; 1 for pulses).
+//   :WAVEform:CAPTure     freezes a new record
+//   :WAVEform:POINts?     points of a record          :WAVEform:SAMPling?  points per second
+//   :WAVEform:STORage SAMPle|PEAK  one sample per point, or the maximum and minimum within each point
+//   :WAVEform:STORage?    "SAMPLE" or "PEAK"
+//   :WAVEform:RANGe? CH   value of 10000 counts of CH
+//   :WAVEform:DATA? CH    counts of CH joined by ','; PEAK: the maxima of all points, then their minima
+//   :WAVEform:SAVE        captures a record and starts saving it to USB as WAVEnnnn.CSV (time, every channel)
+//   :WAVEform:SAVE?       "NONE", "BUSY,percent" while writing, "DONE,WAVEnnnn.CSV" or "ERROR,NO MEDIA"
+//   Settings (Simulator.Settings.cs; the settings and values of each model: SettingSpecs there). A
+//   per-channel setting takes "CH,VALUE" and is asked with "? CH" (CH from 1). A change is refused
+//   (execution error) for a value the model does not allow, while integration is not RESET, and while
+//   :HOLD is ON.
+//   :WIRing W / :WIRing?               wiring, e.g. 1P2W, 3P4W
+//   :VOLTage:RANGe CH,R / ? CH         voltage range: AUTO or the range in V
+//   :CURRent:RANGe CH,R / ? CH         current range: AUTO or the range in A
+//   :SYNChronize:SOURce CH,S / ? CH    sync source: U1.., I1.., EXT, DC
+//   :AVERage N / :AVERage?             averaging: OFF, 2, 5, 10, 20, 50, 100
+//   :RATE MS / :RATE?                  data update rate in ms (PQ3100: recording interval)
+//   :FREQuency F / :FREQuency?         nominal frequency in Hz (PQ3100)
+//   :CSV:ITEM "LIST" / :CSV:ITEM?      items the PW6001 saves in its CSV files, answered in double
+//                                      quotes; LIST is "label:ch:type" items joined by ','
+//   :INTEGrate:STARt                   starts integrating (state START)
+//   :INTEGrate:STOP                    stops a started integration (state STOP, values kept)
+//   :INTEGrate:RESet                   back to RESET; an execution error while started
+//   :INTEGrate:STATe?                  "RESET", "START" or "STOP"
+//   :HOLD ON|OFF / :HOLD?              holds the measured values (and the waveform record); "ON"/"OFF"
 //
 // Start: mono InstrumentSimulator.exe MODEL [PORT] [--serial S] [--options A,B] [--fw V] [--media DIR]
 // [--address 127.0.0.x] [--verbose] (see Program.cs), or in-process: new Simulator(...).Start().

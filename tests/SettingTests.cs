@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using HIOKI_PWlink;
+using Xunit;
+
+namespace PW_Communicator.Tests
+{
+    /// <summary>
+    /// The instrument setting job: the dialog the "instrument setting" column opens shows the
+    /// instrument's settings, sends changes, reads them back, keeps them in files, and opens the
+    /// instrument-side CSV item selection.
+    /// </summary>
+    public class SettingTests
+    {
+        private static readonly ResourceManager s_Resources = new ResourceManager("PW_Communicator.Properties.Resources", typeof(MainWindow).Assembly);
+
+        /// <summary>Lets the form run for a while (also past its 100 ms click guard).</summary>
+        private static void Pump(int ms)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in AllControls(c))
+                {
+                    yield return d;
+                }
+            }
+        }
+
+        /// <summary>The drop-down lists of a page of the dialog, in row order.</summary>
+        private static ComboBox[] Combos(InstrumentsSetting dialog, int page)
+        {
+            TabControl tabs = Find<TabControl>(dialog, "tabconInstrumentSetting");
+            return AllControls(tabs.TabPages[page]).OfType<ComboBox>().ToArray();
+        }
+
+        private static void Click(Form form, string button)
+        {
+            Pump(150);
+            Find<Button>(form, button).PerformClick();
+            Pump(150);
+        }
+
+        /// <summary>
+        /// Runs an action on the first modal window of a type once it is open (from a timer, as
+        /// the window's own loop runs); the action closes it.
+        /// </summary>
+        private static void WhenOpen<T>(Action<T> action) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Stop();
+                    Pump(200);
+                    action(form);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Closes the message boxes shown while an action runs and returns "title|text" of each.
+        /// </summary>
+        private static List<string> MessagesOf(Action action)
+        {
+            List<string> messages = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    object text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                    messages.Add(f.Text + "|" + text);
+                    f.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return messages;
+        }
+
+        /// <summary>Opens the dialog as MainWindow does and runs a test on it.</summary>
+        private static void WithDialog(CCommTarget target, Action<InstrumentsSetting> test)
+        {
+            using (InstrumentsSetting dialog = new InstrumentsSetting(target))
+            {
+                dialog.Width = target.WidthInstrumentSettingDlg;
+                dialog.Show();
+                Pump(300);
+                try
+                {
+                    test(dialog);
+                }
+                finally
+                {
+                    dialog.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void DialogShowsSendsAndReceivesSettingsAndKeepsTheCsvItemChoice()
+        {
+            using (SimulatedInstrument pw3337 = new SimulatedInstrument("PW3337"))
+            using (SimulatedInstrument pw6001 = new SimulatedInstrument("PW6001"))
+            {
+                pw3337.Simulator.Execute(":WIRing 3P4W;:AVERage 10");
+                WithDialog(pw3337.Target, dialog =>
+                {
+                    TabControl tabs = Find<TabControl>(dialog, "tabconInstrumentSetting");
+                    Assert.Equal(new[] { "Input", "Measurement" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
+                    ComboBox[] input = Combos(dialog, 0);
+                    Assert.Equal(new[] { "3P4W", "AUTO", "AUTO", "AUTO", "AUTO", "AUTO", "AUTO", "U1", "U1", "U1" }, input.Select(c => c.Text).ToArray());
+                    Assert.Equal("10 times", Combos(dialog, 1)[0].Text);
+
+                    input[2].SelectedItem = "300 V";
+                    Click(dialog, "btnSendSetting");
+                    Assert.Equal("300", pw3337.Simulator.Setting(":VOLTage:RANGe", 2));
+
+                    pw3337.Simulator.Execute(":VOLTage:RANGe 2,600");
+                    Click(dialog, "btnRecieveSetting");
+                    Assert.Equal("600 V", input[2].Text);
+                });
+
+                WithDialog(pw6001.Target, dialog =>
+                {
+                    Assert.Equal(19, Combos(dialog, 0).Length);
+                    TabControl tabs = Find<TabControl>(dialog, "tabconInstrumentSetting");
+                    tabs.SelectedIndex = 2;
+                    Button select = AllControls(tabs.TabPages[2]).OfType<Button>().First();
+
+                    // The instrument-side CSV item dialog opens from the page; a tick kept with OK
+                    // is there when it opens again, and Send gives it to the instrument.
+                    WhenOpen<CsvSaveMeasItemSetting>(csv =>
+                    {
+                        AllControls(csv).OfType<CheckedListBox>().First().SetItemChecked(0, true);
+                        Assert.Equal("1", Find<Label>(csv, "lblSelectedItemNum").Text);
+                        csv.DialogResult = DialogResult.OK;
+                    });
+                    select.PerformClick();
+                    bool checked_again = false;
+                    WhenOpen<CsvSaveMeasItemSetting>(csv =>
+                    {
+                        checked_again = AllControls(csv).OfType<CheckedListBox>().First().GetItemChecked(0);
+                        csv.DialogResult = DialogResult.Cancel;
+                    });
+                    select.PerformClick();
+                    Assert.True(checked_again);
+
+                    Click(dialog, "btnSendSetting");
+                    string list = pw6001.Simulator.Setting(":CSV:ITEM");
+                    Assert.Single(list.Split(','));
+                    Assert.Equal(1, ((CPw6001)pw6001.Target).GetMeasDataCsvItemNum_Pw6001());
+                });
+            }
+        }
+
+        [Fact]
+        public void SendIsRefusedWhileTheInstrumentIntegratesOrHolds()
+        {
+            using (SimulatedInstrument pw3337 = new SimulatedInstrument("PW3337"))
+            {
+                WithDialog(pw3337.Target, dialog =>
+                {
+                    Combos(dialog, 1)[0].SelectedItem = "5 times";
+
+                    pw3337.Simulator.Execute(":INTEGrate:STARt");
+                    List<string> messages = MessagesOf(() => Click(dialog, "btnSendSetting"));
+                    Assert.Equal(new[] { s_Resources.GetString("IDS_CANNOT_SEND") + "|" + s_Resources.GetString("IDS_INTEGRATING") }, messages);
+                    Assert.Equal("OFF", pw3337.Simulator.Setting(":AVERage"));
+
+                    pw3337.Simulator.Execute(":INTEGrate:STOP;:INTEGrate:RESet;:HOLD ON");
+                    messages = MessagesOf(() => Click(dialog, "btnSendSetting"));
+                    Assert.Equal(new[] { s_Resources.GetString("IDS_CANNOT_SEND") + "|" + s_Resources.GetString("IDS_HOLDING") }, messages);
+                    Assert.Equal("OFF", pw3337.Simulator.Setting(":AVERage"));
+
+                    pw3337.Simulator.Execute(":HOLD OFF");
+                    Assert.Empty(MessagesOf(() => Click(dialog, "btnSendSetting")));
+                    Assert.Equal("5", pw3337.Simulator.Setting(":AVERage"));
+                });
+            }
+        }
+
+        [Fact]
+        public void SavedFileRestoresTheSettingsAndAFileOfAnotherModelIsRefused()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "SettingTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            using (SimulatedInstrument pw6001 = new SimulatedInstrument("PW6001"))
+            using (SimulatedInstrument pw3337 = new SimulatedInstrument("PW3337"))
+            {
+                try
+                {
+                    string other_file = Path.Combine(folder, "PW3337Setting.txt");
+                    pw3337.Target.BuildSettingItems(false);
+                    Assert.True(pw3337.Target.SaveSettingFile(other_file));
+
+                    pw6001.Simulator.Execute(":WIRing 3P4W;:CURRent:RANGe 4,80;:RATE 200");
+                    WithDialog(pw6001.Target, dialog =>
+                    {
+                        string file = Path.Combine(folder, "PW6001Setting.txt");
+                        Assert.True(pw6001.Target.SaveSettingFile(file));
+
+                        pw6001.Simulator.Execute("*RST");
+                        Click(dialog, "btnRecieveSetting");
+                        Assert.Equal("1P2W", Combos(dialog, 0)[0].Text);
+
+                        // What the Load button does once a file is chosen.
+                        MethodInfo load = typeof(InstrumentsSetting).GetMethod("LoadSetting", BindingFlags.Instance | BindingFlags.NonPublic);
+                        MethodInfo restore = typeof(InstrumentsSetting).GetMethod("SettingControlRestore", BindingFlags.Instance | BindingFlags.NonPublic);
+                        Assert.False((bool)load.Invoke(dialog, new object[] { other_file }));
+                        Assert.True((bool)load.Invoke(dialog, new object[] { file }));
+                        restore.Invoke(dialog, new object[] { true });
+                        Assert.Equal("3P4W", Combos(dialog, 0)[0].Text);
+                        Assert.Equal("80 A", Combos(dialog, 0)[10].Text);
+                        Assert.Equal("200 ms", Combos(dialog, 1)[1].Text);
+
+                        Click(dialog, "btnSendSetting");
+                        Assert.Equal("3P4W", pw6001.Simulator.Setting(":WIRing"));
+                        Assert.Equal("80", pw6001.Simulator.Setting(":CURRent:RANGe", 4));
+                        Assert.Equal("200", pw6001.Simulator.Setting(":RATE"));
+                    });
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,286 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using HIOKI_PWlink;
+using InstrumentSimulator;
+using Xunit;
+
+namespace PW_Communicator.Tests
+{
+    /// <summary>
+    /// The sync job: the sync column's menu of the main window sets master and slaves, and each
+    /// polling cycle the master holds and releases the synchronized values.
+    /// </summary>
+    public class SyncTests
+    {
+        private static object Call(object obj, string name, params object[] args)
+        {
+            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
+        }
+
+        private static DataGridView Grid(MainWindow window)
+        {
+            return (DataGridView)window.Controls.Find("dgvTargetList", true).Single();
+        }
+
+        private static string SyncText(MainWindow window, int row)
+        {
+            return (string)Grid(window).Rows[row].Cells["colmnSync"].Value;
+        }
+
+        /// <summary>
+        /// Runs a test on a main window whose slots A, B, ... hold the given instruments, as if
+        /// they were registered; the slots are emptied before the window closes and stores them.
+        /// </summary>
+        private static void WithWindow(SimulatedInstrument[] instruments, Action<MainWindow> test)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Show();
+                Application.DoEvents();
+                CCommTargets targets = (CCommTargets)typeof(MainWindow).GetField("m_CommSaveTargets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+                try
+                {
+                    for (int i = 0; i < instruments.Length; i++)
+                    {
+                        targets.SetTarget(i, instruments[i].Target);
+                    }
+                    Call(window, "UpdateAllTargetStatus");
+                    test(window);
+                }
+                finally
+                {
+                    for (int i = 0; i < instruments.Length; i++)
+                    {
+                        targets.SetTarget(i, new CCommTarget());
+                    }
+                    window.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets a row's sync role as its menu item does (the item's handler shows a returned
+        /// message in a message box), then lets the display timer update the list.
+        /// </summary>
+        private static string ChooseSync(MainWindow window, int row, CCommTarget.SYNC_CONT state)
+        {
+            CCommTargets targets = (CCommTargets)typeof(MainWindow).GetField("m_CommSaveTargets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+            string message = (string)Call(window, "SetSyncCont2Target", targets.GetTarget(row), state);
+            Call(window, "UpdateAllTargetStatus");
+            return message;
+        }
+
+        /// <summary>Waits, keeping the window alive, until a condition holds or 10 s pass.</summary>
+        private static bool WaitFor(Func<bool> condition)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(10);
+            while (!condition() && (DateTime.Now < limit))
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        [Fact]
+        public void MasterAndSlaveAreSetFromTheSyncColumnAndPolledWithTheMasterHoldingEachCycle()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
+            using (SimulatedInstrument b = new SimulatedInstrument("PW3390"))
+            {
+                WithWindow(new[] { a, b }, window =>
+                {
+                    Assert.Equal(string.Empty, ChooseSync(window, 0, CCommTarget.SYNC_CONT.SYNC_MASTER));
+                    Assert.Equal(string.Empty, ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_SLAVE));
+
+                    Assert.Equal("MASTER", SyncText(window, 0));
+                    Assert.Equal("SLAVE", SyncText(window, 1));
+                    Assert.Equal("MASTER", a.Simulator.SyncRole);
+                    Assert.Equal("SLAVE", b.Simulator.SyncRole);
+                    Assert.True((bool)Call(window, "CheakCommCondition_Sync"));
+
+                    // The slave's values window asks for polling; the master is polled as well.
+                    Assert.True((bool)Call(window, "RequestDataReceiveThread", 1, false));
+                    Assert.True(WaitFor(() => a.Simulator.SyncHoldCount >= 2));
+                    Call(window, "CancelDataReceiveThread", 1, false);
+
+                    Assert.True(a.Target.m_DataId > 0);
+                    Assert.True(b.Target.m_DataId > 0);
+                    Assert.True(WaitFor(() => !a.Simulator.SyncHold));
+                    Assert.Equal("0", a.Simulator.Execute("*ESR?"));
+                    Assert.Equal("0", b.Simulator.Execute("*ESR?"));
+                });
+            }
+        }
+
+        [Fact]
+        public void ASecondMasterIsRefusedAndASlaveNeedsAMaster()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
+            using (SimulatedInstrument b = new SimulatedInstrument("PW3390"))
+            {
+                WithWindow(new[] { a, b }, window =>
+                {
+                    Assert.Equal(string.Empty, ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_SLAVE));
+                    Assert.False((bool)Call(window, "CheakCommCondition_Sync"));
+
+                    Assert.Equal(string.Empty, ChooseSync(window, 0, CCommTarget.SYNC_CONT.SYNC_MASTER));
+                    Assert.True((bool)Call(window, "CheakCommCondition_Sync"));
+
+                    string message = ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_MASTER);
+                    Type resources = typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.Resources");
+                    Assert.Equal(resources.GetProperty("IDS_SYNC_SET_ERR_MASTER_NUM", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null), message);
+                    Assert.Equal("SLAVE", b.Simulator.SyncRole);
+                });
+            }
+        }
+
+        [Fact]
+        public void AModelWithoutSyncTerminalRefusesARoleAndReadsOff()
+        {
+            using (SimulatedInstrument pw = new SimulatedInstrument("PW3335"))
+            {
+                Assert.True(pw.Target.Open());
+                pw.Target.UpdateSyncState();
+                Assert.Equal("OFF", pw.Target.SyncStateString);
+                Assert.False(pw.Target.SetSyncState(CCommTarget.SYNC_CONT.SYNC_MASTER));
+                Assert.False(pw.Target.IsSyncMaster);
+            }
+        }
+
+        [Fact]
+        public void The3390FollowsAsSampleSlaveAndItsMasterShowsOnlyWithOne()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("3390"))
+            using (SimulatedInstrument b = new SimulatedInstrument("3390"))
+            {
+                WithWindow(new[] { a, b }, window =>
+                {
+                    Assert.Equal(string.Empty, ChooseSync(window, 0, CCommTarget.SYNC_CONT.SYNC_MASTER));
+                    Assert.Equal(string.Empty, SyncText(window, 0));
+
+                    Assert.Equal(string.Empty, ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_SLAVE));
+                    Assert.Equal(CCommTarget.SYNC_CONT.SAMPLE_SLAVE, b.Target.m_SyncControl);
+                    Assert.Equal("SAMPLE", b.Simulator.SyncRole);
+                    Assert.Equal("MASTER", SyncText(window, 0));
+                    Assert.Equal("SLAVE", SyncText(window, 1));
+                });
+            }
+        }
+
+        [Fact]
+        public void TheRoleSetAtTheInstrumentIsReadAtRegistration()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
+            {
+                a.Simulator.Execute(":SYNC:CONT MASTER");
+                Assert.True(a.Target.Open());
+                a.Target.UpdateSyncState();
+                Assert.True(a.Target.IsSyncMaster);
+            }
+        }
+    }
+
+    /// <summary>The remote job: the Remote menu's dialog operates the instrument at the target's address.</summary>
+    public class SyncRemoteTests
+    {
+        [Fact]
+        public void RemoteDialogConnectsToTheAddressAndSendsCommands()
+        {
+            Simulator sim = new Simulator("PW3390", 3390);
+            sim.Address = IPAddress.Parse("127.0.0.211");
+            sim.Start();
+            try
+            {
+                using (RemoteDialog remote = new RemoteDialog("127.0.0.211"))
+                {
+                    remote.Show();
+                    Application.DoEvents();
+                    TextBox command = (TextBox)remote.Controls.Find("txtbxCommand", true).Single();
+                    Button send = (Button)remote.Controls.Find("btnSend", true).Single();
+                    Assert.Contains("PW3390", remote.Controls.Find("lblInstrument", true).Single().Text);
+
+                    command.Text = ":SYNChronize:CONTrol MASTER";
+                    send.PerformClick();
+                    command.Text = ":SYNChronize:CONTrol?";
+                    send.PerformClick();
+
+                    Assert.Equal("MASTER", sim.SyncRole);
+                    Assert.EndsWith("MASTER" + Environment.NewLine, remote.Controls.Find("txtbxLog", true).Single().Text);
+                    remote.Close();
+                }
+            }
+            finally
+            {
+                sim.Stop();
+            }
+        }
+    }
+
+    /// <summary>The language and version jobs.</summary>
+    public class SyncLanguageTests
+    {
+        /// <summary>MainSetting.Default (internal to the program).</summary>
+        private static object Settings
+        {
+            get
+            {
+                Type type = typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.MainSetting");
+                return type.GetProperty("Default", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+            }
+        }
+
+        private static string Language
+        {
+            get { return (string)Settings.GetType().GetProperty("Language").GetValue(Settings); }
+            set { Settings.GetType().GetProperty("Language").SetValue(Settings, value); }
+        }
+
+        [Fact]
+        public void JapaneseChosenInLanguageSelectShowsAtTheNextStart()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+            string stored = Language;
+            try
+            {
+                using (LanguageSelect select = new LanguageSelect("en-US"))
+                {
+                    select.Show();
+                    ((ListBox)select.Controls.Find("lstbxLanguage", true).Single()).SelectedIndex = 1;
+                    ((Button)select.Controls.Find("btnOK", true).Single()).PerformClick();
+                    Assert.Equal(DialogResult.OK, select.DialogResult);
+                    Language = select.m_Language;
+                }
+
+                using (MainWindow window = new MainWindow())
+                {
+                    Assert.Equal("開始", window.Controls.Find("btnExecIntervalSave", true).Single().Text);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+                Language = stored;
+                Settings.GetType().GetMethod("Save").Invoke(Settings, null);
+            }
+        }
+
+        [Fact]
+        public void VersionInfoShowsTheVersionAndClosesOnAClick()
+        {
+            using (Splash splash = new Splash())
+            {
+                splash.Show();
+                Label version = (Label)splash.Controls.Find("lblVersion", true).Single();
+                Assert.Contains(Application.ProductVersion, version.Text);
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(version, new object[] { EventArgs.Empty });
+                Assert.False(splash.Visible);
+            }
+        }
+    }
+}
