@@ -77,36 +77,48 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Reads the given items from the instrument now with one value query, as the
-        /// communication thread reads them, so that an operand can be tried in the calculation
-        /// setting while that thread stands still. The connection is left open or closed as it
-        /// was. A value the instrument does not give becomes missing; harmonic items, which the
-        /// value query does not give, keep their values.
+        /// Reads the given items from the instrument now, as the communication thread reads
+        /// them (one value query for the plain items, one harmonic query giving every order of
+        /// the harmonic items), so that an operand can be tried in the calculation setting while
+        /// that thread stands still. The connection is left open or closed as it was. A value
+        /// the instrument does not give becomes missing.
         /// </summary>
         internal void ReadCalcFactorItems(CDispSetting.MEAS_ITEM_LIST_ELEMENT[] elements)
         {
             GetGroupNum();
-            List<CDispSetting.MEAS_ITEM_LIST_ELEMENT> read = new List<CDispSetting.MEAS_ITEM_LIST_ELEMENT>();
-            List<string> names = new List<string>();
+            List<CDispSetting.MEAS_ITEM_LIST_ELEMENT> plain = new List<CDispSetting.MEAS_ITEM_LIST_ELEMENT>();
+            List<string> plain_names = new List<string>();
+            List<CDispSetting.MEAS_ITEM_LIST_ELEMENT> harm = new List<CDispSetting.MEAS_ITEM_LIST_ELEMENT>();
+            List<string> harm_names = new List<string>();
             foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in elements)
             {
                 CMeasItem item = GetMeasItem(element.group, element.item_no);
-                if ((item == null) || IsHarmonicGourp(element.group) || (element.type < 0) || (element.type >= item.m_DataTypeNum)
+                if ((item == null) || (element.type < 0) || (element.type >= item.m_DataTypeNum)
                     || (element.ch < 0) || (element.ch >= m_MeasChQueryNames.Length))
                 {
                     continue;
                 }
                 bool sigma_only = (item.m_ChExistAttr == 0x80000000);
-                read.Add(element);
-                names.Add(item.m_QueryName + item.m_DataTypeQueryNames[element.type]
-                    + (sigma_only ? string.Empty : m_MeasChQueryNames[element.ch]));
+                string name = item.m_QueryName + item.m_DataTypeQueryNames[element.type]
+                    + (sigma_only ? string.Empty : m_MeasChQueryNames[element.ch]);
+                if (!IsHarmonicGourp(element.group))
+                {
+                    plain.Add(element);
+                    plain_names.Add(name);
+                }
+                else if (!harm_names.Contains(name))
+                {
+                    harm.Add(element);
+                    harm_names.Add(name);
+                }
             }
-            if (names.Count == 0)
+            if ((plain.Count == 0) && (harm.Count == 0))
             {
                 return;
             }
 
-            string[] reply;
+            string[] plain_reply = new string[0];
+            string[] harm_reply = new string[0];
             lock (CommLock)
             {
                 bool was_open = m_Opened;
@@ -114,7 +126,14 @@ namespace HIOKI_PWlink
                 {
                     return;
                 }
-                reply = ExecQuery(":MEASure? " + string.Join(",", names.ToArray())).Split(',');
+                if (plain.Count > 0)
+                {
+                    plain_reply = ExecQuery(":MEASure? " + string.Join(",", plain_names.ToArray())).Split(',');
+                }
+                if (harm.Count > 0)
+                {
+                    harm_reply = ExecQuery(":HARMonic? " + string.Join(",", harm_names.ToArray())).Split(',');
+                }
                 if (!was_open)
                 {
                     Close();
@@ -122,17 +141,42 @@ namespace HIOKI_PWlink
             }
             lock (GetMeasDataSyncObject())
             {
-                for (int i = 0; i < read.Count; i++)
+                for (int i = 0; i < plain.Count; i++)
                 {
-                    double value;
-                    if ((reply.Length != read.Count)
-                        || !double.TryParse(reply[i], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                    GetMeasItem(plain[i].group, plain[i].item_no).SetMeasValue(plain[i].ch, plain[i].type, 0,
+                        ReplyValue(plain_reply, plain.Count, i));
+                }
+                int offset = 0;
+                int total = 0;
+                foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in harm)
+                {
+                    total += GetMeasItem(element.group, element.item_no).m_MaxOrd + 1;
+                }
+                foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in harm)
+                {
+                    CMeasItem item = GetMeasItem(element.group, element.item_no);
+                    for (int ord = 0; ord <= item.m_MaxOrd; ord++)
                     {
-                        value = double.NaN;
+                        item.SetMeasValue(element.ch, element.type, ord, ReplyValue(harm_reply, total, offset + ord));
                     }
-                    GetMeasItem(read[i].group, read[i].item_no).SetMeasValue(read[i].ch, read[i].type, 0, value);
+                    offset += item.m_MaxOrd + 1;
                 }
             }
+        }
+
+        /// <summary>
+        /// Value number index of a reply that should hold count values; NaN when it holds
+        /// another count or the value is no number.
+        /// </summary>
+        private static double ReplyValue(string[] reply, int count, int index)
+        {
+            double value;
+            if ((reply.Length != count)
+                || !double.TryParse(reply[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                value = double.NaN;
+            }
+            return value;
         }
 
         /// <summary>

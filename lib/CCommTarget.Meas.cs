@@ -137,6 +137,7 @@ namespace HIOKI_PWlink
                         if (m_MeasItems == null)
                         {
                             BuildMeasItems();
+                            ApplyStoredSaveSetting();
                         }
                     }
                 }
@@ -549,6 +550,7 @@ namespace HIOKI_PWlink
                 }
             }
             CollectCalcItemsForDataUpdate(wanted);
+            CollectHarmItemsForDataUpdate(wanted);
 
             List<CommItem> list = new List<CommItem>();
             HashSet<string> names = new HashSet<string>();
@@ -661,6 +663,10 @@ namespace HIOKI_PWlink
                 case OPE_REQ.SetOutputItem:
                     SetItemListForDataUpdate();
                     break;
+                case OPE_REQ.GET_ITEMDATA:
+                case OPE_REQ.SET_ITEM_SELECT:
+                    ExecHarmOperationRequest(request);
+                    break;
                 default:
                     break;
             }
@@ -682,6 +688,7 @@ namespace HIOKI_PWlink
             CommItem[] list = m_CommItems;
             if ((list == null) || (list.Length == 0))
             {
+                UpdateHarmValue();
                 return;
             }
             string[] names = new string[list.Length];
@@ -705,6 +712,7 @@ namespace HIOKI_PWlink
                 m_Status = ok ? STATUS.READY : STATUS.ERROR;
                 m_MeasValueTimeStamp = DateTime.Now;
             }
+            UpdateHarmValue();
         }
 
         #endregion

@@ -125,6 +125,7 @@ namespace HIOKI_PWlink
             CopyCommFrom(original);
             m_SyncControl = original.m_SyncControl;
             HarmOrdTmp = original.HarmOrdTmp;
+            CopySaveItemSettingFrom(original);
         }
 
         #endregion
@@ -378,34 +379,6 @@ namespace HIOKI_PWlink
             return m_MeasDataSyncObject;
         }
 
-        /// <summary>
-        /// Sets the integration state of the instrument.
-        /// </summary>
-        /// <param name="state">RESET, START or STOP.</param>
-        /// <returns>True on success.</returns>
-        public virtual bool SetIntegState(INTEG_STATE state)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// The saved measured values joined by the CSV delimiter, without a leading one.
-        /// </summary>
-        public virtual string GetMeasDataCsvString()
-        {
-            // Minimal until the CSV save is written: the thread caches this every cycle.
-            return string.Empty;
-        }
-
-        /// <summary>
-        /// Column labels of the saved measured values, as many as GetMeasDataCsvString gives.
-        /// </summary>
-        /// <param name="unit_disp">True to add the units.</param>
-        public virtual string GetMeasDataLabelCsvString(bool unit_disp)
-        {
-            throw new NotImplementedException();
-        }
-
         #endregion
 
         #region Measurement item tables
@@ -435,145 +408,6 @@ namespace HIOKI_PWlink
         public virtual bool IsHarmonicGourp(int grp)
         {
             return (0 <= grp) && (grp == GetHarmonicGourpNo());
-        }
-
-        /// <summary>
-        /// Group number of the harmonic items; -1 when there are none.
-        /// </summary>
-        public virtual int GetHarmonicGourpNo()
-        {
-            return -1;
-        }
-
-        /// <summary>
-        /// Number of harmonic items.
-        /// </summary>
-        public virtual int GetHarmItemNum()
-        {
-            return (m_MeasHarmItems != null) ? m_MeasHarmItems.Length : 0;
-        }
-
-        /// <summary>
-        /// Titles of the Freq, THD and PF values shown with the harmonics.
-        /// </summary>
-        public virtual string[] GetHarmDataTitles()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Item menu of the harmonics window; null to use the generic menu.
-        /// </summary>
-        /// <param name="handler">Handler of the item entries.</param>
-        public virtual ContextMenuStrip CreateHarmMeasItemMenu(EventHandler handler)
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// Voltage or current range of a channel.
-        /// </summary>
-        /// <param name="type">VOLTAGE or CURRENT.</param>
-        /// <param name="ch">Channel number from 0.</param>
-        public virtual double GetRangeValue(RANGE_TYPE type, int ch)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Channel whose ranges the next GET_ITEMDATA request reads.
-        /// </summary>
-        [field: NonSerialized]
-        public int Get_RangeValue_Ch { get; set; }
-
-        /// <summary>
-        /// Voltage range of channel Get_RangeValue_Ch, read by the last GET_ITEMDATA request.
-        /// </summary>
-        [field: NonSerialized]
-        public double Range_value_u { get; set; }
-
-        /// <summary>
-        /// Current range of channel Get_RangeValue_Ch, read by the last GET_ITEMDATA request.
-        /// </summary>
-        [field: NonSerialized]
-        public double Range_value_i { get; set; }
-
-        #endregion
-
-        #region Save settings
-
-        /// <summary>
-        /// Takes over the save flags of another item table.
-        /// </summary>
-        /// <param name="items">The table to copy, indexed by group and item.</param>
-        public virtual void SetMeasItems(CMeasItem[][] items)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Turns the save flags into a form that does not depend on the model's item names.
-        /// </summary>
-        public virtual void NormalizeSaveSetting()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Prepares the target for the save item setting dialog.
-        /// </summary>
-        /// <param name="called_by_instrument_setting">True when opened from the instrument setting.</param>
-        /// <param name="process_type">0 before the settings are applied, 1 after.</param>
-        public virtual void PreProcess4SaveItemSetting(bool called_by_instrument_setting, int process_type)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// True when an item's channel and data type can be saved.
-        /// </summary>
-        /// <param name="called_by_instrument_setting">True when asked for the instrument setting.</param>
-        /// <param name="item">The item.</param>
-        /// <param name="ch">Channel number from 0.</param>
-        /// <param name="type">Data type number.</param>
-        public virtual bool IsMeasItemEnable(bool called_by_instrument_setting, CMeasItem item, int ch, int type)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Takes over the save settings of the save item setting dialog's copy.
-        /// </summary>
-        /// <param name="source">The edited copy.</param>
-        public virtual void CopySaveSetting(CCommTarget source)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Clears the save flags of a group.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public virtual void ClearSaveItem(int grp)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Number of CSV columns of the saved items.
-        /// </summary>
-        public virtual int GetMeasDataCsvItemNum()
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>
-        /// Number of CSV columns of the saved items of a group.
-        /// </summary>
-        /// <param name="grp">Group number.</param>
-        public virtual int GetMeasDataCsvItemNum(int grp)
-        {
-            throw new NotImplementedException();
         }
 
         #endregion
@@ -699,27 +533,6 @@ namespace HIOKI_PWlink
         public virtual void SetDispListItem(int disp_no, int row, CDispSetting.MEAS_ITEM_LIST_ELEMENT item)
         {
             m_DispSetting[disp_no].m_DispItemList[row] = item;
-        }
-
-        /// <summary>
-        /// A row of a window's harmonic item list.
-        /// </summary>
-        /// <param name="disp_no">Window type.</param>
-        /// <param name="row">Row number.</param>
-        public virtual CDispSetting.HARM_ITEM_LIST_ELEMENT GetDispHarmItem(int disp_no, int row)
-        {
-            return m_DispSetting[disp_no].m_DispHarmItemList[row];
-        }
-
-        /// <summary>
-        /// Sets a row of a window's harmonic item list.
-        /// </summary>
-        /// <param name="disp_no">Window type.</param>
-        /// <param name="row">Row number.</param>
-        /// <param name="item">The item.</param>
-        public virtual void SetDispHarmItem(int disp_no, int row, CDispSetting.HARM_ITEM_LIST_ELEMENT item)
-        {
-            m_DispSetting[disp_no].m_DispHarmItemList[row] = item;
         }
 
         /// <summary>

@@ -318,10 +318,15 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Sets the save state of a channel and data type.
+        /// Sets the save state of a channel and data type. A channel or data type the item does
+        /// not have is ignored.
         /// </summary>
         public void SetSaveSetting(CheckState state, int ch, int type)
         {
+            if ((ch < 0) || (ch >= m_ChNum) || (type < 0) || (type >= m_DataTypeNum))
+            {
+                return;
+            }
             if (m_SaveSetting == null)
             {
                 m_SaveSetting = new CheckState[m_ChNum, m_DataTypeNum];
@@ -330,12 +335,57 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
+        /// Save state of one harmonic order of a channel and data type; Unchecked when never set.
+        /// </summary>
+        public CheckState GetSaveSettingOrd(int ch, int type, int ord)
+        {
+            CheckState state = CheckState.Unchecked;
+            if (m_SaveSettingOrd != null
+                && ch >= 0 && ch < m_SaveSettingOrd.GetLength(0)
+                && type >= 0 && type < m_SaveSettingOrd.GetLength(1)
+                && ord >= 0 && ord < m_SaveSettingOrd.GetLength(2))
+            {
+                state = m_SaveSettingOrd[ch, type, ord];
+            }
+            return state;
+        }
+
+        /// <summary>
+        /// Takes over the save states of another item (copies, so later edits of either leave the
+        /// other alone). Channels, data types and orders this item does not have are left out.
+        /// </summary>
+        internal void CopySaveSettingFrom(CMeasItem source)
+        {
+            m_SaveSetting = null;
+            m_SaveSettingOrd = null;
+            for (int ch = 0; ch < m_ChNum; ch++)
+            {
+                for (int type = 0; type < m_DataTypeNum; type++)
+                {
+                    CheckState state = source.GetSaveSetting(ch, type);
+                    if (state != CheckState.Unchecked)
+                    {
+                        SetSaveSetting(state, ch, type);
+                    }
+                    for (int ord = 0; ord <= m_MaxOrd; ord++)
+                    {
+                        state = source.GetSaveSettingOrd(ch, type, ord);
+                        if (state != CheckState.Unchecked)
+                        {
+                            SetSaveSettingOrd(state, ch, type, ord);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Sets the save state of one harmonic order of a channel and data type. Orders outside
-        /// 0..m_MaxOrd do not exist for the item and are ignored.
+        /// 0..m_MaxOrd, and channels or data types the item does not have, are ignored.
         /// </summary>
         public void SetSaveSettingOrd(CheckState state, int ch, int type, int ord)
         {
-            if (ord < 0 || ord > m_MaxOrd)
+            if (ord < 0 || ord > m_MaxOrd || ch < 0 || ch >= m_ChNum || type < 0 || type >= m_DataTypeNum)
             {
                 return;
             }

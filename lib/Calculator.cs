@@ -1032,19 +1032,22 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Harmonic orders of HarmOrd that count: lower..upper filtered by sel.
+        /// Harmonic orders of HarmOrd that count: lower..upper, brought inside the range's limits,
+        /// filtered by sel.
         /// </summary>
         private int[] GetOrders()
         {
-            int[] orders = new int[Math.Max(0, m_HarmOrd.ItemNum)];
+            HARM_ORD_RANGE range = m_HarmOrd;
+            range.Normalize(true);
+            int[] orders = new int[Math.Max(0, range.ItemNum)];
             int index = 0;
-            for (long order = m_HarmOrd.lower; order <= m_HarmOrd.upper && index < orders.Length; order++)
+            for (long order = range.lower; order <= range.upper && index < orders.Length; order++)
             {
-                if (m_HarmOrd.sel == HARM_ORD_RANGE.ORD_SEL.EVEN && (order % 2) != 0)
+                if (range.sel == HARM_ORD_RANGE.ORD_SEL.EVEN && (order % 2) != 0)
                 {
                     continue;
                 }
-                if (m_HarmOrd.sel == HARM_ORD_RANGE.ORD_SEL.ODD && (order % 2) == 0)
+                if (range.sel == HARM_ORD_RANGE.ORD_SEL.ODD && (order % 2) == 0)
                 {
                     continue;
                 }

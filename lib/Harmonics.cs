@@ -189,21 +189,58 @@ namespace HIOKI_PWlink
         public string m_Label = string.Empty;
 
         /// <summary>
+        /// Group of the harmonic items in the target's item table
+        /// </summary>
+        private int m_GroupNo;
+
+        /// <summary>
+        /// Item numbers in the harmonic group of the level, content percentage and phase angle
+        /// </summary>
+        private int[] m_SubItemNo;
+
+        /// <summary>
+        /// Group label and item label of the frequency, THD and power factor items; null
+        /// entries for items the harmonic item has not.
+        /// </summary>
+        private string[][] m_NormItemLabels;
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="label">label shown in menus and titles</param>
+        /// <param name="group_no">group of the harmonic items in the item table</param>
+        /// <param name="sub_item_no">item numbers of the level, content percentage and phase angle</param>
+        /// <param name="norm_item_labels">{ group label, item label } of frequency, THD and power
+        /// factor; null entries for none</param>
+        public CHarmItem(string label, int group_no, int[] sub_item_no, string[][] norm_item_labels)
+        {
+            m_Label = label;
+            m_GroupNo = group_no;
+            m_SubItemNo = sub_item_no;
+            m_NormItemLabels = norm_item_labels;
+        }
+
+        /// <summary>
         /// Group number of the harmonic items in the target's item table.
         /// </summary>
         public int GetHarmGroupNo()
         {
-            throw new NotImplementedException();
+            return m_GroupNo;
         }
 
         /// <summary>
         /// Measurement item of one harmonic sub-item: 0 level, 1 content percentage, 2 phase angle.
+        /// null for another index.
         /// </summary>
         /// <param name="target">target owning the item table</param>
         /// <param name="sub_index">sub-item index 0 to 2</param>
         public CMeasItem GetHarmMeasItem(CCommTarget target, int sub_index)
         {
-            throw new NotImplementedException();
+            if ((sub_index < 0) || (sub_index >= m_SubItemNo.Length))
+            {
+                return null;
+            }
+            return target.GetMeasItem(m_GroupNo, m_SubItemNo[sub_index]);
         }
 
         /// <summary>
@@ -214,7 +251,34 @@ namespace HIOKI_PWlink
         /// <param name="index">index 0 to 2</param>
         public CMeasItem GetNormMeasItem(CCommTarget target, int index)
         {
-            throw new NotImplementedException();
+            int grp, item_no;
+            return GetNormItemNo(target, index, out grp, out item_no) ? target.GetMeasItem(grp, item_no) : null;
+        }
+
+        /// <summary>
+        /// Item number in the harmonic group of a harmonic sub-item (0 level, 1 content
+        /// percentage, 2 phase angle).
+        /// </summary>
+        internal int GetHarmItemNo(int sub_index)
+        {
+            return m_SubItemNo[sub_index];
+        }
+
+        /// <summary>
+        /// Group and item number of a normal item shown beside the harmonics (0 frequency, 1
+        /// THD, 2 power factor); false when the target has no such item.
+        /// </summary>
+        internal bool GetNormItemNo(CCommTarget target, int index, out int grp, out int item_no)
+        {
+            grp = -1;
+            item_no = -1;
+            if ((index < 0) || (index >= m_NormItemLabels.Length) || (m_NormItemLabels[index] == null))
+            {
+                return false;
+            }
+            grp = target.GetGroupIndex(m_NormItemLabels[index][0]);
+            item_no = (grp < 0) ? -1 : target.GetGroupItemIndex(grp, m_NormItemLabels[index][1]);
+            return (item_no >= 0);
         }
 
         /// <summary>

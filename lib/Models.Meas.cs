@@ -9,8 +9,9 @@ namespace HIOKI_PWlink
     {
         /// <summary>
         /// Builds the item table of a power meter. Groups: Voltage (Urms, Ufnd, Upk, Uthd,
-        /// Uunb), Current (the same for I), Power (P, S, Q, PF, φ) and Frequency (f). RMS,
-        /// fundamental and power items exist on every channel, the others on the input
+        /// Uunb), Current (the same for I), Power (P, S, Q, PF, φ), Frequency (f) and Integration
+        /// (Ih, WP, and Time only as one value). RMS, fundamental, power and integrated items
+        /// exist on every channel, the others on the input
         /// channels only (peak with the data types +pk and -pk); the unbalance items only on
         /// the channels of unbalance_mask and not at all when it is 0.
         /// </summary>
@@ -25,8 +26,8 @@ namespace HIOKI_PWlink
             int ch_num = ch_labels.Length;
             uint all = (ch_num >= 32) ? uint.MaxValue : (1u << ch_num) - 1;
             uint inputs = (1u << input_num) - 1;
-            string[] group_labels = { "Voltage", "Current", "Power", "Frequency" };
-            CMeasItem[][] items = new CMeasItem[4][];
+            string[] group_labels = { "Voltage", "Current", "Power", "Frequency", "Integration" };
+            CMeasItem[][] items = new CMeasItem[5][];
             for (int ui = 0; ui < 2; ui++)
             {
                 string x = (ui == 0) ? "U" : "I";
@@ -57,6 +58,15 @@ namespace HIOKI_PWlink
             {
                 NewMeasItem("f", "Hz", "FREQ", ch_num, freq_mask),
             };
+            // Integrated current and active power since the integration started, and its time
+            // in seconds (one value for the instrument).
+            items[4] = new CMeasItem[]
+            {
+                NewMeasItem("Ih", "Ah", "IH", ch_num, all),
+                NewMeasItem("WP", "Wh", "WP", ch_num, all),
+                NewMeasItem("Time", "s", "ITIME", ch_num, 0x80000000),
+            };
+            AppendHarmGroup(ref group_labels, ref items, ch_num, inputs);
             SetMeasItemTable(ch_labels, ch_query_names, group_labels, items);
         }
 

@@ -450,7 +450,7 @@ namespace PW_Communicator
                     idx++;
                     if (count > idx && !string.IsNullOrEmpty(ColmnTitle[idx]))
                     {
-                        dgvHarmItem.Columns["colmnPf"].HeaderText = ColmnTitle[idx];
+                        dgvHarmItem.Columns["colmnPF"].HeaderText = ColmnTitle[idx];
                     }
                     idx++;
                 }
@@ -646,7 +646,7 @@ namespace PW_Communicator
                     // Row 0 is the Save row, so with only that row there are no values to update.
                     if (item_num > 1)
                     {
-                        ListView.ColumnHeaderCollection headers = new ListView.ColumnHeaderCollection(listHarmData);
+                        ListView.ColumnHeaderCollection headers = listHarmData.Columns;
 
                         // Update save flag
                         bool need_to_refresh_column_header = false;
@@ -1039,11 +1039,11 @@ namespace PW_Communicator
             int x_pos = listViewSubItem.Bounds.X + listViewSubItem.Bounds.Width / 2 - 10;
             Rectangle column0 = new Rectangle(x_pos, listViewSubItem.Bounds.Y, 12, listViewSubItem.Bounds.Height);
             Point MouseClick_Point = new Point(e.X, e.Y);
-            // Only a click while the Save row (item 0) is the selected item toggles a column.
-            // MultiSelect is off, so at most one item is selected.
-            if (listHarmData.SelectedItems.Count > 0 && listHarmData.SelectedItems[0].Index == 0 && column0.Contains(MouseClick_Point))
+            // Only a click while the Save row (item 0) is the selected item toggles a column; the
+            // order column (0) has no check box. MultiSelect is off, so at most one item is selected.
+            if (listHarmData.SelectedItems.Count > 0 && listHarmData.SelectedItems[0].Index == 0 && column0.Contains(MouseClick_Point) && listViewItem.SubItems.IndexOf(listViewSubItem) > 0)
             {
-                ListView.ColumnHeaderCollection headers = new ListView.ColumnHeaderCollection(listHarmData);
+                ListView.ColumnHeaderCollection headers = listHarmData.Columns;
                 int idx = listViewItem.SubItems.IndexOf(listViewSubItem);
                 ColumnHeaderHarmData column_header = (ColumnHeaderHarmData)headers[idx];
                 bool save_flag = column_header.SaveSetting;
@@ -1071,7 +1071,7 @@ namespace PW_Communicator
             try
             {
                 ColumnHeaderHarmData column_header
-                    = (ColumnHeaderHarmData)new ListView.ColumnHeaderCollection(listHarmData)[e.Column];
+                    = (ColumnHeaderHarmData)listHarmData.Columns[e.Column];
                 CDispSetting.HARM_ITEM_LIST_ELEMENT harm_item_elem = column_header.m_HarmItemListElem;
                 CMeasItem meas_item = column_header.MeasItem;
 
@@ -1112,7 +1112,7 @@ namespace PW_Communicator
         {
             try
             {
-                ListView.ColumnHeaderCollection ch = new ListView.ColumnHeaderCollection(listHarmData);
+                ListView.ColumnHeaderCollection ch = listHarmData.Columns;
                 if (listHarmData.Items.Count > 0)
                 {
                     int colmn_n = listHarmData.Items[0].SubItems.Count;
@@ -1205,7 +1205,7 @@ namespace PW_Communicator
         public void UpdateOrderSettingAll()
         {
             int colmnCount = listHarmData.Columns.Count;
-            ListView.ColumnHeaderCollection headers = new ListView.ColumnHeaderCollection(listHarmData);
+            ListView.ColumnHeaderCollection headers = listHarmData.Columns;
             if (m_CommTarget != null)
             {
                 int harmonic_group_no = m_CommTarget.GetHarmonicGourpNo();
@@ -1493,7 +1493,6 @@ namespace PW_Communicator
             this.colmnLevel.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.None;
             resources.ApplyResources(this.colmnLevel, "colmnLevel");
             this.colmnLevel.Name = "colmnLevel";
-            this.colmnLevel.ReadOnly = true;
             this.colmnLevel.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             // 
             // colmnPercent
@@ -1501,7 +1500,6 @@ namespace PW_Communicator
             this.colmnPercent.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.None;
             resources.ApplyResources(this.colmnPercent, "colmnPercent");
             this.colmnPercent.Name = "colmnPercent";
-            this.colmnPercent.ReadOnly = true;
             this.colmnPercent.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             // 
             // colmnPhaseAngle
@@ -1509,7 +1507,6 @@ namespace PW_Communicator
             this.colmnPhaseAngle.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.None;
             resources.ApplyResources(this.colmnPhaseAngle, "colmnPhaseAngle");
             this.colmnPhaseAngle.Name = "colmnPhaseAngle";
-            this.colmnPhaseAngle.ReadOnly = true;
             this.colmnPhaseAngle.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             // 
             // listHarmData

@@ -397,6 +397,8 @@ namespace PW_Communicator
             {
                 if ( args[i] == "-AUTO_START")
                 {
+                    // The save thread Invokes onto this window, which needs its handle: made here.
+                    IntPtr window_handle = this.Handle;
                     ExecIntervalSave();
                 }
             }
@@ -469,7 +471,8 @@ namespace PW_Communicator
                 m_TargetNum = Math.Max(m_TargetNum, PW_Communicator.Properties.MainSetting.Default.TargetNum);
 
                 //保存インターバル
-                cmbIntervalTime.Text = PW_Communicator.Properties.MainSetting.Default.SaveInterval;
+                // Stored with the "*" mark the list may have had then; the list items have none yet.
+                cmbIntervalTime.Text = PW_Communicator.Properties.MainSetting.Default.SaveInterval.Replace("*", "");
 
                 //保存タイマ設定
                 chkbxCountDownTimer.CheckState = PW_Communicator.Properties.MainSetting.Default.TimerEnable;

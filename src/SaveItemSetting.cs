@@ -566,7 +566,7 @@ namespace PW_Communicator
 
             try
             {
-                TableLayoutPanelCellPosition tplp = tlp_VoltageList.GetCellPosition(chklstb);
+                TableLayoutPanelCellPosition tplp = ((TableLayoutPanel)chklstb.Parent).GetCellPosition(chklstb);
                 int tab_no = GetSelectedTabNo();
                 int grp_no = TabNo2GrpNo(tab_no);
                 int disp_row = tplp.Row;

@@ -190,6 +190,29 @@ namespace PW_Communicator.Tests
         }
 
         [Fact]
+        public void AHarmonicOperandIsTheSumOfTheChosenOrdersInsideTheLimits()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument("PW3337"))
+            {
+                CCommTargets targets = new CCommTargets(8);
+                targets.SetTarget(0, instrument.Target);
+                Calculator calc = new Calculator(1, targets);
+                int grp = instrument.Target.GetHarmonicGourpNo();
+                CalcFactor u = new CalcFactor(instrument.Target, new CDispSetting.MEAS_ITEM_LIST_ELEMENT(0, grp, 0, 0, 0));
+                HARM_ORD_RANGE range = u.HarmOrd;
+                range.lower = 2;
+                range.upper = 1000;
+                range.sel = HARM_ORD_RANGE.ORD_SEL.ODD;
+                u.HarmOrd = range;
+                Set(calc, 0, "x", u);
+
+                // The simulator's voltage has 2 %, 3 % and 1 % of 100 V at orders 3, 5 and 7.
+                Assert.True(calc.StandbyCalculation(0, true));
+                Assert.InRange(double.Parse(u.GetValueStringEng()), 5.9, 6.1);
+            }
+        }
+
+        [Fact]
         public void AResultIsShownWithTheChosenPrefixDecimalsAndUnit()
         {
             Calculator calc = new Calculator(1, new CCommTargets(8));

@@ -57,18 +57,29 @@ namespace PW_Communicator.Tests
         {
             string message = null;
             bool dialog_done = false;
+            Exception failure = null;
             using (Timer timer = new Timer())
             {
                 timer.Interval = 50;
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    // Only this thread's forms: other tests may show theirs at the same time.
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToArray())
                     {
                         AddDlg add = form as AddDlg;
                         if ((add != null) && !dialog_done)
                         {
                             dialog_done = true;
-                            dialog(add);
+                            try
+                            {
+                                dialog(add);
+                            }
+                            catch (Exception ex)
+                            {
+                                // Thrown out of the dialog's message loop it would stop the run.
+                                failure = ex;
+                                add.Close();
+                            }
                         }
                         else if (form.GetType().Name.Contains("MessageBox") && form.Visible)
                         {
@@ -83,6 +94,10 @@ namespace PW_Communicator.Tests
                 typeof(MainWindow).GetMethod("dataGridView1_CellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(window, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns["colmnRegist"].Index, row) });
                 timer.Stop();
+            }
+            if (failure != null)
+            {
+                throw new Exception("in AddDlg", failure);
             }
             Assert.True(dialog_done, "AddDlg did not open");
             return message;

@@ -303,14 +303,21 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// <summary>Series of a chart.</summary>
     public class SeriesCollection : ChartNamedElementCollection<Series>
     {
+        private readonly Chart m_Owner;
+
         internal SeriesCollection(Chart chart) : base(chart)
         {
+            m_Owner = chart;
         }
 
-        /// <summary>Adds a series of a name.</summary>
+        /// <summary>Adds a series of a name, drawn in the chart's first chart area.</summary>
         public Series Add(string name)
         {
             Series series = new Series(name);
+            if ((m_Owner != null) && (m_Owner.ChartAreas.Count > 0))
+            {
+                series.ChartArea = m_Owner.ChartAreas[0].Name;
+            }
             Add(series);
             return series;
         }

@@ -50,7 +50,11 @@ namespace InstrumentSimulator
             List<string> values = new List<string>();
             foreach (string name in args.Split(','))
             {
-                double value = MeasureValue(now, name.Trim().ToUpperInvariant());
+                double value;
+                if (!TryIntegValue(name.Trim().ToUpperInvariant(), m_LastMeasureTime, out value))
+                {
+                    value = MeasureValue(now, name.Trim().ToUpperInvariant());
+                }
                 values.Add(value.ToString("+0.00000E+00;-0.00000E+00", CultureInfo.InvariantCulture));
             }
             return string.Join(",", values);

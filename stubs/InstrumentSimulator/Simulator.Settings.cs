@@ -331,6 +331,7 @@ namespace InstrumentSimulator
         [Command(":INTEGrate:STARt")]
         private string CmdIntegStart(Session session, string args)
         {
+            AdvanceIntegToNow();
             m_IntegState = "START";
             return null;
         }
@@ -340,6 +341,7 @@ namespace InstrumentSimulator
         {
             if (m_IntegState == "START")
             {
+                AdvanceIntegToNow();
                 m_IntegState = "STOP";
             }
             return null;
@@ -352,6 +354,7 @@ namespace InstrumentSimulator
             {
                 throw new InvalidOperationException("stop the integration before resetting it");
             }
+            ResetInteg();
             m_IntegState = "RESET";
             return null;
         }

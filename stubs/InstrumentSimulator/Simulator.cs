@@ -45,6 +45,9 @@
 //   peaks, THD and FREQ exist for one channel only. An unknown NAME is an execution error (no answer).
 //   :MEASure? NAME,NAME,...  the values in the same order joined by ',', each as "+1.23456E+02"
 //   :MEASure:CHANnel?     valid input channels as a decimal bit mask (bit 0 = CH1)
+//   Integrated values (Simulator.Integ.cs), also read by :MEASure?: IH + channels (Ah), WP + channels (Wh;
+//   a sum adds the channels), ITIME (seconds integrated). They grow from the signal model while the
+//   integration state is START, are kept by STOP and cleared by RESET (see Settings below).
 //   Waveforms (Simulator.Wave.cs; PW6001: 10000 points at 100000/s, PW3390: 5000 at 50000/s), a record of
 //   the signal model frozen at the capture (kept while :HOLD is ON). CH names: U1.., I1.. and, with option
 //   OPT243, the motor inputs CHA, CHB (analog, V) and CHC, CHD (pulses). Values are integer counts, 10000
@@ -75,6 +78,13 @@
 //   :INTEGrate:RESet                   back to RESET; an execution error while started
 //   :INTEGrate:STATe?                  "RESET", "START" or "STOP"
 //   :HOLD ON|OFF / :HOLD?              holds the measured values (and the waveform record); "ON"/"OFF"
+//   Harmonics (Simulator.Harm.cs), from the signal model's harmonic content like the measured values. A
+//   NAME is "H", U|I|P, then "" (level: V, A, W), "C" (content, % of the fundamental) or "PH" (phase angle,
+//   -180..180 degrees; for P the lag of the current harmonic behind the voltage one), then ONE input
+//   channel: "HU1", "HIC2", "HPPH3". Frequency, THD and PF are the :MEASure? names FREQ, UTHD, ITHD, PF.
+//   :HARMonic? NAME,NAME,...  orders 0..50 of each NAME in turn, all joined by ',' (51 values per NAME)
+//   :MEASure:RANGe? CH    voltage and current range of input channel CH in V and A, "150,5"; a range set to
+//                         AUTO answers the smallest of the model's ranges holding the present RMS value
 //
 // Start: mono InstrumentSimulator.exe MODEL [PORT] [--serial S] [--options A,B] [--fw V] [--media DIR]
 // [--address 127.0.0.x] [--verbose] (see Program.cs), or in-process: new Simulator(...).Start().
