@@ -277,7 +277,7 @@ namespace PW_Communicator.Tests
             {
                 splash.Show();
                 Label version = (Label)splash.Controls.Find("lblVersion", true).Single();
-                Assert.Contains(Application.ProductVersion, version.Text);
+                Assert.Contains(typeof(Splash).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion, version.Text);
                 typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(version, new object[] { EventArgs.Empty });
                 Assert.False(splash.Visible);
             }
