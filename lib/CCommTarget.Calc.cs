@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace HIOKI_PWlink
@@ -86,10 +85,9 @@ namespace HIOKI_PWlink
         internal void ReadCalcFactorItems(CDispSetting.MEAS_ITEM_LIST_ELEMENT[] elements)
         {
             GetGroupNum();
-            List<CDispSetting.MEAS_ITEM_LIST_ELEMENT> plain = new List<CDispSetting.MEAS_ITEM_LIST_ELEMENT>();
-            List<string> plain_names = new List<string>();
-            List<CDispSetting.MEAS_ITEM_LIST_ELEMENT> harm = new List<CDispSetting.MEAS_ITEM_LIST_ELEMENT>();
-            List<string> harm_names = new List<string>();
+            List<CommItem> plain = new List<CommItem>();
+            List<CommItem> harm = new List<CommItem>();
+            HashSet<string> harm_names = new HashSet<string>();
             foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in elements)
             {
                 CMeasItem item = GetMeasItem(element.group, element.item_no);
@@ -98,18 +96,14 @@ namespace HIOKI_PWlink
                 {
                     continue;
                 }
-                bool sigma_only = (item.m_ChExistAttr == 0x80000000);
-                string name = item.m_QueryName + item.m_DataTypeQueryNames[element.type]
-                    + (sigma_only ? string.Empty : m_MeasChQueryNames[element.ch]);
+                CommItem comm_item = NewCommItem(item, element.ch, element.type);
                 if (!IsHarmonicGourp(element.group))
                 {
-                    plain.Add(element);
-                    plain_names.Add(name);
+                    plain.Add(comm_item);
                 }
-                else if (!harm_names.Contains(name))
+                else if (harm_names.Add(comm_item.name))
                 {
-                    harm.Add(element);
-                    harm_names.Add(name);
+                    harm.Add(comm_item);
                 }
             }
             if ((plain.Count == 0) && (harm.Count == 0))
@@ -117,8 +111,11 @@ namespace HIOKI_PWlink
                 return;
             }
 
-            string[] plain_reply = new string[0];
-            string[] harm_reply = new string[0];
+            CommItem[] plain_list = plain.ToArray();
+            CommItem[] harm_list = harm.ToArray();
+            bool ok;
+            double[] plain_values;
+            double[] harm_values;
             lock (CommLock)
             {
                 bool was_open = m_Opened;
@@ -126,14 +123,8 @@ namespace HIOKI_PWlink
                 {
                     return;
                 }
-                if (plain.Count > 0)
-                {
-                    plain_reply = ExecQuery(":MEASure? " + string.Join(",", plain_names.ToArray())).Split(',');
-                }
-                if (harm.Count > 0)
-                {
-                    harm_reply = ExecQuery(":HARMonic? " + string.Join(",", harm_names.ToArray())).Split(',');
-                }
+                plain_values = QueryValues(":MEASure?", plain_list, 1, out ok);
+                harm_values = QueryValues(":HARMonic?", harm_list, HARM_MAX_ORD + 1, out ok);
                 if (!was_open)
                 {
                     Close();
@@ -141,42 +132,9 @@ namespace HIOKI_PWlink
             }
             lock (GetMeasDataSyncObject())
             {
-                for (int i = 0; i < plain.Count; i++)
-                {
-                    GetMeasItem(plain[i].group, plain[i].item_no).SetMeasValue(plain[i].ch, plain[i].type, 0,
-                        ReplyValue(plain_reply, plain.Count, i));
-                }
-                int offset = 0;
-                int total = 0;
-                foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in harm)
-                {
-                    total += GetMeasItem(element.group, element.item_no).m_MaxOrd + 1;
-                }
-                foreach (CDispSetting.MEAS_ITEM_LIST_ELEMENT element in harm)
-                {
-                    CMeasItem item = GetMeasItem(element.group, element.item_no);
-                    for (int ord = 0; ord <= item.m_MaxOrd; ord++)
-                    {
-                        item.SetMeasValue(element.ch, element.type, ord, ReplyValue(harm_reply, total, offset + ord));
-                    }
-                    offset += item.m_MaxOrd + 1;
-                }
+                StoreValues(plain_list, plain_values, 1);
+                StoreValues(harm_list, harm_values, HARM_MAX_ORD + 1);
             }
-        }
-
-        /// <summary>
-        /// Value number index of a reply that should hold count values; NaN when it holds
-        /// another count or the value is no number.
-        /// </summary>
-        private static double ReplyValue(string[] reply, int count, int index)
-        {
-            double value;
-            if ((reply.Length != count)
-                || !double.TryParse(reply[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-            {
-                value = double.NaN;
-            }
-            return value;
         }
 
         /// <summary>

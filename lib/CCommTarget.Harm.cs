@@ -452,11 +452,7 @@ namespace HIOKI_PWlink
                 {
                     continue;
                 }
-                CommItem comm_item = new CommItem();
-                comm_item.item = item;
-                comm_item.ch = element.ch;
-                comm_item.type = element.type;
-                comm_item.name = item.m_QueryName + item.m_DataTypeQueryNames[element.type] + m_MeasChQueryNames[element.ch];
+                CommItem comm_item = NewCommItem(item, element.ch, element.type);
                 if (names.Add(comm_item.name))
                 {
                     list.Add(comm_item);
@@ -478,28 +474,11 @@ namespace HIOKI_PWlink
             {
                 return;
             }
-            string[] names = new string[list.Length];
-            for (int i = 0; i < list.Length; i++)
-            {
-                names[i] = list[i].name;
-            }
-            const int ord_num = HARM_MAX_ORD + 1;
-            string[] reply = ExecQuery(":HARMonic? " + string.Join(",", names)).Split(',');
-            bool ok = (reply.Length == list.Length * ord_num);
-            double[] values = new double[list.Length * ord_num];
-            for (int i = 0; ok && (i < values.Length); i++)
-            {
-                ok = double.TryParse(reply[i], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]);
-            }
+            bool ok;
+            double[] values = QueryValues(":HARMonic?", list, HARM_MAX_ORD + 1, out ok);
             lock (GetMeasDataSyncObject())
             {
-                for (int i = 0; i < list.Length; i++)
-                {
-                    for (int ord = 0; ord < ord_num; ord++)
-                    {
-                        list[i].item.SetMeasValue(list[i].ch, list[i].type, ord, ok ? values[i * ord_num + ord] : double.NaN);
-                    }
-                }
+                StoreValues(list, ok ? values : null, HARM_MAX_ORD + 1);
                 if (!ok)
                 {
                     m_Status = STATUS.ERROR;

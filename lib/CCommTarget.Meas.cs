@@ -571,12 +571,7 @@ namespace HIOKI_PWlink
                 {
                     continue;
                 }
-                CommItem comm_item = new CommItem();
-                comm_item.item = item;
-                comm_item.ch = element.ch;
-                comm_item.type = element.type;
-                comm_item.name = item.m_QueryName + item.m_DataTypeQueryNames[element.type]
-                    + (sigma_only ? string.Empty : m_MeasChQueryNames[element.ch]);
+                CommItem comm_item = NewCommItem(item, element.ch, element.type);
                 if (names.Add(comm_item.name))
                 {
                     list.Add(comm_item);
@@ -691,28 +686,77 @@ namespace HIOKI_PWlink
                 UpdateHarmValue();
                 return;
             }
+            bool ok;
+            double[] values = QueryValues(":MEASure?", list, 1, out ok);
+            lock (GetMeasDataSyncObject())
+            {
+                StoreValues(list, ok ? values : null, 1);
+                m_Status = ok ? STATUS.READY : STATUS.ERROR;
+                m_MeasValueTimeStamp = DateTime.Now;
+            }
+            UpdateHarmValue();
+        }
+
+        /// <summary>
+        /// One value read from the instrument: the item, channel and data type, and its name in
+        /// the query (no channel suffix for an item that exists only as the sum).
+        /// </summary>
+        private CommItem NewCommItem(CMeasItem item, int ch, int type)
+        {
+            CommItem comm_item = new CommItem();
+            comm_item.item = item;
+            comm_item.ch = ch;
+            comm_item.type = type;
+            comm_item.name = item.m_QueryName + item.m_DataTypeQueryNames[type]
+                + ((item.m_ChExistAttr == 0x80000000) ? string.Empty : m_MeasChQueryNames[ch]);
+            return comm_item;
+        }
+
+        /// <summary>
+        /// Asks the instrument for the values of the list with one query ("query name,name,..."),
+        /// which answers ord_num values per name (orders 0 up), joined by ','. A value that is no
+        /// number is NaN, and all are when the reply holds another count; ok tells that every value
+        /// came. Nothing is sent for an empty list.
+        /// </summary>
+        private double[] QueryValues(string query, CommItem[] list, int ord_num, out bool ok)
+        {
+            double[] values = new double[list.Length * ord_num];
+            ok = true;
+            if (list.Length == 0)
+            {
+                return values;
+            }
             string[] names = new string[list.Length];
             for (int i = 0; i < list.Length; i++)
             {
                 names[i] = list[i].name;
             }
-            string[] reply = ExecQuery(":MEASure? " + string.Join(",", names)).Split(',');
-            bool ok = (reply.Length == list.Length);
-            double[] values = new double[list.Length];
-            for (int i = 0; ok && (i < list.Length); i++)
+            string[] reply = ExecQuery(query + " " + string.Join(",", names)).Split(',');
+            for (int i = 0; i < values.Length; i++)
             {
-                ok = double.TryParse(reply[i], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]);
-            }
-            lock (GetMeasDataSyncObject())
-            {
-                for (int i = 0; i < list.Length; i++)
+                if ((reply.Length != values.Length)
+                    || !double.TryParse(reply[i], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]))
                 {
-                    list[i].item.SetMeasValue(list[i].ch, list[i].type, 0, ok ? values[i] : double.NaN);
+                    values[i] = double.NaN;
+                    ok = false;
                 }
-                m_Status = ok ? STATUS.READY : STATUS.ERROR;
-                m_MeasValueTimeStamp = DateTime.Now;
             }
-            UpdateHarmValue();
+            return values;
+        }
+
+        /// <summary>
+        /// Stores values read by QueryValues in the items of the list (orders 0 to ord_num - 1 of
+        /// each); null clears them all. The caller holds the measured data lock.
+        /// </summary>
+        private static void StoreValues(CommItem[] list, double[] values, int ord_num)
+        {
+            for (int i = 0; i < list.Length; i++)
+            {
+                for (int ord = 0; ord < ord_num; ord++)
+                {
+                    list[i].item.SetMeasValue(list[i].ch, list[i].type, ord, (values != null) ? values[i * ord_num + ord] : double.NaN);
+                }
+            }
         }
 
         #endregion

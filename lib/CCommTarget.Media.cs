@@ -15,8 +15,8 @@ namespace HIOKI_PWlink
     /// "USB", "USB/DATA/SUB". Commands (each answers one line):</para>
     /// <list type="bullet">
     /// <item>":FILE:MEDIa? medium": "1" when the medium is inserted, "0" when not.</item>
-    /// <item>":FILE:FOLDer? path": the folder names in the folder, joined by ','; "NO_FOLDER" when none.</item>
-    /// <item>":FILE:FILE? path": name,size pairs of the files in the folder, joined by ','; "NO_FILE" when none.</item>
+    /// <item>":FILE:FOLDer? path": the folder names in the folder, joined by ','; empty when none.</item>
+    /// <item>":FILE:FILE? path": name,size pairs of the files in the folder, joined by ','; empty when none.</item>
     /// <item>":FILE:SIZE? path/name": the size of a file in bytes.</item>
     /// <item>":FILE:PICK? name,offset,length,path": the bytes of the file from offset, then "\r\n".</item>
     /// <item>":FILE:DELete? path[/name]": deletes a file or an empty folder; "1" when done, "0" when not.</item>
@@ -142,8 +142,8 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Comma-separated names of the folders in a folder; "NO_FOLDER" when it has none, ""
-        /// when the instrument did not answer.
+        /// Comma-separated names of the folders in a folder; "" when it has none or the instrument
+        /// did not answer.
         /// </summary>
         /// <param name="media_name">Name of the medium.</param>
         /// <param name="args">The folder.</param>
@@ -153,8 +153,8 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Names and sizes of the files in a folder, "name,size,name,size..."; "NO_FILE" when it
-        /// has none, "" when the instrument did not answer.
+        /// Names and sizes of the files in a folder, "name,size,name,size..."; "" when it has none
+        /// or the instrument did not answer.
         /// </summary>
         /// <param name="media_name">Name of the medium.</param>
         /// <param name="args">The folder.</param>

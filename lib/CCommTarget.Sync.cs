@@ -90,13 +90,15 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// True when the instrument can be operated through the remote dialog.
+        /// True when the instrument can be operated through the remote dialog: every model
+        /// class can, when its target is connected over LAN (the dialog reaches the instrument
+        /// at its IP address); a target of no model class cannot.
         /// </summary>
         public virtual bool IsRemoteControlEnable
         {
             get
             {
-                return false;
+                return (GetType() != typeof(CCommTarget)) && (m_CommSetting.if_type == "LAN");
             }
         }
 

@@ -212,11 +212,15 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Makes the CSV save item table from the measurement item table when there is none yet:
-        /// the same groups and items, as CMeasItemPw6001, nothing chosen.
+        /// Makes the CSV save item table, when there is none yet, from the measurement item table
+        /// (built first if need be): the same groups and items, as CMeasItemPw6001, nothing chosen.
         /// </summary>
         private void InitializeCSVSaveItems()
         {
+            if (m_MeasCSVSaveItems_Pw6001 == null)
+            {
+                GetGroupNum();
+            }
             if ((m_MeasCSVSaveItems_Pw6001 == null) && (m_MeasItems != null))
             {
                 m_MeasCSVSaveItems_Pw6001 = CopyCSVSaveItemTable(m_MeasItems);

@@ -154,10 +154,11 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Number of groups of the CSV save item table.
+        /// Number of groups of the CSV save item table, which is made on first use.
         /// </summary>
         public int GetGroupNum_Pw6001()
         {
+            InitializeCSVSaveItems();
             return (m_MeasCSVSaveItems_Pw6001 != null) ? m_MeasCSVSaveItems_Pw6001.Length : 0;
         }
 

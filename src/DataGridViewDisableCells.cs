@@ -43,24 +43,19 @@ namespace PW_Communicator
                 return;
             }
 
-            DisabledCellPainter.PaintBackground(graphics, cellBounds, paintParts, cellStyle.BackColor);
-            if ((paintParts & DataGridViewPaintParts.Border) != 0)
-            {
-                PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
-            }
-            Rectangle content = DisabledCellPainter.ContentArea(cellBounds, BorderWidths(advancedBorderStyle), cellStyle.Padding);
+            Rectangle content = DisabledCellPainter.PaintFrame(graphics, cellBounds, paintParts, cellStyle.BackColor,
+                BorderWidths(advancedBorderStyle), cellStyle.Padding,
+                () => PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle));
 
             if ((paintParts & DataGridViewPaintParts.ContentBackground) != 0 && content.Width > 0 && content.Height > 0)
             {
                 ButtonRenderer.DrawButton(graphics, content, PushButtonState.Disabled);
             }
-            string text = formattedValue as string;
-            if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0 && !string.IsNullOrEmpty(text))
+            if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0)
             {
                 // Centred whatever the cell alignment, as the enabled button draws its text.
-                TextRenderer.DrawText(graphics, text, cellStyle.Font, content, SystemColors.GrayText,
-                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine |
-                    TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+                DisabledCellPainter.DrawGreyText(graphics, formattedValue as string, cellStyle.Font,
+                    DataGridViewContentAlignment.MiddleCenter, content);
             }
         }
     }
@@ -103,12 +98,9 @@ namespace PW_Communicator
                 return;
             }
 
-            DisabledCellPainter.PaintBackground(graphics, cellBounds, paintParts, cellStyle.BackColor);
-            if ((paintParts & DataGridViewPaintParts.Border) != 0)
-            {
-                PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
-            }
-            Rectangle content = DisabledCellPainter.ContentArea(cellBounds, BorderWidths(advancedBorderStyle), cellStyle.Padding);
+            Rectangle content = DisabledCellPainter.PaintFrame(graphics, cellBounds, paintParts, cellStyle.BackColor,
+                BorderWidths(advancedBorderStyle), cellStyle.Padding,
+                () => PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle));
 
             if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0)
             {
@@ -177,12 +169,9 @@ namespace PW_Communicator
                 return;
             }
 
-            DisabledCellPainter.PaintBackground(graphics, cellBounds, paintParts, SystemColors.Control);
-            if ((paintParts & DataGridViewPaintParts.Border) != 0)
-            {
-                PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
-            }
-            Rectangle content = DisabledCellPainter.ContentArea(cellBounds, BorderWidths(advancedBorderStyle), cellStyle.Padding);
+            Rectangle content = DisabledCellPainter.PaintFrame(graphics, cellBounds, paintParts, SystemColors.Control,
+                BorderWidths(advancedBorderStyle), cellStyle.Padding,
+                () => PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle));
 
             Rectangle text_area = content;
             if (this.DisplayStyle != DataGridViewComboBoxDisplayStyle.Nothing && content.Height > 0)
@@ -198,7 +187,7 @@ namespace PW_Communicator
             }
             if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0)
             {
-                DisabledCellPainter.DrawGreyText(graphics, formattedValue as string, cellStyle, text_area);
+                DisabledCellPainter.DrawGreyText(graphics, formattedValue as string, cellStyle.Font, cellStyle.Alignment, text_area);
             }
         }
     }
@@ -209,9 +198,12 @@ namespace PW_Communicator
     internal static class DisabledCellPainter
     {
         /// <summary>
-        /// Fills the cell background when the background is to be painted.
+        /// Paints what every disabled cell paints first: the background in backColor and the
+        /// border (paintBorder, the cell's own PaintBorder), each when it is to be painted. Gives
+        /// the content area: inside the border widths, less the cell padding.
         /// </summary>
-        public static void PaintBackground(Graphics graphics, Rectangle cellBounds, DataGridViewPaintParts paintParts, Color backColor)
+        public static Rectangle PaintFrame(Graphics graphics, Rectangle cellBounds, DataGridViewPaintParts paintParts,
+            Color backColor, Rectangle borderWidths, Padding padding, System.Action paintBorder)
         {
             if ((paintParts & DataGridViewPaintParts.Background) != 0)
             {
@@ -220,13 +212,10 @@ namespace PW_Communicator
                     graphics.FillRectangle(brush, cellBounds);
                 }
             }
-        }
-
-        /// <summary>
-        /// The area inside the border widths less the cell padding.
-        /// </summary>
-        public static Rectangle ContentArea(Rectangle cellBounds, Rectangle borderWidths, Padding padding)
-        {
+            if ((paintParts & DataGridViewPaintParts.Border) != 0)
+            {
+                paintBorder();
+            }
             return new Rectangle(cellBounds.X + borderWidths.X + padding.Left,
                                  cellBounds.Y + borderWidths.Y + padding.Top,
                                  cellBounds.Width - borderWidths.X - borderWidths.Width - padding.Horizontal,
@@ -234,16 +223,16 @@ namespace PW_Communicator
         }
 
         /// <summary>
-        /// Draws text in the system grey text colour, aligned as the cell style asks.
+        /// Draws text in the system grey text colour, aligned as asked (centred vertically).
         /// </summary>
-        public static void DrawGreyText(Graphics graphics, string text, DataGridViewCellStyle cellStyle, Rectangle area)
+        public static void DrawGreyText(Graphics graphics, string text, Font font, DataGridViewContentAlignment alignment, Rectangle area)
         {
             if (string.IsNullOrEmpty(text) || area.Width <= 0 || area.Height <= 0)
             {
                 return;
             }
             TextFormatFlags flags = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
-            switch (cellStyle.Alignment)
+            switch (alignment)
             {
                 case DataGridViewContentAlignment.TopLeft:
                 case DataGridViewContentAlignment.MiddleLeft:
@@ -260,7 +249,7 @@ namespace PW_Communicator
                     break;
             }
             flags |= TextFormatFlags.VerticalCenter;
-            TextRenderer.DrawText(graphics, text, cellStyle.Font, area, SystemColors.GrayText, flags);
+            TextRenderer.DrawText(graphics, text, font, area, SystemColors.GrayText, flags);
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -16,11 +17,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class CalcTests
     {
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
         private static CalcFactor Constant(decimal value, CalcFactor.UnaryOpeType function = CalcFactor.UnaryOpeType.none)
         {
             CalcFactor factor = new CalcFactor(null, new CDispSetting.MEAS_ITEM_LIST_ELEMENT(1100, 0));
@@ -137,6 +133,19 @@ namespace PW_Communicator.Tests
                 Assert.True(loaded.StandbyCalculation(0, true));
                 Assert.True(loaded.GetCalcOperation(0).ExecOperation());
                 Assert.Matches(@"^\d+\.\d\d Ohm$", loaded.GetCalcOperation(0).GetResultValueString(true, true));
+            }
+        }
+
+        [Fact]
+        public void APw6001OperandIsPickedFromItsItemsBeforeAnyCsvSaveSetting()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument("PW6001"))
+            {
+                CCommTargets targets = new CCommTargets(8);
+                targets.SetTarget(0, instrument.Target);
+                Calculator calc = new Calculator(1, targets);
+                PickOperand(calc, 0, 0, "A", "Voltage", "Urms", "CH2");
+                Assert.Equal("A:Urms CH2", calc.GetCalcOperation(0).GetFactInfoString(0));
             }
         }
 

@@ -2,12 +2,11 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using HIOKI_PWlink;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -18,34 +17,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class HarmTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
-        }
-
-        private static T Field<T>(object obj, string name)
-        {
-            BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-            return (T)obj.GetType().GetField(name, flags).GetValue(obj);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        private static ToolStripMenuItem Entry(ToolStripItemCollection items, params string[] path)
-        {
-            ToolStripMenuItem entry = items.OfType<ToolStripMenuItem>().Single(i => i.Text == path[0]);
-            return (path.Length == 1) ? entry : Entry(entry.DropDownItems, path.Skip(1).ToArray());
-        }
-
         private static string[] Headers(ListView list)
         {
             return list.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray();
@@ -64,16 +35,15 @@ namespace PW_Communicator.Tests
             {
                 window.Show();
                 Application.DoEvents();
-                CCommTargets targets = Field<CCommTargets>(window, "m_CommSaveTargets");
+                CCommTargets targets = Targets(window);
                 CCommTarget target = instrument.Target;
                 try
                 {
-                    typeof(MainWindow).GetMethod("InitializeTargetWindowSizePosInfo", BindingFlags.Static | BindingFlags.NonPublic)
-                        .Invoke(null, new object[] { target, true });
+                    InitializeWindowInfo(target);
                     targets.SetTarget(0, target);
                     Call(window, "UpdateAllTargetStatus");
                     Field<HarmList[]>(window, "m_HarmListDlg")[0] = null;
-                    typeof(MainWindow).GetField("m_TargetNo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, 0);
+                    SelectTarget(window, 0);
                     Call(window, "harmonicsToolStripMenuItem_Click_1", null, EventArgs.Empty);
                     HarmList form = Field<HarmList[]>(window, "m_HarmListDlg")[0];
                     DataGridView grid = Field<DataGridView>(form, "dgvHarmItem");

@@ -3,11 +3,11 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using InstrumentSimulator;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -17,65 +17,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class MeasureTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
-        }
-
-        private static T Field<T>(object obj, string name)
-        {
-            BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-            return (T)obj.GetType().GetField(name, flags).GetValue(obj);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        /// <summary>
-        /// Display settings and the polled list of a freshly registered target, as MainWindow
-        /// makes them.
-        /// </summary>
-        private static void PrepareAsRegistered(CCommTarget target)
-        {
-            typeof(MainWindow).GetMethod("InitializeTargetWindowSizePosInfo", BindingFlags.Static | BindingFlags.NonPublic)
-                .Invoke(null, new object[] { target, true });
-            target.SetItemListForDataUpdate();
-        }
-
-        /// <summary>
-        /// Runs a test on a main window whose slot A holds the instrument; the slot is emptied
-        /// before the window closes and stores it.
-        /// </summary>
-        private static void WithWindow(SimulatedInstrument instrument, Action<MainWindow> test)
-        {
-            using (MainWindow window = new MainWindow())
-            {
-                window.Show();
-                Application.DoEvents();
-                CCommTargets targets = Field<CCommTargets>(window, "m_CommSaveTargets");
-                try
-                {
-                    PrepareAsRegistered(instrument.Target);
-                    targets.SetTarget(0, instrument.Target);
-                    Call(window, "UpdateAllTargetStatus");
-                    test(window);
-                }
-                finally
-                {
-                    targets.SetTarget(0, new CCommTarget());
-                    window.Close();
-                }
-            }
-        }
-
         /// <summary>
         /// Chooses an entry of slot A's display menu, as the user does; returns the window it opened.
         /// </summary>
@@ -84,7 +25,7 @@ namespace PW_Communicator.Tests
             T[] opened = (T[])typeof(MainWindow).GetField(windows, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             // The table is static: a window an earlier test left open would be shown again.
             opened[0] = null;
-            typeof(MainWindow).GetField("m_TargetNo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, 0);
+            SelectTarget(window, 0);
             Call(window, handler, null, EventArgs.Empty);
             return opened[0];
         }
@@ -100,18 +41,12 @@ namespace PW_Communicator.Tests
             return Column(grid, 0).Select(t => t.Replace("\r\n", " ")).ToArray();
         }
 
-        private static ToolStripMenuItem Entry(ToolStripItemCollection items, params string[] path)
-        {
-            ToolStripMenuItem entry = items.OfType<ToolStripMenuItem>().Single(i => i.Text == path[0]);
-            return (path.Length == 1) ? entry : Entry(entry.DropDownItems, path.Skip(1).ToArray());
-        }
-
         [Fact]
         public void ValuesWindowShowsFourRowsOfChangingValuesThatItsMenusChange()
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument("PW3390"))
             {
-                WithWindow(instrument, window =>
+                WithWindow(new[] { instrument }, PrepareAsRegistered, window =>
                 {
                     CDispInstForm form = OpenWindow<CDispInstForm>(window, "measValueToolStripMenuItem_Click", "m_DispInstDlg");
                     DataGridView grid = (DataGridView)form.Controls.Find("dgvInstNumDisp", true).Single();
@@ -150,7 +85,7 @@ namespace PW_Communicator.Tests
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument("PW3337"))
             {
-                WithWindow(instrument, window =>
+                WithWindow(new[] { instrument }, PrepareAsRegistered, window =>
                 {
                     int polled = instrument.Target.GetCommItemNumAll();
                     DispMeasValueList list = OpenWindow<DispMeasValueList>(window, "detailListToolStripMenuItem_Click_1", "m_DispDetailDlg");

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -33,11 +34,6 @@ namespace PW_Communicator.Tests
             }
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         private static DataGridViewRow Row(MainWindow window, int row)
         {
             return Find<DataGridView>(window, "dgvTargetList").Rows[row];
@@ -45,8 +41,7 @@ namespace PW_Communicator.Tests
 
         private static CCommTarget Slot(MainWindow window, int row)
         {
-            CCommTargets targets = (CCommTargets)typeof(MainWindow).GetField("m_CommSaveTargets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-            return targets.GetTarget(row);
+            return Targets(window).GetTarget(row);
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -17,34 +18,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class SaveTests
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, Any).Invoke(obj, args);
-        }
-
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, Any).GetValue(obj);
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
-        private static void WaitFor(Func<bool> condition, int seconds = 30)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         /// <summary>Lines of a file the save thread may still be writing.</summary>
         private static string[] Lines(string path)
         {
@@ -86,7 +59,7 @@ namespace PW_Communicator.Tests
                 closer.Start();
                 window.Show();
                 Application.DoEvents();
-                CCommTargets targets = Field<CCommTargets>(window, "m_CommSaveTargets");
+                CCommTargets targets = Targets(window);
                 bool[] on = Field<bool[]>(window, "m_SaveOnOffs");
                 try
                 {
@@ -94,7 +67,7 @@ namespace PW_Communicator.Tests
                     for (int slot = 0; slot < 2; slot++)
                     {
                         CCommTarget target = both[slot].Target;
-                        typeof(MainWindow).GetMethod("InitializeTargetWindowSizePosInfo", Any).Invoke(null, new object[] { target, true });
+                        InitializeWindowInfo(target);
                         target.GetMeasItem(0, 0).SetSaveSetting(CheckState.Checked, 0, 0);
                         target.SetItemListForDataUpdate();
                         targets.SetTarget(slot, target);

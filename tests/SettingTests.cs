@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Threading;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -20,22 +19,6 @@ namespace PW_Communicator.Tests
     public class SettingTests
     {
         private static readonly ResourceManager s_Resources = new ResourceManager("PW_Communicator.Properties.Resources", typeof(MainWindow).Assembly);
-
-        /// <summary>Lets the form run for a while (also past its 100 ms click guard).</summary>
-        private static void Pump(int ms)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
-        private static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
 
         private static IEnumerable<Control> AllControls(Control parent)
         {

@@ -1,17 +1,13 @@
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
     /// <summary>The start job: the main window as Program creates it.</summary>
     public class StartTests
     {
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
         [Fact]
         public void MainWindowOpensWithSlotsAndListsAndKeepsSettings()
         {

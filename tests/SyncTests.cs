@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using HIOKI_PWlink;
 using InstrumentSimulator;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -17,11 +18,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class SyncTests
     {
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, args);
-        }
-
         private static DataGridView Grid(MainWindow window)
         {
             return (DataGridView)window.Controls.Find("dgvTargetList", true).Single();
@@ -33,43 +29,12 @@ namespace PW_Communicator.Tests
         }
 
         /// <summary>
-        /// Runs a test on a main window whose slots A, B, ... hold the given instruments, as if
-        /// they were registered; the slots are emptied before the window closes and stores them.
-        /// </summary>
-        private static void WithWindow(SimulatedInstrument[] instruments, Action<MainWindow> test)
-        {
-            using (MainWindow window = new MainWindow())
-            {
-                window.Show();
-                Application.DoEvents();
-                CCommTargets targets = (CCommTargets)typeof(MainWindow).GetField("m_CommSaveTargets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-                try
-                {
-                    for (int i = 0; i < instruments.Length; i++)
-                    {
-                        targets.SetTarget(i, instruments[i].Target);
-                    }
-                    Call(window, "UpdateAllTargetStatus");
-                    test(window);
-                }
-                finally
-                {
-                    for (int i = 0; i < instruments.Length; i++)
-                    {
-                        targets.SetTarget(i, new CCommTarget());
-                    }
-                    window.Close();
-                }
-            }
-        }
-
-        /// <summary>
         /// Sets a row's sync role as its menu item does (the item's handler shows a returned
         /// message in a message box), then lets the display timer update the list.
         /// </summary>
         private static string ChooseSync(MainWindow window, int row, CCommTarget.SYNC_CONT state)
         {
-            CCommTargets targets = (CCommTargets)typeof(MainWindow).GetField("m_CommSaveTargets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+            CCommTargets targets = Targets(window);
             string message = (string)Call(window, "SetSyncCont2Target", targets.GetTarget(row), state);
             Call(window, "UpdateAllTargetStatus");
             return message;
@@ -93,7 +58,7 @@ namespace PW_Communicator.Tests
             using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
             using (SimulatedInstrument b = new SimulatedInstrument("PW3390"))
             {
-                WithWindow(new[] { a, b }, window =>
+                WithWindow(new[] { a, b }, null, window =>
                 {
                     Assert.Equal(string.Empty, ChooseSync(window, 0, CCommTarget.SYNC_CONT.SYNC_MASTER));
                     Assert.Equal(string.Empty, ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_SLAVE));
@@ -124,7 +89,7 @@ namespace PW_Communicator.Tests
             using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
             using (SimulatedInstrument b = new SimulatedInstrument("PW3390"))
             {
-                WithWindow(new[] { a, b }, window =>
+                WithWindow(new[] { a, b }, null, window =>
                 {
                     Assert.Equal(string.Empty, ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_SLAVE));
                     Assert.False((bool)Call(window, "CheakCommCondition_Sync"));
@@ -159,7 +124,7 @@ namespace PW_Communicator.Tests
             using (SimulatedInstrument a = new SimulatedInstrument("3390"))
             using (SimulatedInstrument b = new SimulatedInstrument("3390"))
             {
-                WithWindow(new[] { a, b }, window =>
+                WithWindow(new[] { a, b }, null, window =>
                 {
                     Assert.Equal(string.Empty, ChooseSync(window, 0, CCommTarget.SYNC_CONT.SYNC_MASTER));
                     Assert.Equal(string.Empty, SyncText(window, 0));

@@ -1,5 +1,10 @@
 using System;
+using System.Diagnostics;
+using System.Linq;
 using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using HIOKI_PWlink;
 using InstrumentSimulator;
 using Xunit;
@@ -49,6 +54,123 @@ namespace PW_Communicator.Tests
         {
             Target.Close();
             Simulator.Stop();
+        }
+    }
+
+    /// <summary>
+    /// What the test files share: reflection on the program's non-public members, finding
+    /// controls and menu entries, keeping the windows alive while waiting, and a main window
+    /// whose slots hold simulated instruments. Used through <c>using static</c>.
+    /// </summary>
+    internal static class TestHelpers
+    {
+        public const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>Calls the method of that name that takes as many parameters as args.</summary>
+        public static object Call(object obj, string name, params object[] args)
+        {
+            return obj.GetType().GetMethods(Any).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(obj, args);
+        }
+
+        public static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, Any).GetValue(obj);
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>The menu entry at the end of a path of entry texts.</summary>
+        public static ToolStripMenuItem Entry(ToolStripItemCollection items, params string[] path)
+        {
+            ToolStripMenuItem entry = items.OfType<ToolStripMenuItem>().Single(i => i.Text == path[0]);
+            return (path.Length == 1) ? entry : Entry(entry.DropDownItems, path.Skip(1).ToArray());
+        }
+
+        /// <summary>Keeps the windows alive until a condition holds; fails after the given time.</summary>
+        public static void WaitFor(Func<bool> condition, int seconds = 30)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Keeps the windows alive for a while.</summary>
+        public static void Pump(int ms)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>The main window's targets, slot A first.</summary>
+        public static CCommTargets Targets(MainWindow window)
+        {
+            return Field<CCommTargets>(window, "m_CommSaveTargets");
+        }
+
+        /// <summary>Window sizes and display settings of a freshly registered target, as MainWindow makes them.</summary>
+        public static void InitializeWindowInfo(CCommTarget target)
+        {
+            typeof(MainWindow).GetMethod("InitializeTargetWindowSizePosInfo", Any).Invoke(null, new object[] { target, true });
+        }
+
+        /// <summary>Display settings and the polled list of a freshly registered target, as MainWindow makes them.</summary>
+        public static void PrepareAsRegistered(CCommTarget target)
+        {
+            InitializeWindowInfo(target);
+            target.SetItemListForDataUpdate();
+        }
+
+        /// <summary>Makes a slot the one the main window's menus act on, as a click on its row does.</summary>
+        public static void SelectTarget(MainWindow window, int slot)
+        {
+            typeof(MainWindow).GetField("m_TargetNo", Any).SetValue(window, slot);
+        }
+
+        /// <summary>
+        /// Runs a test on a main window whose slots A, B, ... hold the given instruments, as if
+        /// they were registered (each target first given to prepare, when not null); the slots are
+        /// emptied before the window closes and stores them.
+        /// </summary>
+        public static void WithWindow(SimulatedInstrument[] instruments, Action<CCommTarget> prepare, Action<MainWindow> test)
+        {
+            using (MainWindow window = new MainWindow())
+            {
+                window.Show();
+                Application.DoEvents();
+                CCommTargets targets = Targets(window);
+                try
+                {
+                    for (int i = 0; i < instruments.Length; i++)
+                    {
+                        if (prepare != null)
+                        {
+                            prepare(instruments[i].Target);
+                        }
+                        targets.SetTarget(i, instruments[i].Target);
+                    }
+                    Call(window, "UpdateAllTargetStatus");
+                    test(window);
+                }
+                finally
+                {
+                    for (int i = 0; i < instruments.Length; i++)
+                    {
+                        targets.SetTarget(i, new CCommTarget());
+                    }
+                    window.Close();
+                }
+            }
         }
     }
 }

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using InstrumentSimulator;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -19,29 +19,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class WaveTests
     {
-        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-        private static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethods(Any).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(obj, args);
-        }
-
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, Any).GetValue(obj);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         private static string TempFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "wavetests_" + Guid.NewGuid().ToString("N"));
@@ -55,46 +32,31 @@ namespace PW_Communicator.Tests
         /// </summary>
         private static void WithWavePane(SimulatedInstrument instrument, Action<MainWindow, CDispInstForm> test)
         {
-            using (MainWindow window = new MainWindow())
+            WithWindow(new[] { instrument }, PrepareAsRegistered, window =>
             {
-                window.Show();
-                Application.DoEvents();
-                CCommTargets targets = Field<CCommTargets>(window, "m_CommSaveTargets");
-                try
+                SelectTarget(window, 0);
+                Call(window, "measValueToolStripMenuItem_Click", null, EventArgs.Empty);
+                CDispInstForm form = ((CDispInstForm[])typeof(MainWindow).GetField("m_DispInstDlg", Any).GetValue(null))[0];
+                Field<CheckBox>(form, "chkbxDispWave").Checked = true;
+                // The first pass may come before the thread runs; then the user presses Update.
+                DateTime next = DateTime.Now.AddSeconds(3);
+                WaitFor(() =>
                 {
-                    typeof(MainWindow).GetMethod("InitializeTargetWindowSizePosInfo", Any).Invoke(null, new object[] { instrument.Target, true });
-                    instrument.Target.SetItemListForDataUpdate();
-                    targets.SetTarget(0, instrument.Target);
-                    Call(window, "UpdateAllTargetStatus");
-                    typeof(MainWindow).GetField("m_TargetNo", Any).SetValue(window, 0);
-                    Call(window, "measValueToolStripMenuItem_Click", null, EventArgs.Empty);
-                    CDispInstForm form = ((CDispInstForm[])typeof(MainWindow).GetField("m_DispInstDlg", Any).GetValue(null))[0];
-                    Field<CheckBox>(form, "chkbxDispWave").Checked = true;
-                    // The first pass may come before the thread runs; then the user presses Update.
-                    DateTime next = DateTime.Now.AddSeconds(3);
-                    WaitFor(() =>
+                    bool drawn = Points(form, "chartU", "U1").Length > 0 && !Field<bool>(form, "m_GettingWaveDispChart");
+                    if (!drawn && DateTime.Now > next && !Field<bool>(form, "m_GettingWaveDispChart"))
                     {
-                        bool drawn = Points(form, "chartU", "U1").Length > 0 && !Field<bool>(form, "m_GettingWaveDispChart");
-                        if (!drawn && DateTime.Now > next && !Field<bool>(form, "m_GettingWaveDispChart"))
-                        {
-                            Call(form, "btnUpdate_Click", null, EventArgs.Empty);
-                            next = DateTime.Now.AddSeconds(3);
-                        }
-                        return drawn;
-                    });
-                    test(window, form);
-                    // A fetch still running when the thread stops would keep the form's chart
-                    // lock (shared by all forms) for good.
-                    Field<CheckBox>(form, "chkbxAutoUpdate").Checked = false;
-                    WaitFor(() => !Field<bool>(form, "m_GettingWaveDispChart"));
-                    form.Close();
-                }
-                finally
-                {
-                    targets.SetTarget(0, new CCommTarget());
-                    window.Close();
-                }
-            }
+                        Call(form, "btnUpdate_Click", null, EventArgs.Empty);
+                        next = DateTime.Now.AddSeconds(3);
+                    }
+                    return drawn;
+                });
+                test(window, form);
+                // A fetch still running when the thread stops would keep the form's chart
+                // lock (shared by all forms) for good.
+                Field<CheckBox>(form, "chkbxAutoUpdate").Checked = false;
+                WaitFor(() => !Field<bool>(form, "m_GettingWaveDispChart"));
+                form.Close();
+            });
         }
 
         // The chart types are reached by reflection, so the tests compile whichever assembly
@@ -262,9 +224,9 @@ namespace PW_Communicator.Tests
             using (MainWindow window = new MainWindow())
             {
                 window.Show();
-                CCommTargets targets = Field<CCommTargets>(window, "m_CommSaveTargets");
+                CCommTargets targets = Targets(window);
                 targets.SetTarget(0, instrument.Target);
-                typeof(MainWindow).GetField("m_TargetNo", Any).SetValue(window, 0);
+                SelectTarget(window, 0);
                 string shown = null;
                 System.Windows.Forms.Timer close = new System.Windows.Forms.Timer();
                 close.Interval = 100;

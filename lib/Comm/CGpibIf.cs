@@ -7,13 +7,10 @@ namespace HIOKI_PWlink
     /// GPIB interface: one device on a GPIB board, through the board's driver.
     /// </summary>
     [Serializable]
-    public class CGpibIf : IComm
+    public class CGpibIf : CMessageDeviceIf
     {
         private readonly int m_BoardNo;
         private readonly int m_Address;
-
-        [NonSerialized]
-        private GpibDevice m_Device;
 
         /// <summary>
         /// Creates the interface; nothing is opened yet.
@@ -39,72 +36,21 @@ namespace HIOKI_PWlink
         }
 
         /// <inheritdoc/>
-        public bool IsOpen
-        {
-            get { return m_Device != null; }
-        }
-
-        /// <inheritdoc/>
-        public string GetOptionString(string key)
+        public override string GetOptionString(string key)
         {
             return (key == "TYPE") ? "GPIB" : string.Empty;
         }
 
         /// <inheritdoc/>
-        public int KBytePerSec()
+        public override int KBytePerSec()
         {
             return 300;
         }
 
         /// <inheritdoc/>
-        public bool Open(int timeout_ms)
+        protected override MessageDevice OpenDevice(int timeout_ms)
         {
-            if (m_Device == null)
-            {
-                m_Device = GpibDevice.Open(m_BoardNo, m_Address, timeout_ms);
-            }
-            return m_Device != null;
-        }
-
-        /// <inheritdoc/>
-        public void Close()
-        {
-            if (m_Device != null)
-            {
-                m_Device.Close();
-                m_Device = null;
-            }
-        }
-
-        /// <inheritdoc/>
-        public int Send(byte[] data)
-        {
-            int n = (m_Device != null) ? m_Device.Write(data, data.Length) : -1;
-            if (n < 0)
-            {
-                Close();
-            }
-            return n;
-        }
-
-        /// <inheritdoc/>
-        public int Receive(byte[] buffer, int offset, int count, int timeout_ms)
-        {
-            int n = (m_Device != null) ? m_Device.Read(buffer, offset, count, timeout_ms) : -1;
-            if (n < 0)
-            {
-                Close();
-            }
-            return n;
-        }
-
-        /// <inheritdoc/>
-        public void DiscardInput()
-        {
-            if (m_Device != null)
-            {
-                m_Device.DiscardInput();
-            }
+            return GpibDevice.Open(m_BoardNo, m_Address, timeout_ms);
         }
     }
 }

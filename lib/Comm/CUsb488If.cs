@@ -8,7 +8,7 @@ namespace HIOKI_PWlink
     /// USB488 interface: one USB488 (USBTMC) device, through the USB488 driver.
     /// </summary>
     [Serializable]
-    public class CUsb488If : IComm
+    public class CUsb488If : CMessageDeviceIf
     {
         /// <summary>
         /// One connected USB488 device.
@@ -28,9 +28,6 @@ namespace HIOKI_PWlink
         private readonly string m_DevicePath;
         private readonly string m_Usb488Id;
         private readonly string m_Name;
-
-        [NonSerialized]
-        private Usb488Device m_Device;
 
         /// <summary>
         /// Creates the interface; nothing is opened yet.
@@ -77,72 +74,21 @@ namespace HIOKI_PWlink
         }
 
         /// <inheritdoc/>
-        public bool IsOpen
-        {
-            get { return m_Device != null; }
-        }
-
-        /// <inheritdoc/>
-        public string GetOptionString(string key)
+        public override string GetOptionString(string key)
         {
             return (key == "TYPE") ? "USB488" : string.Empty;
         }
 
         /// <inheritdoc/>
-        public int KBytePerSec()
+        public override int KBytePerSec()
         {
             return 1000;
         }
 
         /// <inheritdoc/>
-        public bool Open(int timeout_ms)
+        protected override MessageDevice OpenDevice(int timeout_ms)
         {
-            if (m_Device == null)
-            {
-                m_Device = Usb488Device.Open(m_DevicePath, timeout_ms);
-            }
-            return m_Device != null;
-        }
-
-        /// <inheritdoc/>
-        public void Close()
-        {
-            if (m_Device != null)
-            {
-                m_Device.Close();
-                m_Device = null;
-            }
-        }
-
-        /// <inheritdoc/>
-        public int Send(byte[] data)
-        {
-            int n = (m_Device != null) ? m_Device.Write(data, data.Length) : -1;
-            if (n < 0)
-            {
-                Close();
-            }
-            return n;
-        }
-
-        /// <inheritdoc/>
-        public int Receive(byte[] buffer, int offset, int count, int timeout_ms)
-        {
-            int n = (m_Device != null) ? m_Device.Read(buffer, offset, count, timeout_ms) : -1;
-            if (n < 0)
-            {
-                Close();
-            }
-            return n;
-        }
-
-        /// <inheritdoc/>
-        public void DiscardInput()
-        {
-            if (m_Device != null)
-            {
-                m_Device.DiscardInput();
-            }
+            return Usb488Device.Open(m_DevicePath, timeout_ms);
         }
     }
 }

@@ -112,6 +112,22 @@ namespace Drivers
         }
 
         /// <summary>
+        /// Connects to the simulator of the first entry of a mapping variable that matches; null
+        /// when no entry matches or nothing answers within the timeout.
+        /// </summary>
+        public static LoopbackLink ConnectFirst(string variable, Predicate<string[]> match, int timeout_ms)
+        {
+            foreach (string[] entry in ReadMap(variable))
+            {
+                if (match(entry))
+                {
+                    return Connect(int.Parse(entry[2], CultureInfo.InvariantCulture), timeout_ms);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Reads the entries of a mapping variable: each entry is fields separated by ':', the
         /// last one the TCP port.
         /// </summary>
@@ -134,6 +150,44 @@ namespace Drivers
                 }
             }
             return result;
+        }
+    }
+
+    /// <summary>
+    /// A stand-in device that exchanges messages with the simulator over its link: what the GPIB
+    /// and the USB488 device have in common.
+    /// </summary>
+    public abstract class MessageDevice
+    {
+        private readonly LoopbackLink m_Link;
+
+        internal MessageDevice(LoopbackLink link)
+        {
+            m_Link = link;
+        }
+
+        /// <summary>Sends a message (on GPIB the last byte with EOI); the count sent, or -1 on error.</summary>
+        public int Write(byte[] data, int count)
+        {
+            return m_Link.Write(data, count);
+        }
+
+        /// <summary>Reads; the count read, 0 when nothing came within the timeout, -1 on error.</summary>
+        public int Read(byte[] buffer, int offset, int count, int timeout_ms)
+        {
+            return m_Link.Read(buffer, offset, count, timeout_ms);
+        }
+
+        /// <summary>Drops what the device sent but was not read.</summary>
+        public void DiscardInput()
+        {
+            m_Link.DiscardInput();
+        }
+
+        /// <summary>Closes the device (a GPIB device is taken offline).</summary>
+        public void Close()
+        {
+            m_Link.Close();
         }
     }
 }

@@ -1,7 +1,6 @@
 namespace Drivers
 {
     using System.Collections.Generic;
-    using System.Globalization;
 
     /// <summary>
     /// One USB488 device as the driver lists it.
@@ -22,16 +21,13 @@ namespace Drivers
     /// Stand-in for a USB488 (USBTMC) device: the devices are those PWSIM_USB488 lists, each the
     /// simulator on its TCP port (see LoopbackLink.cs).
     /// </summary>
-    public sealed class Usb488Device
+    public sealed class Usb488Device : MessageDevice
     {
         private const string PathPrefix = "USBSIM::";
         private const string PathSuffix = "::INSTR";
 
-        private readonly LoopbackLink m_Link;
-
-        private Usb488Device(LoopbackLink link)
+        private Usb488Device(LoopbackLink link) : base(link)
         {
-            m_Link = link;
         }
 
         /// <summary>
@@ -52,39 +48,8 @@ namespace Drivers
         /// </summary>
         public static Usb488Device Open(string device_path, int timeout_ms)
         {
-            foreach (string[] entry in LoopbackLink.ReadMap("PWSIM_USB488"))
-            {
-                if (PathPrefix + entry[0] + PathSuffix == device_path)
-                {
-                    LoopbackLink link = LoopbackLink.Connect(int.Parse(entry[2], CultureInfo.InvariantCulture), timeout_ms);
-                    return (link != null) ? new Usb488Device(link) : null;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>Sends a message; the count sent, or -1 on error.</summary>
-        public int Write(byte[] data, int count)
-        {
-            return m_Link.Write(data, count);
-        }
-
-        /// <summary>Reads; the count read, 0 when nothing came within the timeout, -1 on error.</summary>
-        public int Read(byte[] buffer, int offset, int count, int timeout_ms)
-        {
-            return m_Link.Read(buffer, offset, count, timeout_ms);
-        }
-
-        /// <summary>Drops what the device sent but was not read.</summary>
-        public void DiscardInput()
-        {
-            m_Link.DiscardInput();
-        }
-
-        /// <summary>Closes the device.</summary>
-        public void Close()
-        {
-            m_Link.Close();
+            LoopbackLink link = LoopbackLink.ConnectFirst("PWSIM_USB488", entry => PathPrefix + entry[0] + PathSuffix == device_path, timeout_ms);
+            return (link != null) ? new Usb488Device(link) : null;
         }
     }
 }

@@ -51,7 +51,7 @@ namespace InstrumentSimulator
         {
             string[] names = Directory.GetDirectories(ExistingFolder(args))
                 .Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
-            return (names.Length > 0) ? string.Join(",", names) : "NO_FOLDER";
+            return string.Join(",", names);
         }
 
         [Command(":FILE:FILE?")]
@@ -63,7 +63,7 @@ namespace InstrumentSimulator
                 items.Add(file.Name);
                 items.Add(file.Length.ToString(CultureInfo.InvariantCulture));
             }
-            return (items.Count > 0) ? string.Join(",", items) : "NO_FILE";
+            return string.Join(",", items);
         }
 
         [Command(":FILE:SIZE?")]

@@ -31,8 +31,8 @@
 //   USB ("" = the top of USB, "DATA" = USB/DATA); it never leads outside the medium's folder. A path that
 //   is not there is an execution error (no answer).
 //   :FILE:MEDIa? M        "1" when medium M is inserted, else "0"
-//   :FILE:FOLDer? PATH    names of the folders in PATH joined by ',', or "NO_FOLDER"
-//   :FILE:FILE? PATH      "name,size,name,size,..." of the files in PATH (size in bytes), or "NO_FILE"
+//   :FILE:FOLDer? PATH    names of the folders in PATH joined by ',' (empty when none)
+//   :FILE:FILE? PATH      "name,size,name,size,..." of the files in PATH (size in bytes; empty when none)
 //   :FILE:SIZE? PATH/NAME size of the file in bytes
 //   :FILE:PICK? NAME,OFFSET,LENGTH,PATH  raw bytes of PATH/NAME from OFFSET (LENGTH, fewer at its end),
 //                         then "\r\n"
