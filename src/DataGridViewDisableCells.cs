@@ -86,6 +86,20 @@ namespace PW_Communicator
             return cell;
         }
 
+        /// <summary>
+        /// Commits a click's new state at once. Mono's check box cell only shows the new state
+        /// and raises neither CurrentCellDirtyStateChanged nor CellValueChanged until the current
+        /// cell changes, while the grids that hold these cells act on the click itself.
+        /// </summary>
+        protected override void OnContentClick(DataGridViewCellEventArgs e)
+        {
+            base.OnContentClick(e);
+            if ((DataGridView != null) && (DataGridView.CurrentCell == this) && !Equals(Value, EditedFormattedValue))
+            {
+                DataGridView.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            }
+        }
+
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
             DataGridViewElementStates elementState, object value, object formattedValue, string errorText,
             DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle,

@@ -165,8 +165,11 @@ namespace PW_Communicator.Tests
             {
                 WithWavePane(instrument, (window, form) =>
                 {
+                    // The box's handler only queues the redraw that copies the boxes into the
+                    // channels (and raises the busy flag when it starts): the user saves once
+                    // the trace is gone.
                     Field<CheckBox[][]>(form, "m_chkbxChartChOnOff")[1][1].Checked = false;
-                    WaitFor(() => !Field<bool>(form, "m_GettingWaveDispChart"));
+                    WaitFor(() => (string)Prop(SeriesOf(form, "chartI", "I2"), "ChartArea") == string.Empty && !Field<bool>(form, "m_GettingWaveDispChart"));
                     string file = Path.Combine(TempFolder(), "wave.csv");
                     Call(form, "CsvOutput", file, false);
 
