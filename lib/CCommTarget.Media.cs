@@ -106,25 +106,32 @@ namespace HIOKI_PWlink
         }
 
         /// <summary>
-        /// Buttons the download window shows; none for a model without media access.
+        /// Buttons the download window shows: [Contents], [Save], [Delete] and [Cancel] for a model
+        /// with media access, none for the others.
         /// </summary>
         public virtual MediaFileDownloadDisp MFDDisp
         {
             get
             {
-                return 0;
+                if (!IsMediaFileDownLoadEnable)
+                {
+                    return 0;
+                }
+                return MediaFileDownloadDisp.disp_Media_Information | MediaFileDownloadDisp.disp_Media_Download
+                    | MediaFileDownloadDisp.disp_Media_delete | MediaFileDownloadDisp.disp_UnderDownloading;
             }
         }
 
         /// <summary>
         /// Names of the storage media the instrument can have, in the order the download window
-        /// lists them; empty for a model without media access.
+        /// lists them: "USB" (USB memory) and "CF" (CF card) for a model with media access, none for
+        /// the others.
         /// </summary>
         public virtual List<string> GetUseMediaNameList
         {
             get
             {
-                return new List<string>();
+                return IsMediaFileDownLoadEnable ? new List<string> { "USB", "CF" } : new List<string>();
             }
         }
 

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace HIOKI_PWlink
 {
     /// <summary>
@@ -16,29 +14,6 @@ namespace HIOKI_PWlink
             get
             {
                 return true;
-            }
-        }
-
-        /// <summary>
-        /// The download window shows [Contents], [Save], [Delete] and [Cancel].
-        /// </summary>
-        public override MediaFileDownloadDisp MFDDisp
-        {
-            get
-            {
-                return MediaFileDownloadDisp.disp_Media_Information | MediaFileDownloadDisp.disp_Media_Download
-                    | MediaFileDownloadDisp.disp_Media_delete | MediaFileDownloadDisp.disp_UnderDownloading;
-            }
-        }
-
-        /// <summary>
-        /// "USB" (USB memory) and "CF" (CF card).
-        /// </summary>
-        public override List<string> GetUseMediaNameList
-        {
-            get
-            {
-                return new List<string> { "USB", "CF" };
             }
         }
     }
@@ -59,29 +34,6 @@ namespace HIOKI_PWlink
                 return true;
             }
         }
-
-        /// <summary>
-        /// The download window shows [Contents], [Save], [Delete] and [Cancel].
-        /// </summary>
-        public override MediaFileDownloadDisp MFDDisp
-        {
-            get
-            {
-                return MediaFileDownloadDisp.disp_Media_Information | MediaFileDownloadDisp.disp_Media_Download
-                    | MediaFileDownloadDisp.disp_Media_delete | MediaFileDownloadDisp.disp_UnderDownloading;
-            }
-        }
-
-        /// <summary>
-        /// "USB" (USB memory) and "CF" (CF card).
-        /// </summary>
-        public override List<string> GetUseMediaNameList
-        {
-            get
-            {
-                return new List<string> { "USB", "CF" };
-            }
-        }
     }
 
     /// <summary>
@@ -98,29 +50,6 @@ namespace HIOKI_PWlink
             get
             {
                 return true;
-            }
-        }
-
-        /// <summary>
-        /// The download window shows [Contents], [Save], [Delete] and [Cancel].
-        /// </summary>
-        public override MediaFileDownloadDisp MFDDisp
-        {
-            get
-            {
-                return MediaFileDownloadDisp.disp_Media_Information | MediaFileDownloadDisp.disp_Media_Download
-                    | MediaFileDownloadDisp.disp_Media_delete | MediaFileDownloadDisp.disp_UnderDownloading;
-            }
-        }
-
-        /// <summary>
-        /// "USB" (USB memory) and "CF" (CF card).
-        /// </summary>
-        public override List<string> GetUseMediaNameList
-        {
-            get
-            {
-                return new List<string> { "USB", "CF" };
             }
         }
     }
