@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 
 namespace HIOKI_PWlink
 {
@@ -57,33 +58,50 @@ namespace HIOKI_PWlink
         private DateTime m_HoldStateReadTime;
 
         /// <summary>
-        /// Integration state. While the connection is open it is read from the instrument (at
-        /// most once per STATE_READ_INTERVAL_MS); otherwise it is the state last read.
+        /// Integration state. While the connection is open and no other command is under way it is
+        /// read from the instrument (at most once per STATE_READ_INTERVAL_MS); otherwise it is the
+        /// state last read, so the main window's status display never waits for the polling.
         /// </summary>
         public virtual INTEG_STATE IntegState
         {
             get
             {
-                if (m_Opened && (DateTime.Now - m_IntegStateReadTime).TotalMilliseconds > STATE_READ_INTERVAL_MS)
+                if (m_Opened && (DateTime.Now - m_IntegStateReadTime).TotalMilliseconds > STATE_READ_INTERVAL_MS
+                    && Monitor.TryEnter(CommLock))
                 {
-                    ReadIntegState();
+                    try
+                    {
+                        ReadIntegState();
+                    }
+                    finally
+                    {
+                        Monitor.Exit(CommLock);
+                    }
                 }
                 return m_IntegState;
             }
         }
 
         /// <summary>
-        /// Hold state. While the connection is open it is read from the instrument (at most once
-        /// per STATE_READ_INTERVAL_MS, so checks in a row see the same state); otherwise it is the
-        /// state last read.
+        /// Hold state. While the connection is open and no other command is under way it is read
+        /// from the instrument (at most once per STATE_READ_INTERVAL_MS, so checks in a row see the
+        /// same state); otherwise it is the state last read.
         /// </summary>
         public virtual HOLD_STATE HoldState
         {
             get
             {
-                if (m_Opened && (DateTime.Now - m_HoldStateReadTime).TotalMilliseconds > STATE_READ_INTERVAL_MS)
+                if (m_Opened && (DateTime.Now - m_HoldStateReadTime).TotalMilliseconds > STATE_READ_INTERVAL_MS
+                    && Monitor.TryEnter(CommLock))
                 {
-                    ReadHoldState();
+                    try
+                    {
+                        ReadHoldState();
+                    }
+                    finally
+                    {
+                        Monitor.Exit(CommLock);
+                    }
                 }
                 return m_HoldState;
             }
