@@ -511,7 +511,13 @@ namespace HIOKI_PWlink
         /// <param name="value">The value.</param>
         public virtual void SetDispOption(int disp_no, int option_no, uint value)
         {
+            uint before = m_DispSetting[disp_no].m_DispOption[option_no];
             m_DispSetting[disp_no].m_DispOption[option_no] = value;
+            // The values window's row count (option 0) limits the polled list: the next poll reads the new rows.
+            if ((disp_no == 0) && (option_no == 0) && (before != value))
+            {
+                SetItemListForDataUpdate();
+            }
         }
 
         /// <summary>

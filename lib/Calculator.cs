@@ -333,7 +333,7 @@ namespace HIOKI_PWlink
 
         /// <summary>
         /// Fetches the current values of the operands of a row, reading measured items from their
-        /// instruments and working out earlier results the row uses that have none yet. Returns
+        /// instruments and working out again the earlier results the row uses. Returns
         /// true when every operand the operation uses is set and has a value.
         /// </summary>
         /// <param name="calc_no">row</param>
@@ -374,7 +374,7 @@ namespace HIOKI_PWlink
         /// <param name="factor">operand</param>
         /// <param name="clear">true clears the old value first</param>
         /// <param name="force">true reads a measured item from its instrument first, and works
-        /// out an earlier result that has no value yet</param>
+        /// out an earlier result again</param>
         public void UpdateCalculationFactor(CalcFactor factor, bool clear, bool force)
         {
             if (factor == null)
@@ -398,7 +398,7 @@ namespace HIOKI_PWlink
                 CalcOperationBase source = GetCalcOperation(factor.m_GrpNo);
                 if (source != null)
                 {
-                    if (force && source.m_Result.m_Exp3Value == null && source.Enable)
+                    if (force && source.Enable)
                     {
                         if (StandbyCalculation(factor.m_GrpNo, true))
                         {

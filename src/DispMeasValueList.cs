@@ -86,6 +86,9 @@ namespace PW_Communicator
             colmnValue.HeaderText = "Value";
             colmnValue.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             colmnValue.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            // The rows are filled and looked up by position in the item list: no column sorts them.
+            colmnItem.SortMode = DataGridViewColumnSortMode.NotSortable;
+            colmnValue.SortMode = DataGridViewColumnSortMode.NotSortable;
             dgvMeasValue.Columns.AddRange(new DataGridViewColumn[] { colmnItem, colmnValue });
             dgvMeasValue.Dock = DockStyle.Fill;
             dgvMeasValue.ReadOnly = true;

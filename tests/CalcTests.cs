@@ -97,9 +97,10 @@ namespace PW_Communicator.Tests
                         detail.Close();
                     }
 
-                    // The Exec button of the row.
-                    typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns["colmnExecCheck"].Index, 0) });
+                    // The Exec button of a row.
+                    Action<int> exec = r => typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns["colmnExecCheck"].Index, r) });
+                    exec(0);
                     double u = double.Parse((string)row.Cells["colmnTestDataX"].Value);
                     double i = double.Parse((string)row.Cells["colmnTestDataY"].Value);
                     Assert.InRange(u, 99.0, 101.0);
@@ -108,6 +109,15 @@ namespace PW_Communicator.Tests
                     Assert.EndsWith(" Ohm", result);
                     Assert.InRange(double.Parse(result.Replace(" Ohm", string.Empty)) - u / i, -0.02, 0.02);
                     Assert.Equal("A:Irms CH1", calc.GetCalcOperation(0).GetFactInfoString(1));
+
+                    // CAL2 = the result of CAL1, which each Exec works out again on the moving values.
+                    DataGridViewRow second = grid.Rows[1];
+                    second.Cells["colmnEnableCheck"].Value = true;
+                    second.Cells["colmnCalcSelect"].Value = "x";
+                    PickOperand(calc, 1, 0, "CAL", "Z");
+                    exec(1);
+                    string x = (string)second.Cells["colmnTestDataX"].Value;
+                    WaitFor(() => { exec(1); return (string)second.Cells["colmnTestDataX"].Value != x; }, 10);
                     setting.Close();
                 }
                 Assert.True(instrument.Target.IsCalcTarget);

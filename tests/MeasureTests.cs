@@ -70,6 +70,7 @@ namespace PW_Communicator.Tests
 
                     ((ComboBox)form.Controls.Find("cmbbxDispItemNum", true).Single()).SelectedItem = "8";
                     Assert.Equal(8, grid.Rows.Count);
+                    WaitFor(() => Column(grid, 1).All(v => v.Length > 0), 10);
                     Field<ToolStripMenuItem>(form, "toolStripMenuItem_AllOff").PerformClick();
                     Assert.All(Titles(grid), t => Assert.Equal("OFF", t));
                     Field<ToolStripMenuItem>(form, "toolStripMenuItem_Reset").PerformClick();
@@ -100,6 +101,11 @@ namespace PW_Communicator.Tests
                     WaitFor(() => Column(grid, 1).All(v => v.Length > 0));
                     Assert.True(instrument.Target.GetCommItemNumAll() >= items.Length);
                     Assert.True(polled < items.Length);
+
+                    // A click on a header leaves the list in the item list's order.
+                    typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid,
+                        new object[] { new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                    Assert.Equal(items, Column(grid, 0));
                     list.Close();
                 });
             }
