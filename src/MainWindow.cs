@@ -334,6 +334,24 @@ namespace PW_Communicator
                             }
                         }
                     };
+                    // Mono then opens the window's menu too, over the cell's: not while a column's menu is open.
+                    contextMenuStrip_Main.Opening += (s, e) =>
+                    {
+                        e.Cancel |= contextMenuStrip_SyncState.Visible || contextMenuStrip_DispMeasValue.Visible;
+                    };
+                    // Mono's NumericUpDown keeps its Value for the first key typed after the code set its
+                    // text, so the countdown boxes take their Value from the text they show when left.
+                    foreach (NumericUpDown box in new[] { numudDay, numudHour, numudMinute, numudSec })
+                    {
+                        box.Leave += (s, e) =>
+                        {
+                            decimal value;
+                            if (decimal.TryParse(box.Text, out value) && (box.Minimum <= value) && (value <= box.Maximum))
+                            {
+                                box.Value = value;
+                            }
+                        };
+                    }
                 }
 
                 for (int i = 0; i < m_MaxTargetNum; i++)

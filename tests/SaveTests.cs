@@ -234,12 +234,24 @@ namespace PW_Communicator.Tests
         {
             WithTwo((window, both, folder, messages) =>
             {
-                Find<CheckBox>(window, "chkbxCountDownTimer").Checked = true;
+                // A click sets CheckState, which enables the boxes (Mono's Checked raises no CheckStateChanged).
+                Find<CheckBox>(window, "chkbxCountDownTimer").CheckState = CheckState.Checked;
                 foreach (string spinner in new[] { "numudDay", "numudHour", "numudMinute" })
                 {
                     Find<NumericUpDown>(window, spinner).Value = 0;
                 }
-                Find<NumericUpDown>(window, "numudSec").Value = 3;
+                // The seconds are typed as a user does, 5 and then 3 over it, each time leaving the box.
+                NumericUpDown sec = Find<NumericUpDown>(window, "numudSec");
+                TextBox typed = sec.Controls.OfType<TextBox>().Single();
+                foreach (char digit in "53")
+                {
+                    typed.Focus();
+                    typed.SelectAll();
+                    Message key = Message.Create(typed.Handle, 0x0102, (IntPtr)digit, IntPtr.Zero);
+                    typeof(Control).GetMethod("WndProc", Any).Invoke(typed, new object[] { key });
+                    Find<Button>(window, "btnExecIntervalSave").Focus();
+                    Assert.Equal(digit - '0', sec.Value);
+                }
                 PressStart(window);
                 // The smallest line count the box offers is 1,000: a checker of 4 lines stands in.
                 FieldInfo checker = typeof(MainWindow).GetField("m_FileChangeTimingChecker", Any);

@@ -52,6 +52,16 @@ namespace PW_Communicator.Tests
             return condition();
         }
 
+        /// <summary>A right-click (button down and up) at a point of a control.</summary>
+        private static void RightClick(Control control, System.Drawing.Point point)
+        {
+            MethodInfo wndproc = typeof(Control).GetMethod("WndProc", Any);
+            foreach (int msg in new[] { 0x0204, 0x0205 })
+            {
+                wndproc.Invoke(control, new object[] { Message.Create(control.Handle, msg, (IntPtr)2, (IntPtr)((point.Y << 16) | point.X)) });
+            }
+        }
+
         [Fact]
         public void MasterAndSlaveAreSetFromTheSyncColumnAndPolledWithTheMasterHoldingEachCycle()
         {
@@ -60,6 +70,16 @@ namespace PW_Communicator.Tests
             {
                 WithWindow(new[] { a, b }, null, window =>
                 {
+                    // A right-click on a sync cell opens its menu alone; on the window's free area, the window's menu.
+                    ContextMenuStrip sync = Grid(window).Columns["colmnSync"].ContextMenuStrip;
+                    RightClick(Grid(window), Grid(window).GetCellDisplayRectangle(Grid(window).Columns["colmnSync"].Index, 0, false).Location + new System.Drawing.Size(5, 5));
+                    Assert.True(sync.Visible);
+                    Assert.False(window.ContextMenuStrip.Visible);
+                    sync.Close();
+                    RightClick(window, new System.Drawing.Point(5, window.ClientSize.Height - 5));
+                    Assert.True(window.ContextMenuStrip.Visible);
+                    window.ContextMenuStrip.Close();
+
                     Assert.Equal(string.Empty, ChooseSync(window, 0, CCommTarget.SYNC_CONT.SYNC_MASTER));
                     Assert.Equal(string.Empty, ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_SLAVE));
 
