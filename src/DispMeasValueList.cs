@@ -80,10 +80,10 @@ namespace PW_Communicator
             timerUpdate = new Timer();
 
             colmnItem.Name = "colmnItem";
-            colmnItem.HeaderText = "Item";
+            colmnItem.HeaderText = PW_Communicator.Properties.Resources.IDS_ITEM;
             colmnItem.Width = 150;
             colmnValue.Name = "colmnValue";
-            colmnValue.HeaderText = "Value";
+            colmnValue.HeaderText = PW_Communicator.Properties.Resources.IDS_VALUE;
             colmnValue.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             colmnValue.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             // The rows are filled and looked up by position in the item list: no column sorts them.
@@ -104,7 +104,7 @@ namespace PW_Communicator
 
             this.Controls.Add(dgvMeasValue);
             this.ClientSize = new Size(340, 480);
-            this.Text = "Detail list <" + target.m_InformationString + ">";
+            this.Text = PW_Communicator.Properties.Resources.IDS_DETAIL_LIST + " <" + target.m_InformationString + ">";
             if (target.TargetIcon != null)
             {
                 this.Icon = target.TargetIcon;

@@ -74,7 +74,7 @@ namespace PW_Communicator
             this.btnCancel.Location = new Point(173, 80);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new Size(75, 25);
-            this.btnCancel.Text = "Cancel";
+            this.btnCancel.Text = PW_Communicator.Properties.Resources.IDS_CANCEL;
             // 
             // LanguageSelect
             // 

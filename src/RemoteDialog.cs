@@ -65,7 +65,7 @@ namespace PW_Communicator
             this.lblAddress.Location = new Point(12, 15);
             this.lblAddress.Name = "lblAddress";
             this.lblAddress.Size = new Size(70, 20);
-            this.lblAddress.Text = "IP address";
+            this.lblAddress.Text = PW_Communicator.Properties.Resources.IDS_IP_ADDRESS;
             // 
             // txtbxAddress
             // 
@@ -78,7 +78,7 @@ namespace PW_Communicator
             this.btnConnect.Location = new Point(297, 10);
             this.btnConnect.Name = "btnConnect";
             this.btnConnect.Size = new Size(95, 24);
-            this.btnConnect.Text = "Connect";
+            this.btnConnect.Text = PW_Communicator.Properties.Resources.IDS_CONNECT;
             this.btnConnect.Click += new EventHandler(this.btnConnect_Click);
             // 
             // lblInstrument
@@ -86,7 +86,7 @@ namespace PW_Communicator
             this.lblInstrument.Location = new Point(12, 42);
             this.lblInstrument.Name = "lblInstrument";
             this.lblInstrument.Size = new Size(380, 20);
-            this.lblInstrument.Text = "Not connected";
+            this.lblInstrument.Text = PW_Communicator.Properties.Resources.IDS_NOT_CONNECTED;
             // 
             // txtbxCommand
             // 
@@ -103,7 +103,7 @@ namespace PW_Communicator
             this.btnSend.Location = new Point(297, 66);
             this.btnSend.Name = "btnSend";
             this.btnSend.Size = new Size(95, 24);
-            this.btnSend.Text = "Send";
+            this.btnSend.Text = PW_Communicator.Properties.Resources.IDS_SEND;
             this.btnSend.Click += new EventHandler(this.btnSend_Click);
             // 
             // txtbxLog
@@ -129,7 +129,7 @@ namespace PW_Communicator
             this.Controls.Add(this.txtbxLog);
             this.MinimumSize = new Size(360, 240);
             this.Name = "RemoteDialog";
-            this.Text = "Remote";
+            this.Text = PW_Communicator.Properties.Resources.IDS_REMOTE;
             this.FormClosed += new FormClosedEventHandler(this.RemoteDialog_FormClosed);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -167,11 +167,11 @@ namespace PW_Communicator
             {
                 CIdnData idn = m_Target.m_IdnData;
                 lblInstrument.Text = idn.Maker + " " + idn.ModelName + "  " + idn.SerialNo + "  " + idn.FarmVersion;
-                this.Text = "Remote - " + idn.ModelName + " (" + address + ")";
+                this.Text = PW_Communicator.Properties.Resources.IDS_REMOTE + " - " + idn.ModelName + " (" + address + ")";
             }
             else
             {
-                lblInstrument.Text = "No instrument answers at " + address;
+                lblInstrument.Text = string.Format(PW_Communicator.Properties.Resources.IDS_NO_ANSWER, address);
             }
             txtbxCommand.Enabled = connected;
             btnSend.Enabled = connected;
@@ -195,11 +195,11 @@ namespace PW_Communicator
             if (command.Contains("?"))
             {
                 string reply = m_Target.ExecQuery(command);
-                txtbxLog.AppendText((reply.Length > 0 ? reply : "(no reply)") + Environment.NewLine);
+                txtbxLog.AppendText((reply.Length > 0 ? reply : PW_Communicator.Properties.Resources.IDS_NO_REPLY) + Environment.NewLine);
             }
             else if (m_Target.SendCommand(command) <= 0)
             {
-                txtbxLog.AppendText("(not sent)" + Environment.NewLine);
+                txtbxLog.AppendText(PW_Communicator.Properties.Resources.IDS_NOT_SENT + Environment.NewLine);
             }
             txtbxCommand.Clear();
             txtbxCommand.Focus();

@@ -18,7 +18,7 @@ namespace PW_Communicator
             InitializeComponent();
 
             lblProductName.Text = Application.ProductName;
-            lblVersion.Text = "Version " + Application.ProductVersion;
+            lblVersion.Text = PW_Communicator.Properties.Resources.IDS_VERSION + " " + Application.ProductVersion;
         }
 
         private void InitializeComponent()

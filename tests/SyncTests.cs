@@ -245,6 +245,15 @@ namespace PW_Communicator.Tests
                 using (MainWindow window = new MainWindow())
                 {
                     Assert.Equal("開始", window.Controls.Find("btnExecIntervalSave", true).Single().Text);
+                    Assert.Equal("閉じる", window.Controls.Find("btnClose", true).Single().Text);
+                }
+                using (AddDlg add = new AddDlg("A"))
+                {
+                    Assert.Equal("IPアドレス", add.Controls.Find("lblIpAddress", true).Single().Text);
+                }
+                using (Splash splash = new Splash())
+                {
+                    Assert.StartsWith("バージョン ", splash.Controls.Find("lblVersion", true).Single().Text);
                 }
             }
             finally

@@ -543,5 +543,148 @@ namespace PW_Communicator.Properties
                 return ResourceManager.GetString("IDS_WAITING_WAVE", resourceCulture);
             }
         }
+
+        /// <summary>
+        /// Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string IDS_CANCEL
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_CANCEL", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Connect.
+        /// </summary>
+        internal static string IDS_CONNECT
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_CONNECT", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Detail list.
+        /// </summary>
+        internal static string IDS_DETAIL_LIST
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_DETAIL_LIST", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to IP address.
+        /// </summary>
+        internal static string IDS_IP_ADDRESS
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_IP_ADDRESS", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Item.
+        /// </summary>
+        internal static string IDS_ITEM
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_ITEM", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to No instrument answers at {0}.
+        /// </summary>
+        internal static string IDS_NO_ANSWER
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_NO_ANSWER", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to (no reply).
+        /// </summary>
+        internal static string IDS_NO_REPLY
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_NO_REPLY", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Not connected.
+        /// </summary>
+        internal static string IDS_NOT_CONNECTED
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_NOT_CONNECTED", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to (not sent).
+        /// </summary>
+        internal static string IDS_NOT_SENT
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_NOT_SENT", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Remote.
+        /// </summary>
+        internal static string IDS_REMOTE
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_REMOTE", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Send.
+        /// </summary>
+        internal static string IDS_SEND
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_SEND", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Value.
+        /// </summary>
+        internal static string IDS_VALUE
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_VALUE", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        /// Looks up a localized string similar to Version.
+        /// </summary>
+        internal static string IDS_VERSION
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_VERSION", resourceCulture);
+            }
+        }
     }
 }
