@@ -470,6 +470,8 @@ namespace HIOKI_PWlink
                     if (value != null)
                     {
                         m_Setting[i] = value;
+                        // The instrument may have changed since it was read: the next Upload sends the value.
+                        m_InstrumentSetting[i] = null;
                     }
                 }
             }

@@ -307,7 +307,7 @@ namespace PW_Communicator
 
 
                             chklstbs.CheckOnClick = true;
-                            chklstbs.Dock = DockStyle.Left;
+                            chklstbs.Dock = DockStyle.Fill;
 
                             chklstbs.BackColor = SystemColors.Window;
 

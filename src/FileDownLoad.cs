@@ -27,7 +27,9 @@ namespace PW_Communicator
         private void MakeTreeView()
         {
             TreeNode root = new TreeNode("USB");
-            GetSubDirectories("", ref root);
+            // Folders are asked by their path from the medium's top, which is a node's full path.
+            treeView1.PathSeparator = "/";
+            GetSubDirectories("USB", ref root);
             treeView1.Nodes.Add(root);
         }
 
@@ -42,9 +44,8 @@ namespace PW_Communicator
                 {
                     TreeNode next = new TreeNode(fname);
                     node.Nodes.Add(next);
-                    // Each subfolder is queried by its bare name, not a full path. Recursion stops
-                    // at a folder whose reply is empty.
-                    GetSubDirectories(fname, ref next);
+                    // Recursion stops at a folder whose reply is empty.
+                    GetSubDirectories(targetDir + "/" + fname, ref next);
                 }
             }
         }
@@ -101,7 +102,7 @@ namespace PW_Communicator
             if (!System.IO.Directory.Exists(txtFolderPath.Text))
             {
                 MessageBox.Show("保存先フォルダが存在しません。");
-                
+                return;
             }
             else
             {
@@ -109,7 +110,7 @@ namespace PW_Communicator
             }
 
             string strSelectedFolder = string.Empty;
-            strSelectedFolder = treeView1.SelectedNode.Text ;
+            strSelectedFolder = treeView1.SelectedNode.FullPath ;
             
             string[] strSelectedFiles = null;
             strSelectedFiles = new string[listBox1.SelectedItems.Count];
@@ -138,13 +139,21 @@ namespace PW_Communicator
                     {
 
                         // The read expects two bytes more than the listed size. A shorter read is
-                        // only logged.
+                        // only logged; a whole one is saved without the closing CR LF.
                         int readsize = int.Parse(strTargetSize) + 2;
+                        byte[] data = m_CommTarget.RecieveData(readsize, false);
 
-                        if (m_CommTarget.RecieveData(readsize,false).Length < readsize)
+                        if (data.Length < readsize)
                         {
                             Console.WriteLine("FileDownLoad.btnDownLoad_Click: read_err: strquery:{0}  readsize:{1}", comm, readsize);
-                        }                       
+                        }
+                        else
+                        {
+                            using (System.IO.FileStream file = System.IO.File.Create(System.IO.Path.Combine(strFolder, strTarget)))
+                            {
+                                file.Write(data, 0, readsize - 2);
+                            }
+                        }
                     }
                     else
                     {
@@ -176,8 +185,8 @@ namespace PW_Communicator
 
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            // The node text, a folder name only, is the listing query argument.
-            this.FileListDisplay(e.Node.Text);
+            // The node's path from the medium's top is the listing query argument.
+            this.FileListDisplay(e.Node.FullPath);
         }
     }
 }

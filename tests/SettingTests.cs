@@ -150,7 +150,15 @@ namespace PW_Communicator.Tests
                     // is there when it opens again, and Send gives it to the instrument.
                     WhenOpen<CsvSaveMeasItemSetting>(csv =>
                     {
-                        AllControls(csv).OfType<CheckedListBox>().First().SetItemChecked(0, true);
+                        // A click on the first item's check box, which lies inside the list.
+                        CheckedListBox list = AllControls(csv).OfType<CheckedListBox>().First();
+                        System.Drawing.Point box = new System.Drawing.Point(8, list.GetItemRectangle(0).Height / 2);
+                        Assert.True(list.ClientRectangle.Contains(box));
+                        foreach (int msg in new[] { 0x0201, 0x0202 })
+                        {
+                            Message click = Message.Create(list.Handle, msg, (IntPtr)1, (IntPtr)((box.Y << 16) | box.X));
+                            typeof(Control).GetMethod("WndProc", Any).Invoke(list, new object[] { click });
+                        }
                         Assert.Equal("1", Find<Label>(csv, "lblSelectedItemNum").Text);
                         csv.DialogResult = DialogResult.OK;
                     });
@@ -236,12 +244,70 @@ namespace PW_Communicator.Tests
                         Assert.Equal("3P4W", pw6001.Simulator.Setting(":WIRing"));
                         Assert.Equal("80", pw6001.Simulator.Setting(":CURRent:RANGe", 4));
                         Assert.Equal("200", pw6001.Simulator.Setting(":RATE"));
+
+                        // A value of the file equal to the last reading is sent too: the instrument changed since.
+                        Click(dialog, "btnRecieveSetting");
+                        pw6001.Simulator.Execute(":RATE 50");
+                        Assert.True((bool)load.Invoke(dialog, new object[] { file }));
+                        restore.Invoke(dialog, new object[] { true });
+                        Click(dialog, "btnSendSetting");
+                        Assert.Equal("200", pw6001.Simulator.Setting(":RATE"));
                     });
                 }
                 finally
                 {
                     Directory.Delete(folder, true);
                 }
+            }
+        }
+
+        [Fact]
+        public void TheFilePickerListsASubfolderByItsPathAndSavesTheChosenFileIntoAnExistingFolder()
+        {
+            string media = Path.Combine(Path.GetTempPath(), "SettingTests" + Guid.NewGuid().ToString("N"));
+            string sub = Path.Combine(media, "USB", "DATA", "SUB");
+            string saved = Path.Combine(media, "out");
+            Directory.CreateDirectory(sub);
+            Directory.CreateDirectory(saved);
+            byte[] bytes = new byte[3000];
+            new Random(5).NextBytes(bytes);
+            File.WriteAllBytes(Path.Combine(sub, "W0002.BIN"), bytes);
+            try
+            {
+                using (SimulatedInstrument pw6001 = new SimulatedInstrument("PW6001", null, media))
+                {
+                    WithDialog(pw6001.Target, dialog =>
+                    {
+                        TabControl tabs = Find<TabControl>(dialog, "tabconInstrumentSetting");
+                        tabs.SelectedIndex = 2;
+                        string[] listed = null;
+                        List<string> messages = null;
+                        WhenOpen<FileDownLoad>(picker =>
+                        {
+                            TreeView tree = Find<TreeView>(picker, "treeView1");
+                            tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                            ListBox files = Find<ListBox>(picker, "listBox1");
+                            listed = files.Items.Cast<object>().Select(i => tree.SelectedNode.FullPath + ": " + i.ToString().Substring(0, 30).Trim()).ToArray();
+                            files.SelectedIndex = 0;
+                            // A folder that is not there: its message, and nothing is read or written.
+                            Find<TextBox>(picker, "txtFolderPath").Text = Path.Combine(saved, "none");
+                            messages = MessagesOf(() => Find<Button>(picker, "btnDownLoad").PerformClick());
+                            Find<TextBox>(picker, "txtFolderPath").Text = saved;
+                            Find<Button>(picker, "btnDownLoad").PerformClick();
+                            picker.Close();
+                        });
+                        AllControls(tabs.TabPages[2]).OfType<Button>().Last().PerformClick();
+                        Assert.Equal(new[] { "USB/DATA/SUB: W0002.BIN" }, listed);
+                        Assert.Equal(new[] { "|保存先フォルダが存在しません。" }, messages);
+                        Assert.False(File.Exists("W0002.BIN"));
+                        Assert.Equal(new[] { "W0002.BIN" }, Directory.GetFiles(saved).Select(Path.GetFileName).ToArray());
+                        Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(saved, "W0002.BIN")));
+                    });
+                }
+            }
+            finally
+            {
+                Directory.Delete(media, true);
             }
         }
     }
