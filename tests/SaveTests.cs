@@ -247,8 +247,7 @@ namespace PW_Communicator.Tests
                 {
                     typed.Focus();
                     typed.SelectAll();
-                    Message key = Message.Create(typed.Handle, 0x0102, (IntPtr)digit, IntPtr.Zero);
-                    typeof(Control).GetMethod("WndProc", Any).Invoke(typed, new object[] { key });
+                    Send(typed, 0x0102, digit, 0);
                     Find<Button>(window, "btnExecIntervalSave").Focus();
                     Assert.Equal(digit - '0', sec.Value);
                 }

@@ -156,8 +156,7 @@ namespace PW_Communicator.Tests
                         Assert.True(list.ClientRectangle.Contains(box));
                         foreach (int msg in new[] { 0x0201, 0x0202 })
                         {
-                            Message click = Message.Create(list.Handle, msg, (IntPtr)1, (IntPtr)((box.Y << 16) | box.X));
-                            typeof(Control).GetMethod("WndProc", Any).Invoke(list, new object[] { click });
+                            Send(list, msg, 1, (box.Y << 16) | box.X);
                         }
                         Assert.Equal("1", Find<Label>(csv, "lblSelectedItemNum").Text);
                         csv.DialogResult = DialogResult.OK;

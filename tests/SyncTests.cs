@@ -55,10 +55,9 @@ namespace PW_Communicator.Tests
         /// <summary>A right-click (button down and up) at a point of a control.</summary>
         private static void RightClick(Control control, System.Drawing.Point point)
         {
-            MethodInfo wndproc = typeof(Control).GetMethod("WndProc", Any);
             foreach (int msg in new[] { 0x0204, 0x0205 })
             {
-                wndproc.Invoke(control, new object[] { Message.Create(control.Handle, msg, (IntPtr)2, (IntPtr)((point.Y << 16) | point.X)) });
+                Send(control, msg, 2, (point.Y << 16) | point.X);
             }
         }
 

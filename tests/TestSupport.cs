@@ -82,6 +82,12 @@ namespace PW_Communicator.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
+        /// <summary>Hands a window message (a key, a click at the point lparam) to a control, as the system does.</summary>
+        public static void Send(Control control, int msg, int wparam, int lparam)
+        {
+            typeof(Control).GetMethod("WndProc", Any).Invoke(control, new object[] { Message.Create(control.Handle, msg, (IntPtr)wparam, (IntPtr)lparam) });
+        }
+
         /// <summary>The menu entry at the end of a path of entry texts.</summary>
         public static ToolStripMenuItem Entry(ToolStripItemCollection items, params string[] path)
         {
