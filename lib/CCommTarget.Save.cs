@@ -179,7 +179,23 @@ namespace HIOKI_PWlink
         private string[] MakeSaveItemSetting()
         {
             List<string> keys = new List<string>();
-            CMeasItem[][] items = MeasItems;
+            ForEachSaveKey(MeasItems, (item, ch, type, ord, key) =>
+            {
+                CheckState state = (ord < 0) ? item.GetSaveSetting(ch, type) : item.GetSaveSettingOrd(ch, type, ord);
+                if (state == CheckState.Checked)
+                {
+                    keys.Add(key);
+                }
+            });
+            return keys.ToArray();
+        }
+
+        /// <summary>
+        /// Calls visit for each channel and data type of every item of a table with its stored text
+        /// and an order of -1, then for each harmonic order of it with the order added to the text.
+        /// </summary>
+        private void ForEachSaveKey(CMeasItem[][] items, Action<CMeasItem, int, int, int, string> visit)
+        {
             for (int grp = 0; grp < items.Length; grp++)
             {
                 for (int item_no = 0; (items[grp] != null) && (item_no < items[grp].Length); item_no++)
@@ -189,31 +205,16 @@ namespace HIOKI_PWlink
                     {
                         for (int type = 0; type < item.m_DataTypeNum; type++)
                         {
-                            string key = SaveItemKey(grp, item, ch, type);
-                            if (item.GetSaveSetting(ch, type) == CheckState.Checked)
-                            {
-                                keys.Add(key);
-                            }
+                            string key = GetGroupLabal(grp) + "\t" + item.m_DispLabel + "\t" + GetMeasItemChLabel(ch, false) + "\t" + item.GetDataTypeString(type);
+                            visit(item, ch, type, -1, key);
                             for (int ord = 0; (item.m_MaxOrd > 0) && (ord <= item.m_MaxOrd); ord++)
                             {
-                                if (item.GetSaveSettingOrd(ch, type, ord) == CheckState.Checked)
-                                {
-                                    keys.Add(key + "\t" + ord.ToString(CultureInfo.InvariantCulture));
-                                }
+                                visit(item, ch, type, ord, key + "\t" + ord.ToString(CultureInfo.InvariantCulture));
                             }
                         }
                     }
                 }
             }
-            return keys.ToArray();
-        }
-
-        /// <summary>
-        /// Stored text of a channel and data type of an item.
-        /// </summary>
-        private string SaveItemKey(int grp, CMeasItem item, int ch, int type)
-        {
-            return GetGroupLabal(grp) + "\t" + item.m_DispLabel + "\t" + GetMeasItemChLabel(ch, false) + "\t" + item.GetDataTypeString(type);
         }
 
         /// <summary>
@@ -227,31 +228,21 @@ namespace HIOKI_PWlink
                 return;
             }
             HashSet<string> keys = new HashSet<string>(m_SaveItemSetting);
-            for (int grp = 0; grp < m_MeasItems.Length; grp++)
+            ForEachSaveKey(m_MeasItems, (item, ch, type, ord, key) =>
             {
-                for (int item_no = 0; (m_MeasItems[grp] != null) && (item_no < m_MeasItems[grp].Length); item_no++)
+                if (!keys.Contains(key))
                 {
-                    CMeasItem item = m_MeasItems[grp][item_no];
-                    for (int ch = 0; (item != null) && (ch < item.m_ChNum); ch++)
-                    {
-                        for (int type = 0; type < item.m_DataTypeNum; type++)
-                        {
-                            string key = SaveItemKey(grp, item, ch, type);
-                            if (keys.Contains(key))
-                            {
-                                item.SetSaveSetting(CheckState.Checked, ch, type);
-                            }
-                            for (int ord = 0; (item.m_MaxOrd > 0) && (ord <= item.m_MaxOrd); ord++)
-                            {
-                                if (keys.Contains(key + "\t" + ord.ToString(CultureInfo.InvariantCulture)))
-                                {
-                                    item.SetSaveSettingOrd(CheckState.Checked, ch, type, ord);
-                                }
-                            }
-                        }
-                    }
+                    return;
                 }
-            }
+                if (ord < 0)
+                {
+                    item.SetSaveSetting(CheckState.Checked, ch, type);
+                }
+                else
+                {
+                    item.SetSaveSettingOrd(CheckState.Checked, ch, type, ord);
+                }
+            });
         }
 
         /// <summary>

@@ -66,19 +66,28 @@ namespace HIOKI_PWlink
         {
             get
             {
-                if (m_Opened && (DateTime.Now - m_IntegStateReadTime).TotalMilliseconds > STATE_READ_INTERVAL_MS
-                    && Monitor.TryEnter(CommLock))
-                {
-                    try
-                    {
-                        ReadIntegState();
-                    }
-                    finally
-                    {
-                        Monitor.Exit(CommLock);
-                    }
-                }
+                ReadStateWhenDue(m_IntegStateReadTime, ReadIntegState);
                 return m_IntegState;
+            }
+        }
+
+        /// <summary>
+        /// Reads a state from the instrument when the connection is open, no other command is under
+        /// way and the state was last read more than STATE_READ_INTERVAL_MS ago.
+        /// </summary>
+        private void ReadStateWhenDue(DateTime read_time, Action read)
+        {
+            if (m_Opened && (DateTime.Now - read_time).TotalMilliseconds > STATE_READ_INTERVAL_MS
+                && Monitor.TryEnter(CommLock))
+            {
+                try
+                {
+                    read();
+                }
+                finally
+                {
+                    Monitor.Exit(CommLock);
+                }
             }
         }
 
@@ -91,18 +100,7 @@ namespace HIOKI_PWlink
         {
             get
             {
-                if (m_Opened && (DateTime.Now - m_HoldStateReadTime).TotalMilliseconds > STATE_READ_INTERVAL_MS
-                    && Monitor.TryEnter(CommLock))
-                {
-                    try
-                    {
-                        ReadHoldState();
-                    }
-                    finally
-                    {
-                        Monitor.Exit(CommLock);
-                    }
-                }
+                ReadStateWhenDue(m_HoldStateReadTime, ReadHoldState);
                 return m_HoldState;
             }
         }

@@ -138,14 +138,7 @@ namespace HIOKI_PWlink
             /// </summary>
             public void SetDisp(int sub_index, bool enable)
             {
-                if (enable)
-                {
-                    m_DispFlags |= (1u << sub_index);
-                }
-                else
-                {
-                    m_DispFlags &= ~(1u << sub_index);
-                }
+                m_DispFlags = WithFlag(m_DispFlags, sub_index, enable);
             }
 
             /// <summary>
@@ -161,14 +154,15 @@ namespace HIOKI_PWlink
             /// </summary>
             public void SetSave(int sub_index, bool enable)
             {
-                if (enable)
-                {
-                    m_SaveFlags |= (1u << sub_index);
-                }
-                else
-                {
-                    m_SaveFlags &= ~(1u << sub_index);
-                }
+                m_SaveFlags = WithFlag(m_SaveFlags, sub_index, enable);
+            }
+
+            /// <summary>
+            /// The flags with the bit of a sub-item set or cleared.
+            /// </summary>
+            private static uint WithFlag(uint flags, int sub_index, bool enable)
+            {
+                return enable ? (flags | (1u << sub_index)) : (flags & ~(1u << sub_index));
             }
         }
 

@@ -132,34 +132,30 @@ namespace HIOKI_PWlink
         /// <param name="exchange">true swaps reversed pairs; false raises the upper value</param>
         public void Normalize(bool exchange)
         {
-            if (lower_limit > upper_limit)
-            {
-                if (exchange)
-                {
-                    uint work = lower_limit;
-                    lower_limit = upper_limit;
-                    upper_limit = work;
-                }
-                else
-                {
-                    upper_limit = lower_limit;
-                }
-            }
-            if (lower > upper)
-            {
-                if (exchange)
-                {
-                    uint work = lower;
-                    lower = upper;
-                    upper = work;
-                }
-                else
-                {
-                    upper = lower;
-                }
-            }
+            Order(ref lower_limit, ref upper_limit, exchange);
+            Order(ref lower, ref upper, exchange);
             lower = Math.Min(Math.Max(lower, lower_limit), upper_limit);
             upper = Math.Min(Math.Max(upper, lower_limit), upper_limit);
+        }
+
+        /// <summary>
+        /// Puts one pair in order: swaps it when exchange is true, else raises high to low.
+        /// </summary>
+        private static void Order(ref uint low, ref uint high, bool exchange)
+        {
+            if (low > high)
+            {
+                if (exchange)
+                {
+                    uint work = low;
+                    low = high;
+                    high = work;
+                }
+                else
+                {
+                    high = low;
+                }
+            }
         }
 
         /// <summary>
