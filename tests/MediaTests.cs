@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using Xunit;
+using static PW_Communicator.Tests.TestHelpers;
 
 namespace PW_Communicator.Tests
 {
@@ -45,31 +45,9 @@ namespace PW_Communicator.Tests
             Directory.Delete(m_Dir, true);
         }
 
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
-        private static string Text(string id)
-        {
-            Type resources = typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.Resources");
-            return (string)resources.GetProperty(id, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         private static TreeNode Node(TreeNodeCollection nodes, string text)
         {
             return nodes.Cast<TreeNode>().Single(n => n.Text == text);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         private static void AssertSameTree(string expected, string actual)
@@ -166,7 +144,7 @@ namespace PW_Communicator.Tests
                 answerer.SavePaths.Enqueue(Path.Combine(m_Out, "DATA"));
                 Find<Button>(download, "buttonDownload").PerformClick();
                 WaitFor(() => count.Text == "2 / 2");
-                Assert.Equal(2, answerer.Messages.Count(m => m == Text("IDS_MediaFileDownloadCompleted")));
+                Assert.Equal(2, answerer.Messages.Count(m => m == ResourceText("IDS_MediaFileDownloadCompleted")));
                 AssertSameTree(Path.Combine(m_Usb, "DATA"), Path.Combine(m_Out, "DATA"));
 
                 // A folder is deleted with what is in it, then a file; both leave the tree.
@@ -177,7 +155,7 @@ namespace PW_Communicator.Tests
                 Find<Button>(download, "buttonDelete").PerformClick();
                 WaitFor(() => !usb.Nodes.Cast<TreeNode>().Any(n => n.Text == "SET0001.SET"));
                 Assert.False(File.Exists(Path.Combine(m_Usb, "SET0001.SET")));
-                Assert.Equal(2, answerer.Messages.Count(m => m == Text("IDS_ConfirmDeleteFile")));
+                Assert.Equal(2, answerer.Messages.Count(m => m == ResourceText("IDS_ConfirmDeleteFile")));
                 download.Close();
             }
         }
@@ -201,9 +179,9 @@ namespace PW_Communicator.Tests
                 Find<Button>(download, "buttonDownload").PerformClick();
                 WaitFor(() => Find<ProgressBar>(download, "progressBarDownload").Value > 0);
                 Find<Button>(download, "buttonCancel").PerformClick();
-                WaitFor(() => answerer.Messages.Contains(Text("IDS_MediaFileDownloadCancelled")));
+                WaitFor(() => answerer.Messages.Contains(ResourceText("IDS_MediaFileDownloadCancelled")));
                 Assert.InRange(new FileInfo(Path.Combine(m_Out, "BIG.BIN")).Length, 1, big.Length - 1);
-                Assert.DoesNotContain(Text("IDS_MediaFileDownloadCompleted"), answerer.Messages);
+                Assert.DoesNotContain(ResourceText("IDS_MediaFileDownloadCompleted"), answerer.Messages);
                 download.Close();
             }
         }
@@ -225,7 +203,7 @@ namespace PW_Communicator.Tests
 
                 Directory.Move(m_Usb, m_Usb + ".OUT");
                 Find<Button>(download, "buttonContents").PerformClick();
-                Assert.Equal(new[] { string.Format(Text("IDS_MediaNotFound"), "USB,CF") }, answerer.Messages);
+                Assert.Equal(new[] { string.Format(ResourceText("IDS_MediaNotFound"), "USB,CF") }, answerer.Messages);
                 Assert.Empty(tree.Nodes);
                 Assert.False(Find<Button>(download, "buttonDownload").Enabled);
                 download.Close();

@@ -192,8 +192,7 @@ namespace PW_Communicator.Tests
                 Assert.Null(Regist(window, 1, register));
                 string message = Regist(window, 2, register);
 
-                Assert.Equal(typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.Resources")
-                    .GetProperty("IDS_TARGET_DUPLICATE", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), message);
+                Assert.Equal(ResourceText("IDS_TARGET_DUPLICATE"), message);
                 Assert.IsType<CPw3337>(Slot(window, 1));
                 Assert.False(Slot(window, 2).IsAliveTarget());
                 Assert.Equal("NONE", Row(window, 2).Cells["colmnStatus"].Value);

@@ -291,8 +291,7 @@ namespace PW_Communicator.Tests
                 Call(window, "btnExecOneShotSave_Click", null, EventArgs.Empty);
                 WaitForSaveEnd(window);
                 WaitFor(() => messages.Count == 3);
-                Type resources = typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.Resources");
-                Assert.Equal(new[] { "IDS_SAVE_TARGET_NONE", "IDS_SAVE_TO_NONE", "IDS_ELLEGAL_SAVE_PATH" }.Select(k => (string)resources.GetProperty(k, Any).GetValue(null)), messages);
+                Assert.Equal(new[] { "IDS_SAVE_TARGET_NONE", "IDS_SAVE_TO_NONE", "IDS_ELLEGAL_SAVE_PATH" }.Select(ResourceText), messages);
                 Assert.False(Directory.Exists(folder));
             });
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using HIOKI_PWlink;
 using Xunit;
@@ -18,7 +17,6 @@ namespace PW_Communicator.Tests
     /// </summary>
     public class SettingTests
     {
-        private static readonly ResourceManager s_Resources = new ResourceManager("PW_Communicator.Properties.Resources", typeof(MainWindow).Assembly);
 
         private static IEnumerable<Control> AllControls(Control parent)
         {
@@ -190,12 +188,12 @@ namespace PW_Communicator.Tests
 
                     pw3337.Simulator.Execute(":INTEGrate:STARt");
                     List<string> messages = MessagesOf(() => Click(dialog, "btnSendSetting"));
-                    Assert.Equal(new[] { s_Resources.GetString("IDS_CANNOT_SEND") + "|" + s_Resources.GetString("IDS_INTEGRATING") }, messages);
+                    Assert.Equal(new[] { ResourceText("IDS_CANNOT_SEND") + "|" + ResourceText("IDS_INTEGRATING") }, messages);
                     Assert.Equal("OFF", pw3337.Simulator.Setting(":AVERage"));
 
                     pw3337.Simulator.Execute(":INTEGrate:STOP;:INTEGrate:RESet;:HOLD ON");
                     messages = MessagesOf(() => Click(dialog, "btnSendSetting"));
-                    Assert.Equal(new[] { s_Resources.GetString("IDS_CANNOT_SEND") + "|" + s_Resources.GetString("IDS_HOLDING") }, messages);
+                    Assert.Equal(new[] { ResourceText("IDS_CANNOT_SEND") + "|" + ResourceText("IDS_HOLDING") }, messages);
                     Assert.Equal("OFF", pw3337.Simulator.Setting(":AVERage"));
 
                     pw3337.Simulator.Execute(":HOLD OFF");

@@ -117,8 +117,7 @@ namespace PW_Communicator.Tests
                     Assert.True((bool)Call(window, "CheakCommCondition_Sync"));
 
                     string message = ChooseSync(window, 1, CCommTarget.SYNC_CONT.SYNC_MASTER);
-                    Type resources = typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.Resources");
-                    Assert.Equal(resources.GetProperty("IDS_SYNC_SET_ERR_MASTER_NUM", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null), message);
+                    Assert.Equal(ResourceText("IDS_SYNC_SET_ERR_MASTER_NUM"), message);
                     Assert.Equal("SLAVE", b.Simulator.SyncRole);
                 });
             }

@@ -82,6 +82,12 @@ namespace PW_Communicator.Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
+        /// <summary>A string of the program's Properties.Resources, in the current language.</summary>
+        public static string ResourceText(string id)
+        {
+            return (string)typeof(MainWindow).Assembly.GetType("PW_Communicator.Properties.Resources").GetProperty(id, Any).GetValue(null);
+        }
+
         /// <summary>Hands a window message (a key, a click at the point lparam) to a control, as the system does.</summary>
         public static void Send(Control control, int msg, int wparam, int lparam)
         {
