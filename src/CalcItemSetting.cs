@@ -791,9 +791,11 @@ namespace PW_Communicator
                         if (CommTarget.IsHarmonicGourp(grp))
                         {
                             // Only upper_limit follows the target's upper order; lower, sel and
-                            // the rest of the range carry over from before. The new operand
-                            // receives this range only on accept or test.
+                            // the rest of the range carry over from before, brought inside the
+                            // new limit. The new operand receives this range only on accept or
+                            // test.
                             m_HarmOrdWork.upper_limit = CommTarget.m_HarmOrd.upper;
+                            m_HarmOrdWork.Normalize(true);
 
                             // 演算要素情報の反映後の高調波次数を高調波次数設定UIコントロールに反映する
                             UpdateHarmOrderSettingList(this.m_HarmOrdWork);

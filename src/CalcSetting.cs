@@ -216,7 +216,7 @@ namespace PW_Communicator
             ContextMenuStrip contextMenuStrip = null;
             try
             {
-                contextMenuStrip = new ContextMenuStrip();
+                contextMenuStrip = new ContextMenuStrip(components);
                 CalcFactor calcFactor2;
                 int targetNum = m_Calculator.m_CommTargets.m_TargetNum;
                 // The "OFF" entry carries target number -1. SetCalcFactor builds no factor for it,
@@ -809,7 +809,8 @@ namespace PW_Communicator
 
         /// <summary>
         /// Draws an icon in place of the save column's header text. If no icon can be loaded, the
-        /// header shows text instead. A new ImageList is loaded on every repaint of that header.
+        /// header shows text instead. A new ImageList is loaded on every repaint of that header
+        /// and disposed after it.
         /// </summary>
         private void dgvCalcSetting_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
@@ -849,6 +850,7 @@ namespace PW_Communicator
                 {
                     dgvCalcSetting.Columns["colmnSaveEnable"].HeaderText = Resources.IDS_FILE_SAVE;
                 }
+                imageList.Dispose();
             }
         }
 

@@ -232,6 +232,29 @@ namespace PW_Communicator.Tests
         }
 
         [Fact]
+        public void AHarmonicOperandPickedInTheDialogKeepsItsOrdersInsideTheTargetsOrders()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument("PW3337"))
+            {
+                CCommTargets targets = new CCommTargets(8);
+                targets.SetTarget(0, instrument.Target);
+                Calculator calc = new Calculator(1, targets);
+                using (CalcItemSetting dialog = new CalcItemSetting(0, 0, calc))
+                {
+                    dialog.Show();
+                    Application.DoEvents();
+                    Entry(Find<Button>(dialog, "btnCalcItem").ContextMenuStrip.Items, "A", "Harmonics", "Uharm", "CH1").PerformClick();
+                    Find<NumericUpDown>(dialog, "numudHarmOrdLower").Value = 1;
+
+                    // Orders 1 to 50 of the PW3337.
+                    Assert.Equal("50", Find<Label>(dialog, "lblHarmOrdNumData").Text);
+                    Find<Button>(dialog, "btnAccept").PerformClick();
+                    Assert.Equal(50u, calc.GetCalcOperation(0).GetFactor(0).HarmOrd.upper);
+                }
+            }
+        }
+
+        [Fact]
         public void AResultIsShownWithTheChosenPrefixDecimalsAndUnit()
         {
             Calculator calc = new Calculator(1, new CCommTargets(8));
