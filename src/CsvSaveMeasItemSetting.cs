@@ -42,7 +42,8 @@ namespace PW_Communicator
 
         private int GetSelectedGroupNo()
         {
-            return this.tabconCsvSaveMeasItemSetting.SelectedIndex;
+            // Each tab is named by its group number, since groups with no items get no tab.
+            return int.Parse(this.tabconCsvSaveMeasItemSetting.SelectedTab.Name);
         }
 
         private void SetTitleBar()
@@ -84,13 +85,13 @@ namespace PW_Communicator
                     }
                     //　項目名のタブタイトル挿入
                     
-                    this.tabconCsvSaveMeasItemSetting.TabPages.Insert(i, MakeTabTitle(i));
+                    this.tabconCsvSaveMeasItemSetting.TabPages.Add(i.ToString(), MakeTabTitle(i));
 
                     // Row 0 holds the column header and row 1 the checklist table. AdjustLayaut,
                     // basePanel_MouseEnter and SetAllItemState look them up by these cell
                     // positions.
                     m_MeasItemGroupPanel[i] = new TableLayoutPanelEx();
-                    this.tabconCsvSaveMeasItemSetting.TabPages[i].Controls.Add(m_MeasItemGroupPanel[i]);
+                    this.tabconCsvSaveMeasItemSetting.TabPages[i.ToString()].Controls.Add(m_MeasItemGroupPanel[i]);
 
                     // Any resize realigns the header columns to the list columns below.
                     m_MeasItemGroupPanel[i].SizeChanged += new EventHandler(this.CsvSaveMeasItemSetting_SizeChanged);
@@ -395,7 +396,7 @@ namespace PW_Communicator
                     UpdateSaveSetting(mi, bcol, e.Index, e.NewValue);
                     UpdateSaveItemNum();
 
-                    this.tabconCsvSaveMeasItemSetting.TabPages[gno].Text = MakeTabTitle(gno);
+                    this.tabconCsvSaveMeasItemSetting.TabPages[gno.ToString()].Text = MakeTabTitle(gno);
                     chkbox.ClearSelected();
                 }
 
@@ -537,9 +538,9 @@ namespace PW_Communicator
         /// </summary>
         private void TabListHeaderText_ReDraw()
         {
-            for (int g = 0; g < m_MeasItemGroupNum; g++)
+            foreach (TabPage page in this.tabconCsvSaveMeasItemSetting.TabPages)
             {
-                this.tabconCsvSaveMeasItemSetting.TabPages[g].Text = MakeTabTitle(g);
+                page.Text = MakeTabTitle(int.Parse(page.Name));
             }
         }
         #endregion
@@ -555,7 +556,7 @@ namespace PW_Communicator
             try
             {
                 // Only the groups on the shown tab are changed.
-                int selno = this.tabconCsvSaveMeasItemSetting.SelectedIndex;
+                int selno = GetSelectedGroupNo();
                 TableLayoutPanel panel = null;
                 if (selno < m_MeasItemGroupPanel.GetLength(0))
                 {

@@ -342,7 +342,14 @@ namespace PW_Communicator {
          //指定しないとすべてのファイルが表示される
          sfd.Filter = "Text files (*.txt)|*.txt|Binary files (*.bin)|*.bin|All files (*.*)|*.*";
          if ( sfd.ShowDialog() == DialogResult.OK ) {
-            SaveSetting( sfd.FileName );
+            if ( SaveSetting( sfd.FileName ) == false ) {
+               MessageBox.Show(
+                  Resources.IDS_FILE_SAVE_FAIL,
+                  Resources.IDS_ERROR,
+                  MessageBoxButtons.OK,
+                  MessageBoxIcon.Error
+                  );
+            }
          }
          // 測定値の取得処理を再開する
          m_Timer.Enabled = bWorkimer;
@@ -365,9 +372,17 @@ namespace PW_Communicator {
             // Painting is suspended while the file is applied to the controls, then the form is
             // repainted once.
             SendMessage( new HandleRef( this, this.Handle ), WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero );
-            LoadSetting( ofd.FileName );
+            bool loaded = LoadSetting( ofd.FileName );
             SendMessage( new HandleRef( this, this.Handle ), WM_SETREDRAW, new IntPtr( 1 ), IntPtr.Zero );
             this.Refresh();
+            if ( loaded == false ) {
+               MessageBox.Show(
+                  ofd.FileName,
+                  Resources.IDS_ERROR,
+                  MessageBoxButtons.OK,
+                  MessageBoxIcon.Error
+                  );
+            }
          }
          // 測定値の取得処理を再開する
          m_Timer.Enabled = bWorkimer;
@@ -736,6 +751,7 @@ namespace PW_Communicator {
                   m_CommTarget.CopyCSVSaveSetting( csv.m_CommTarget );
 
                }
+               csv.Dispose();
             } else {
                bool bolResetFlag = true;
                SaveItemSetting csv = new SaveItemSetting( m_CommTarget, bolResetFlag );
@@ -746,6 +762,7 @@ namespace PW_Communicator {
 
                   m_CommTarget.CopyCSVSaveSetting( csv.m_CommTarget );
                }
+               csv.Dispose();
             }
          }
       }

@@ -581,16 +581,16 @@ namespace PW_Communicator
                     if (m_CommTarget.m_IdnData.ModelName.IndexOf("PW6001") == 0)
                     {
                         // On PW6001, checking a "msec" row also checks the first entry of the row
-                        // directly above it. This relies on the partner row sitting right before
-                        // "msec" in the group. SetItemChecked raises ItemCheck on that list, so
-                        // this handler runs again for it.
+                        // directly above it, on the same channel. This relies on the partner row
+                        // sitting right before "msec" in the group. SetItemChecked raises
+                        // ItemCheck on that list, so this handler runs again for it.
                         if (meas_item.m_DispLabel == "msec" && e.NewValue == CheckState.Checked)
                         {
                             CMeasItem face_item = m_CommTarget.GetMeasItem(grp_no, disp_row - 1);
                             UpdateSaveSetting(face_item, disp_col, disp_itm_idx, e.NewValue);
                             TableLayoutPanel tlp = (TableLayoutPanelEx)
                                 m_MeasItemGroupPanel[grp_no].GetControlFromPosition(0, 1);
-                            CheckedListBox cb = (CheckedListBox)tlp.GetControlFromPosition(1, disp_row - 1);
+                            CheckedListBox cb = (CheckedListBox)tlp.GetControlFromPosition(disp_col + 1, disp_row - 1);
                             cb.SetItemChecked(0, true);
                         }
                         else if ((meas_item.m_DispLabel == "ETIME")
@@ -600,7 +600,7 @@ namespace PW_Communicator
                             UpdateSaveSetting(faze_item, disp_col, disp_itm_idx, e.NewValue);
                             TableLayoutPanel tlp = (TableLayoutPanelEx)
                                 m_MeasItemGroupPanel[grp_no].GetControlFromPosition(0, 1);
-                            CheckedListBox cb = (CheckedListBox)tlp.GetControlFromPosition(1, disp_row + 1);
+                            CheckedListBox cb = (CheckedListBox)tlp.GetControlFromPosition(disp_col + 1, disp_row + 1);
                             cb.SetItemChecked(0, false);
                         }
                     }
@@ -709,9 +709,9 @@ namespace PW_Communicator
         /// </summary>
         private void TabListHeaderText_ReDraw()
         {
-            for (int grp = 0; grp < m_MeasItemGroupNum; grp++)
+            for (int tab_no = 0; tab_no < tabconSaveItemSetting.TabCount; tab_no++)
             {
-                tabconSaveItemSetting.TabPages[grp].Text = MakeTabTitle(grp);
+                tabconSaveItemSetting.TabPages[tab_no].Text = MakeTabTitle(TabNo2GrpNo(tab_no));
             }
         }
 
@@ -801,7 +801,8 @@ namespace PW_Communicator
             try
             {
                 // WM_SETREDRAW with 0 stops the form from painting while tabs are cycled and
-                // Multiline is switched. The call further down with 1 turns painting back on.
+                // Multiline is switched. The call in finally with 1 turns painting back on, also
+                // after an error.
                 SendMessage(new HandleRef(this, this.Handle),
                             WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
 
@@ -826,15 +827,18 @@ namespace PW_Communicator
                     buttonHarmonicOption.Visible = true;
                 }
                 tabconSaveItemSetting.Multiline = true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("SaveItemSetting.SaveItemSetting_Load: {0}", ex.Message);
+            }
+            finally
+            {
                 SendMessage(new HandleRef(this, this.Handle),
                             WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
                 // Invalidations are suppressed while redraw is off, so the form is repainted in
                 // full here.
                 this.Refresh();
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine("SaveItemSetting.SaveItemSetting_Load: {0}", ex.Message);
             }
         }
 

@@ -178,6 +178,30 @@ namespace PW_Communicator.Tests
         }
 
         [Fact]
+        public void TheCsvItemDialogGivesAGroupWithoutItemsNoTabAndTicksTheGroupOfTheShownTab()
+        {
+            using (SimulatedInstrument pw6001 = new SimulatedInstrument("PW6001"))
+            {
+                CPw6001 target = (CPw6001)pw6001.Target;
+                target.GetGroupNum_Pw6001();
+                // The Current group without items: no tab, so the Power group is on tab 1.
+                target.m_MeasCSVSaveItems_Pw6001[1] = new CMeasItem[0];
+                using (CsvSaveMeasItemSetting csv = new CsvSaveMeasItemSetting(target))
+                {
+                    csv.Show();
+                    Pump(300);
+                    TabControl tabs = Find<TabControl>(csv, "tabconCsvSaveMeasItemSetting");
+                    Assert.Equal(new[] { "Voltage(0)", "Power(0)", "Frequency(0)", "Integration(0)", "Harmonics(0)" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray());
+                    tabs.SelectedIndex = 1;
+                    AllControls(tabs.SelectedTab).OfType<CheckedListBox>().First().SetItemChecked(0, true);
+                    Assert.Equal("Power(1)", tabs.SelectedTab.Text);
+                    Assert.Equal(1, ((CPw6001)csv.m_CommTarget).GetMeasDataCsvItemNum_Pw6001(2));
+                    csv.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void SendIsRefusedWhileTheInstrumentIntegratesOrHolds()
         {
             using (SimulatedInstrument pw3337 = new SimulatedInstrument("PW3337"))
@@ -255,6 +279,35 @@ namespace PW_Communicator.Tests
                 {
                     Directory.Delete(folder, true);
                 }
+            }
+        }
+
+        [Fact]
+        public void ASettingFileThatCannotBeWrittenShowsItsMessage()
+        {
+            using (SimulatedInstrument pw3337 = new SimulatedInstrument("PW3337"))
+            {
+                WithDialog(pw3337.Target, dialog =>
+                {
+                    // Mono's save dialog: a name typed into its box, then its Save button. /proc
+                    // takes no new file, even from root.
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                    timer.Interval = 100;
+                    timer.Tick += (s, e) =>
+                    {
+                        Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                        if (form != null)
+                        {
+                            timer.Stop();
+                            object sfd = Field<object>(form, "owner");
+                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(sfd)).Text = "/proc/PW3337Setting.txt";
+                            ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(sfd)).PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    List<string> messages = MessagesOf(() => Click(dialog, "btnFileSave"));
+                    Assert.Equal(new[] { ResourceText("IDS_ERROR") + "|" + ResourceText("IDS_FILE_SAVE_FAIL") }, messages);
+                });
             }
         }
 
