@@ -791,7 +791,11 @@ namespace PW_Communicator
                 var args = new CCommTarget.ExecQueryEvenArgs(folderPath, fileName);
 
                 //--- ファイルサイズをクエリで取得
-                int.TryParse(m_CommTarget.CmdExecQueryFileSize(MediaName, args), out downloadSize);
+                // A reply that is no size ends the transfer in the catch, as a failed part does.
+                if (!int.TryParse(m_CommTarget.CmdExecQueryFileSize(MediaName, args), out downloadSize))
+                {
+                    throw new System.InvalidOperationException("No file size.");
+                }
 
                 this.Invoke(new MethodInvoker(delegate()
                 {
@@ -1027,7 +1031,18 @@ namespace PW_Communicator
                     }
                     else          //フォルダの場合は、ファイルから削除
                     {
-                        GetDeleteFolderInformation(treeViewUSB);
+                        // The walk pumps messages while it waits for its threads, and each thread
+                        // enables the buttons when it ends, so the form takes no clicks until the
+                        // walk has ended.
+                        this.Enabled = false;
+                        try
+                        {
+                            GetDeleteFolderInformation(treeViewUSB);
+                        }
+                        finally
+                        {
+                            this.Enabled = true;
+                        }
                     }
                 }
                 else
@@ -1447,9 +1462,10 @@ namespace PW_Communicator
                 // order in imageList1 changes how nodes are classified.
                 if (tn.ImageIndex != 0)         //ファイルの時
                 {
-                    index = folderPath.IndexOf(tn.Text);
-                    // Index 0 means the file sits directly under the media, so there is no folder
-                    // part.
+                    index = folderPath.LastIndexOf(tn.Text);
+                    // The name ends the path, and a folder may begin with the same text, so its
+                    // last place is taken. Index 0 means the file sits directly under the media,
+                    // so there is no folder part.
                     if (index > 0)
                     {
                         folderPath = Path.GetDirectoryName(folderPath);

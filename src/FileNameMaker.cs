@@ -100,7 +100,8 @@ namespace PW_Communicator
             bool retVal = true;
             try
             {
-                if (!Directory.Exists(m_Path))
+                // An empty folder part is the current folder, which is there.
+                if (m_Path != string.Empty && !Directory.Exists(m_Path))
                 {
                     // True only if the folder exists after creation. Any exception gives false.
                     retVal = Directory.CreateDirectory(m_Path).Exists;

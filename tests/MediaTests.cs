@@ -147,9 +147,15 @@ namespace PW_Communicator.Tests
                 Assert.Equal(2, answerer.Messages.Count(m => m == ResourceText("IDS_MediaFileDownloadCompleted")));
                 AssertSameTree(Path.Combine(m_Usb, "DATA"), Path.Combine(m_Out, "DATA"));
 
-                // A folder is deleted with what is in it, then a file; both leave the tree.
+                // A folder is deleted with what is in it, then a file; both leave the tree. Close
+                // (and Delete with it) can't be clicked between the subfolder's delete and the folder's.
+                Button close = Find<Button>(download, "buttonClose");
+                string data = Path.Combine(m_Usb, "DATA");
+                bool closableMidDelete = false;
+                close.EnabledChanged += (s, e) => closableMidDelete |= close.Enabled && !Directory.Exists(Path.Combine(data, "SUB")) && Directory.Exists(data);
                 Find<Button>(download, "buttonDelete").PerformClick();
-                Assert.False(Directory.Exists(Path.Combine(m_Usb, "DATA")));
+                Assert.False(closableMidDelete);
+                Assert.False(Directory.Exists(data));
                 Assert.DoesNotContain("DATA", usb.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 tree.SelectedNode = Node(usb.Nodes, "SET0001.SET");
                 Find<Button>(download, "buttonDelete").PerformClick();
