@@ -3201,7 +3201,7 @@ namespace PW_Communicator
                             System.Console.WriteLine("IndexOutOfRangeException:" + err.Message + "\n" + predicted_throw.TargetSite + "\n" + predicted_throw.StackTrace);
                             return true;
                         }
-                        return false;
+                        return true;
                     });
                     predicted_throw.Flatten();
                     // Any failure in the loop marks the thread for restart. m_DispUpdateTimer_Tick
@@ -3628,6 +3628,7 @@ namespace PW_Communicator
                 {
                     dgvTargetList.Columns["colmnDataSaveOnOff"].HeaderText = PW_Communicator.Properties.Resources.IDS_FILE_SAVE;
                 }
+                imageList1.Dispose();
             }
         }
 
@@ -3782,7 +3783,7 @@ namespace PW_Communicator
         
         private void toolStripMenuItem_SyncState_Off_Click(object sender, EventArgs e)
         {
-            int ix = dgvTargetList.SelectedRows[0].Index;
+            int ix = m_TargetNo;
             // Sync settings are changed only while the communication thread is stopped.
             if (false == IsCommActive)
             {
@@ -3806,7 +3807,7 @@ namespace PW_Communicator
 
         private void toolStripMenuItem_SyncState_Master_Click(object sender, EventArgs e)
         {
-            int ix = dgvTargetList.SelectedRows[0].Index;
+            int ix = m_TargetNo;
             if (false == IsCommActive)
             {
                 CCommTarget target = m_CommSaveTargets.GetTarget(ix);
@@ -3837,7 +3838,7 @@ namespace PW_Communicator
 
         private void toolStripMenuItem_SyncState_Slave_Click(object sender, EventArgs e)
         {
-            int ix = dgvTargetList.SelectedRows[0].Index;
+            int ix = m_TargetNo;
             if (false == IsCommActive)
             {
                 CCommTarget target = m_CommSaveTargets.GetTarget(ix);
@@ -3868,7 +3869,7 @@ namespace PW_Communicator
 
         private void toolStripMenuItem_SyncState_MasterWAVE_Click(object sender, EventArgs e)
         {
-            int ix = dgvTargetList.SelectedRows[0].Index;
+            int ix = m_TargetNo;
             if (false == IsCommActive)
             {
                 CCommTarget target = m_CommSaveTargets.GetTarget(ix);
@@ -3891,7 +3892,7 @@ namespace PW_Communicator
 
         private void toolStripMenuItem_SyncState_SlaveWAVE_Click(object sender, EventArgs e)
         {
-            int ix = dgvTargetList.SelectedRows[0].Index;
+            int ix = m_TargetNo;
             if (false == IsCommActive)
             {
                 CCommTarget target = m_CommSaveTargets.GetTarget(ix);
@@ -3929,7 +3930,7 @@ namespace PW_Communicator
         {
             if (dgvTargetList.SelectedRows.Count > 0)
             {
-                int ix = dgvTargetList.SelectedRows[0].Index;
+                int ix = m_TargetNo;
 
                 CCommTarget target = m_CommSaveTargets.GetTarget(ix);
 
@@ -3970,12 +3971,6 @@ namespace PW_Communicator
                             }
                             toolStripMenuItem_SyncState_Master.Enabled = enb;
                             toolStripMenuItem_SyncState_MasterWAVE.Enabled = enb;
-
-                            toolStripMenuItem_SyncState_Off.Enabled = false;
-                            toolStripMenuItem_SyncState_Slave.Enabled = false;
-                            toolStripMenuItem_SyncState_Master.Enabled = false;
-                            toolStripMenuItem_SyncState_SlaveWAVE.Enabled = false;
-                            toolStripMenuItem_SyncState_MasterWAVE.Enabled = false;
                         }
                         else
                         {

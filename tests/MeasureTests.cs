@@ -196,5 +196,59 @@ namespace PW_Communicator.Tests
                 target.Close();
             }
         }
+
+        /// <summary>A link to an instrument on which, once Fail is set, the next channel query fails with an I/O error.</summary>
+        private sealed class BreakingLink : IComm
+        {
+            private readonly IComm m_Link;
+            public volatile bool Fail;
+
+            public BreakingLink(IComm link)
+            {
+                m_Link = link;
+            }
+
+            public bool IsOpen { get { return m_Link.IsOpen; } }
+            public string GetOptionString(string key) { return m_Link.GetOptionString(key); }
+            public int KBytePerSec() { return m_Link.KBytePerSec(); }
+            public bool Open(int timeout_ms) { return m_Link.Open(timeout_ms); }
+            public void Close() { m_Link.Close(); }
+            public int Receive(byte[] buffer, int offset, int count, int timeout_ms) { return m_Link.Receive(buffer, offset, count, timeout_ms); }
+            public void DiscardInput() { m_Link.DiscardInput(); }
+
+            public int Send(byte[] data)
+            {
+                if (Fail && System.Text.Encoding.ASCII.GetString(data).Contains(":CHANnel?"))
+                {
+                    Fail = false;
+                    throw new System.IO.IOException("link broken");
+                }
+                return m_Link.Send(data);
+            }
+        }
+
+        [Fact]
+        public void PollingOfTwoInstrumentsStartsAgainAfterACallFailsInTheirParallelStep()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("PW3335"))
+            using (SimulatedInstrument b = new SimulatedInstrument("PW3335"))
+            {
+                WithWindow(new[] { a, b }, PrepareAsRegistered, window =>
+                {
+                    FieldInfo field = typeof(CCommTarget).GetField("m_If", Any);
+                    BreakingLink link = new BreakingLink((IComm)field.GetValue(b.Target));
+                    field.SetValue(b.Target, link);
+                    Call(window, "RequestDataReceiveThread", 0, false);
+                    Call(window, "RequestDataReceiveThread", 1, false);
+
+                    // The channel request is carried out for both instruments at once.
+                    link.Fail = true;
+                    b.Target.OperationRequest(CCommTarget.OPE_REQ.GetSetting);
+                    WaitFor(() => !link.Fail && (b.Target.GetOperationRequest == CCommTarget.OPE_REQ.NONE));
+                    Call(window, "CancelDataReceiveThread", 1, false);
+                    Call(window, "CancelDataReceiveThread", 0, false);
+                });
+            }
+        }
     }
 }

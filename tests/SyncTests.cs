@@ -103,6 +103,55 @@ namespace PW_Communicator.Tests
         }
 
         [Fact]
+        public void TheSyncMenuOfARowOtherThanTheSelectedOneSetsThatRow()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
+            using (SimulatedInstrument b = new SimulatedInstrument("PW3390"))
+            {
+                WithWindow(new[] { a, b }, null, window =>
+                {
+                    // Windows asks for a cell's menu without selecting its row (Mono selects it).
+                    Grid(window).Rows[0].Selected = true;
+                    Call(window, "dgvTargetList_CellContextMenuStripNeeded", Grid(window), new DataGridViewCellContextMenuStripNeededEventArgs(Grid(window).Columns["colmnSync"].Index, 1));
+                    Field<ToolStripMenuItem>(window, "toolStripMenuItem_SyncState_Master").PerformClick();
+
+                    Assert.Equal("MASTER", b.Simulator.SyncRole);
+                    Assert.Equal("OFF", a.Simulator.SyncRole);
+                });
+            }
+        }
+
+        /// <summary>A PW3390 that has the waveform function as well, which no model class here has.</summary>
+        private sealed class WaveformModel : CPw3390
+        {
+            public WaveformModel(CCommTarget original) : base(original)
+            {
+            }
+
+            public override FUNCTION Func
+            {
+                get { return base.Func | FUNCTION.WAVEFORM; }
+            }
+        }
+
+        [Fact]
+        public void TheSyncMenuOfAWaveformModelOffersItsRolesWhileNotPolling()
+        {
+            using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
+            {
+                WithWindow(new[] { a }, null, window =>
+                {
+                    Targets(window).SetTarget(0, new WaveformModel(a.Target));
+                    ContextMenuStrip sync = Grid(window).Columns["colmnSync"].ContextMenuStrip;
+                    RightClick(Grid(window), Grid(window).GetCellDisplayRectangle(Grid(window).Columns["colmnSync"].Index, 0, false).Location + new System.Drawing.Size(5, 5));
+                    Assert.Equal("MASTER MEAS.", Field<ToolStripMenuItem>(window, "toolStripMenuItem_SyncState_Master").Text);
+                    Assert.All(sync.Items.Cast<ToolStripItem>(), item => Assert.True(item.Enabled, item.Name));
+                    sync.Close();
+                });
+            }
+        }
+
+        [Fact]
         public void ASecondMasterIsRefusedAndASlaveNeedsAMaster()
         {
             using (SimulatedInstrument a = new SimulatedInstrument("PW3390"))
