@@ -1311,6 +1311,8 @@ namespace PW_Communicator
                     // The row count is saved as a display option on every rebuild.
                     m_CommTarget.SetDispOption(m_DispID, (int)DISP_OPTION.ITEM_NUM, (uint)(m_InstItemNum));
                 }
+                // The new rows are empty, so they are filled even without a new measurement.
+                m_MeasValueTimeStamp = DateTime.MinValue;
                 update_disp_value_all(waveUpdateFlag);
                 this.ResumeLayout(false);
             }
@@ -1347,11 +1349,13 @@ namespace PW_Communicator
                     chkbxDispWave.Checked = false;
                     chkbxDispWave.Enabled = false;
                     Console.WriteLine("DispInst::UpdateGraphData() Waveform None!! ");
+                    m_UpdateDispNow = false;
                     return;
                 }
                 if (m_CommTarget.m_InstWave == null)
                 {
                     Console.WriteLine("DispInst::UpdateGraphData() Waveform None!! ");
+                    m_UpdateDispNow = false;
                     return;
                 }
                 DateTime dt_start = DateTime.Now;
@@ -2040,16 +2044,18 @@ namespace PW_Communicator
                 // wari_i.
                 while (wari_k < PointNum)
                 {
-                    double[] workMin = new double[SkipNum];
-                    double[] workMax = new double[SkipNum];
-                    Array.Copy(MaxData, wari_k, workMin, 0, SkipNum); // MaxData配列から、
+                    // The last block holds what is left when PointNum is not a multiple of SkipNum.
+                    int BlockNum = Math.Min(SkipNum, PointNum - wari_k);
+                    double[] workMin = new double[BlockNum];
+                    double[] workMax = new double[BlockNum];
+                    Array.Copy(MaxData, wari_k, workMin, 0, BlockNum); // MaxData配列から、
                     if (StrageMode == 1)
                     {
-                        Array.Copy(MaxData, wari_k, workMax, 0, SkipNum); // MAXデータをコピー 
+                        Array.Copy(MaxData, wari_k, workMax, 0, BlockNum); // MAXデータをコピー 
                     }
                     else
                     {
-                        Array.Copy(MinData, wari_k, workMax, 0, SkipNum); // MinデータまたはMaxデータをそのまま
+                        Array.Copy(MinData, wari_k, workMax, 0, BlockNum); // MinデータまたはMaxデータをそのまま
                     }
 
                     // 最大値最小値を取得
@@ -2058,6 +2064,11 @@ namespace PW_Communicator
 
                     wari_k += SkipNum;
                     wari_i++;
+                }
+                // Slots past the last block have no data and are drawn as gaps.
+                for (; wari_i < aMinSkipedData.Length; wari_i++)
+                {
+                    aMinSkipedData[wari_i] = aMaxSkipedData[wari_i] = double.NaN;
                 }
             }
             catch (Exception e)
@@ -2483,10 +2494,11 @@ namespace PW_Communicator
 
                     //表示デバイスの演算結果を再計算
                     //外部直接外部制御アプリケーションから要素参照しているため、外で処理させる。
-                    lock (m_Calculator)
+                    lock ((object)m_Calculator ?? m_CommTarget.GetMeasDataSyncObject())
                     {
                         // Lock order is m_Calculator first, then the measurement-data object. Code
-                        // that takes both must use the same order.
+                        // that takes both must use the same order. A form built without a
+                        // calculator takes the measurement-data object alone.
                         lock (m_CommTarget.GetMeasDataSyncObject())
                         {
                             m_MeasValueTimeStamp = m_CommTarget.m_MeasValueTimeStamp;
@@ -2856,7 +2868,7 @@ namespace PW_Communicator
         private void StopWaveAutoUpdate()
         {
             // Waits with DoEvents because the worker's finally uses Invoke onto this thread. The
-            // loop ends once the worker has cleared both flags.
+            // loop ends once no worker is queued or running (the worker clears both flags).
             if (chkbxDispWave.Checked)
             {
                 if (chkbxAutoUpdate.Checked || m_GettingWaveDispChart)
@@ -2864,7 +2876,7 @@ namespace PW_Communicator
                     chkbxAutoUpdate.Checked = false;
                     m_AbortWaveUpdate = true;
                     m_RequestLastUpdate = true;
-                    while (m_AbortWaveUpdate || m_GettingWaveDispChart)
+                    while (m_UpdateDispNow || m_GettingWaveDispChart)
                     {
                         Thread.Sleep(100);
                         Application.DoEvents();

@@ -278,7 +278,7 @@ namespace PW_Communicator
                 chart.SaveImage(dlg.FileName, f);
                 legend.Enabled = false;
             }
-      
+            dlg.Dispose();
         }
     }
 }

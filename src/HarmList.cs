@@ -178,8 +178,10 @@ namespace PW_Communicator
 
                                 int gid = hmi.GetHarmGroupNo();
 
+                                // With one channel and one type the category item is the leaf,
+                                // so it carries the row of the only channel.
                                 ToolStripMenuItem submenuItemCategory
-                                    = new ToolStripMenuItem(hmi.m_Label);
+                                    = new ToolStripMenuItemWithHarmItemInfo(hmi.m_Label, new CDispSetting.HARM_ITEM_LIST_ELEMENT(m_CommTarget.m_ID, gid, i, 0, 0));
 
                                 contextMenuStrip_ItemSel.Items.Add(submenuItemCategory);
 
@@ -220,8 +222,9 @@ namespace PW_Communicator
                                             }
                                         }
                                         // Click handlers go only on leaf items: the type items, or
-                                        // the channel item when there is a single type.
-                                        if (m_CommTarget.m_ChNum > 1 && measItem.m_DataTypeNum == 1)
+                                        // the channel (or, with one channel, the category) item
+                                        // when there is a single type.
+                                        if (measItem.m_DataTypeNum == 1)
                                         {
                                             submenuCh.Click += new EventHandler(MenuItemChNum_Click);
                                         }

@@ -95,6 +95,8 @@ namespace PW_Communicator.Tests
 
                     // The save row's tick on the level column saves orders 3, 5, 7, 9 of Uharm CH1.
                     list.Items[0].Selected = true;
+                    Rectangle order = list.Items[0].SubItems[0].Bounds;
+                    Call(form, "listHarmData_MouseClick", list, new MouseEventArgs(MouseButtons.Left, 1, order.X + order.Width / 2 - 5, order.Y + 3, 0));
                     Rectangle cell = list.Items[0].SubItems[1].Bounds;
                     Call(form, "listHarmData_MouseClick", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2 - 5, cell.Y + 3, 0));
                     Assert.Equal(string.Join(NumStringUtility.GetCsvDelim(), "Uharm_CH1_3", "Uharm_CH1_5", "Uharm_CH1_7", "Uharm_CH1_9"),

@@ -82,6 +82,31 @@ namespace PW_Communicator.Tests
         }
 
         [Fact]
+        public void ValuesWindowWithoutACalculatorShowsTheValuesHeldAlsoInANewRowCount()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument("PW3390"))
+            {
+                CCommTarget target = instrument.Target;
+                PrepareAsRegistered(target);
+                target.Open();
+                target.UpdateMeasValue(1);
+                using (CDispInstForm form = new CDispInstForm(0, target))
+                {
+                    form.Show();
+                    DataGridView grid = Find<DataGridView>(form, "dgvInstNumDisp");
+                    WaitFor(() => Column(grid, 1).All(v => v.Length > 0), 5);
+
+                    // No new values arrive: the rebuilt rows show the ones held.
+                    Find<ComboBox>(form, "cmbbxDispItemNum").SelectedItem = "8";
+                    Assert.Equal("Urms CH2", Titles(grid)[4]);
+                    Assert.NotEqual(string.Empty, Column(grid, 1)[0]);
+                    form.Close();
+                }
+                target.Close();
+            }
+        }
+
+        [Fact]
         public void DetailListShowsEveryItemWithItsValueAndIsReadWhileOpen()
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument("PW3337"))

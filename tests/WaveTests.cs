@@ -127,6 +127,34 @@ namespace PW_Communicator.Tests
         }
 
         [Fact]
+        public void OperationLockBetweenAutoUpdatesEndsWithoutAFetchRunning()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument("PW3390"))
+            {
+                WithWavePane(instrument, (window, form) =>
+                {
+                    Field<CheckBox>(form, "chkbxAutoUpdate").Checked = true;
+                    WaitFor(() => !Field<bool>(form, "m_GettingWaveDispChart") && !Field<bool>(form, "m_UpdateDispNow"));
+                    // A wait that outlasts 5 s is ended from outside and fails the test.
+                    bool hung = false;
+                    System.Windows.Forms.Timer release = new System.Windows.Forms.Timer();
+                    release.Interval = 5000;
+                    release.Tick += (s, e) =>
+                    {
+                        release.Stop();
+                        hung = true;
+                        typeof(CDispInstForm).GetField("m_AbortWaveUpdate", Any).SetValue(form, false);
+                    };
+                    release.Start();
+                    form.OperatonLock(true);
+                    release.Stop();
+                    form.OperatonLock(false);
+                    Assert.False(hung);
+                });
+            }
+        }
+
+        [Fact]
         public void ChannelsCanBeHiddenRecolouredAndDrawnWithOtherPointCounts()
         {
             using (SimulatedInstrument instrument = new SimulatedInstrument("PW6001"))
@@ -303,6 +331,26 @@ namespace PW_Communicator.Tests
                 Assert.Equal(2 * wave.SampligRate, points[2][0], 9);
                 Assert.Equal(samples.Max(), points.Max(p => p[1]));
                 Assert.Equal(samples.Min(), points.Min(p => p[1]));
+            }
+        }
+
+        [Fact]
+        public void DisplayPointsThatTheBlocksDoNotFillAreLeftEmpty()
+        {
+            using (SimulatedInstrument instrument = new SimulatedInstrument("PW6001"))
+            using (CDispInstForm form = new CDispInstForm())
+            {
+                InstWave wave = ReadWave(instrument.Target);
+                ChartElement u1 = wave.m_ChartElements[(int)InstWave.WAVE_INDEX.U][0];
+                double[] samples = u1.GetDataMAXMIN();
+                double[] max = new double[4000];
+                double[] min = new double[4000];
+                wave.WavePointNumForDisp = 4000;
+                Call(form, "MakeChartPointSkip", u1, wave, max, min);
+
+                // 10000 samples in blocks of 3: 3334 pairs, the last of one sample.
+                Assert.Equal(samples[9999], min[3333]);
+                Assert.True(double.IsNaN(max[3334]) && double.IsNaN(min[3999]));
             }
         }
 
