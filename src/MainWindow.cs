@@ -1594,6 +1594,8 @@ namespace PW_Communicator
             CalcSetting dlgCalcSetting = new CalcSetting( m_CalcExecNum, m_Calculator);
 
             dlgCalcSetting.ShowDialog();
+            // The rows' operand menus belong to the form and go with it.
+            dlgCalcSetting.Dispose();
 
             if (MainWindow.STS_DATA_RCV.STOP != status)
             {

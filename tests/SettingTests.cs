@@ -290,7 +290,9 @@ namespace PW_Communicator.Tests
                 WithDialog(pw3337.Target, dialog =>
                 {
                     // Mono's save dialog: a name typed into its box, then its Save button. /proc
-                    // takes no new file, even from root.
+                    // takes no new file, even from root. The dialog opens in the folder it showed
+                    // last, which fails once another test has deleted that folder.
+                    typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
                     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
                     timer.Interval = 100;
                     timer.Tick += (s, e) =>
