@@ -316,9 +316,9 @@ namespace HIOKI_PWlink
         protected void CreateInstWave(int ch_num, int[] point_nums, int disp_point_num)
         {
             InstWave wave = new InstWave();
-            foreach (int num in point_nums)
+            foreach (int point_num in point_nums)
             {
-                wave.m_PointNumList.Add(new InstWave.PointNumListItem(num.ToString(CultureInfo.InvariantCulture), num));
+                wave.m_PointNumList.Add(new InstWave.PointNumListItem(point_num.ToString(CultureInfo.InvariantCulture), point_num));
             }
             wave.WavePointNumForDisp = disp_point_num;
             wave.m_LabelFormatX = "{F1}";
@@ -331,10 +331,10 @@ namespace HIOKI_PWlink
             m_InstWave = wave;
         }
 
-        private static ChartElement[] CreateChannels(InstWave wave, InstWave.WAVE_INDEX kind, int num)
+        private static ChartElement[] CreateChannels(InstWave wave, InstWave.WAVE_INDEX kind, int ch_num)
         {
-            ChartElement[] elements = new ChartElement[num];
-            for (int ch = 0; ch < num; ch++)
+            ChartElement[] elements = new ChartElement[ch_num];
+            for (int ch = 0; ch < ch_num; ch++)
             {
                 ChartElement element = new ChartElement(wave, kind);
                 element.WaveColor = s_WaveColors[ch % s_WaveColors.Length];

@@ -345,12 +345,12 @@ namespace HIOKI_PWlink
         /// </summary>
         /// <param name="label">channel label</param>
         /// <param name="range_u">voltage range (value of RANGE_COUNT counts)</param>
-        /// <param name="data">the counts: the samples, or with no of 0 and more the maxima of
-        /// the pairs followed by their minima</param>
+        /// <param name="data">the counts: the samples, or with pair_num of 0 and more the maxima
+        /// of the pairs followed by their minima</param>
         /// <param name="range_i">current range (value of RANGE_COUNT counts)</param>
         /// <param name="sampling_rate">time per sample (per pair) in milliseconds</param>
-        /// <param name="no">number of maximum and minimum pairs in data; -1 when data holds samples</param>
-        public void SetData(string label, double range_u, short[] data, double range_i, double sampling_rate, int no)
+        /// <param name="pair_num">number of maximum and minimum pairs in data; -1 when data holds samples</param>
+        public void SetData(string label, double range_u, short[] data, double range_i, double sampling_rate, int pair_num)
         {
             double range = (m_WaveIndex == InstWave.WAVE_INDEX.I) ? range_i : range_u;
             lock (this)
@@ -358,7 +358,7 @@ namespace HIOKI_PWlink
                 m_Label = label;
                 m_SamplingRate = sampling_rate;
                 m_CountValue = range / RANGE_COUNT;
-                m_PairNum = no;
+                m_PairNum = pair_num;
                 m_Counts = data;
                 m_Data = new double[2][];
                 m_DataMAXMIN = null;
