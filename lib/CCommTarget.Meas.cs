@@ -159,13 +159,13 @@ namespace HIOKI_PWlink
         /// <param name="grp">Group number.</param>
         public virtual int GetGroupItemNum(int grp)
         {
-            int num = 0;
+            int item_num = 0;
             CMeasItem[][] items = MeasItems;
             if ((0 <= grp) && (grp < items.Length) && (items[grp] != null))
             {
-                num = items[grp].Length;
+                item_num = items[grp].Length;
             }
-            return num;
+            return item_num;
         }
 
         /// <summary>
@@ -418,16 +418,16 @@ namespace HIOKI_PWlink
             CDispSetting setting = m_DispSetting[disp_no];
             if (setting.m_DispItemList != null)
             {
-                int num = (limit < 0) ? setting.m_DispItemList.Length : Math.Min(limit, setting.m_DispItemList.Length);
-                for (int row = 0; row < num; row++)
+                int rows = (limit < 0) ? setting.m_DispItemList.Length : Math.Min(limit, setting.m_DispItemList.Length);
+                for (int row = 0; row < rows; row++)
                 {
                     setting.m_DispItemList[row] = new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, -1);
                 }
             }
             if (setting.m_DispHarmItemList != null)
             {
-                int num = (limit < 0) ? setting.m_DispHarmItemList.Length : Math.Min(limit, setting.m_DispHarmItemList.Length);
-                for (int row = 0; row < num; row++)
+                int rows = (limit < 0) ? setting.m_DispHarmItemList.Length : Math.Min(limit, setting.m_DispHarmItemList.Length);
+                for (int row = 0; row < rows; row++)
                 {
                     setting.m_DispHarmItemList[row] = new CDispSetting.HARM_ITEM_LIST_ELEMENT(-1, -1, 0, 0, 0);
                 }

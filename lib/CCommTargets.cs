@@ -41,15 +41,15 @@ namespace HIOKI_PWlink
         {
             get
             {
-                int num = 0;
+                int count = 0;
                 for (int i = 0; i < m_TargetNum; i++)
                 {
                     if ((m_CommTarget[i] != null) && m_CommTarget[i].IsAliveTarget())
                     {
-                        num++;
+                        count++;
                     }
                 }
-                return num;
+                return count;
             }
         }
 

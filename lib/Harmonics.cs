@@ -95,7 +95,7 @@ namespace HIOKI_PWlink
         {
             get
             {
-                int num = 0;
+                int count = 0;
                 for (ulong order = lower; order <= upper; order++)
                 {
                     if (sel == ORD_SEL.EVEN && (order % 2) != 0)
@@ -106,9 +106,9 @@ namespace HIOKI_PWlink
                     {
                         continue;
                     }
-                    num++;
+                    count++;
                 }
-                return num;
+                return count;
             }
         }
 

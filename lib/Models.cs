@@ -168,12 +168,12 @@ namespace HIOKI_PWlink
         /// <param name="grp">Group number.</param>
         public int GetGroupItemNum_Pw6001(int grp)
         {
-            int num = 0;
+            int item_num = 0;
             if ((0 <= grp) && (grp < GetGroupNum_Pw6001()) && (m_MeasCSVSaveItems_Pw6001[grp] != null))
             {
-                num = m_MeasCSVSaveItems_Pw6001[grp].Length;
+                item_num = m_MeasCSVSaveItems_Pw6001[grp].Length;
             }
-            return num;
+            return item_num;
         }
 
         /// <summary>
