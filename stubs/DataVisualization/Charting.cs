@@ -700,8 +700,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// <summary>Adds a point; Y values past those given are 0 up to YValuesPerPoint.</summary>
         public int AddXY(double xValue, params double[] yValue)
         {
-            int num = Math.Max(m_Series.YValuesPerPoint, yValue.Length);
-            double[] y = new double[num];
+            int count = Math.Max(m_Series.YValuesPerPoint, yValue.Length);
+            double[] y = new double[count];
             Array.Copy(yValue, y, yValue.Length);
             Add(new DataPoint(xValue, y));
             return Count - 1;
@@ -1101,7 +1101,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 {
                     g.FillRectangle(back, plot);
                 }
-                m_Plot = plot;
                 DrawAxes(g, area, plot, font, line_h, secondary_labels);
                 Region clip = g.Clip;
                 g.SetClip(plot);
@@ -1129,8 +1128,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 }
             }
         }
-
-        private Rectangle m_Plot;
 
         private void DrawAxes(Graphics g, ChartArea area, Rectangle plot, Font font, int line_h, bool secondary_labels)
         {
@@ -1352,14 +1349,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private float MapX(Axis axis, double value)
         {
             double span = axis.ViewMaximum - axis.ViewMinimum;
-            double v = m_Plot.Left + (value - axis.ViewMinimum) / span * m_Plot.Width;
+            double v = m_PlotRect.Left + (value - axis.ViewMinimum) / span * m_PlotRect.Width;
             return (float)Math.Max(-1e6, Math.Min(1e6, v));
         }
 
         private float MapY(Axis axis, double value)
         {
             double span = axis.ViewMaximum - axis.ViewMinimum;
-            double v = m_Plot.Bottom - (value - axis.ViewMinimum) / span * m_Plot.Height;
+            double v = m_PlotRect.Bottom - (value - axis.ViewMinimum) / span * m_PlotRect.Height;
             return (float)Math.Max(-1e6, Math.Min(1e6, v));
         }
 
