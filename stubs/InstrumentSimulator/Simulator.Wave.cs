@@ -58,7 +58,6 @@ namespace InstrumentSimulator
         private double m_WaveTime;
         private bool m_WaveCaptured;
         private bool m_WavePeak;
-        private double m_WaveSaveStart;
         private string m_WaveSaveResult;
         private int m_WaveSaveProgress;
 
@@ -201,7 +200,6 @@ namespace InstrumentSimulator
             {
                 throw new InvalidOperationException("a save is running");
             }
-            m_WaveSaveStart = m_WaveClock.Elapsed.TotalSeconds;
             string folder = (MediaFolder != null) ? Path.Combine(MediaFolder, "USB") : null;
             if (folder == null || !Directory.Exists(folder))
             {

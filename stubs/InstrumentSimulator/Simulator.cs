@@ -13,7 +13,7 @@
 // bit (32) of the event status register; a command that fails sets the execution error bit (16);
 // neither answers anything.
 //
-// Command set (add to it with [Command] methods in a partial file of your area):
+// Command set (add to it with [Command] methods in a partial file):
 //   *IDN?                 "BRILAVEL,<model>,<serial>,<firmware>"   e.g. "BRILAVEL,PW3335,512334901,V1.00"
 //   *OPT?                 installed options joined by ',' or "0" when there is none
 //   :SYSTem:MACaddress?   MAC address of the LAN port, "00-1B-7A-xx-xx-xx"
@@ -89,7 +89,7 @@
 // Start: mono InstrumentSimulator.exe MODEL [PORT] [--serial S] [--options A,B] [--fw V] [--media DIR]
 // [--address 127.0.0.x] [--verbose] (see Program.cs), or in-process: new Simulator(...).Start().
 //
-// Area files: Simulator.cs (core, dispatch), Simulator.Identity.cs (the commands above),
+// Files: Simulator.cs (core, dispatch), Simulator.Identity.cs (*IDN? to *ESR?),
 // ModelInfo.cs (what differs per model), SignalModel.cs (the signals the answers are computed
 // from), Program.cs (command line).
 namespace InstrumentSimulator
