@@ -176,7 +176,6 @@ namespace PW_Communicator
         /// <returns></returns>
         private void buttonContents_Click(object sender, EventArgs e)
         {
-            string strCommand = string.Empty;
             try
             {
                 // Clearing the tree and its selection (Mono keeps SelectedNode when the nodes are
@@ -216,7 +215,6 @@ namespace PW_Communicator
 
                 if (treeView.SelectedNode != null)
                 {
-                    string strCommand = string.Empty;
                     // Clearing removes the placeholder child and any earlier listing, so
                     // reselecting a folder reloads it instead of adding duplicates.
                     treeView.SelectedNode.Nodes.Clear();        //ダウンロード1回目の時は、TreeNodeクリア
@@ -459,7 +457,6 @@ namespace PW_Communicator
                 {
                     return;
                 }
-                string strCommand = string.Empty;
 
                 treeView.PathSeparator = "\\";
 
@@ -774,7 +771,6 @@ namespace PW_Communicator
             // are skipped and the cancel message is shown.
             int downloadSize;
             int recvDataTotalSize;
-            string strCommand = string.Empty;
 
             try
             {
@@ -810,7 +806,7 @@ namespace PW_Communicator
                     //--- ファイルが終わるまでMAXデータサイズファイルを分割して受信し続ける
                     while (recvDataTotalSize < downloadSize)
                     {
-                        int maxReadSize = 0;
+                        int readSize = 0;
 
                         //--- キャンセルボタンが押された場合は強制終了
                         if (m_cancelFlag)
@@ -819,17 +815,17 @@ namespace PW_Communicator
                         }
 
                         //--- 分割ファイルダウンロード実行(引数：次取得先 Media名 ファイル名 フォルダ名)
-                        maxReadSize += m_CommTarget.DownloadFilePart(fs, recvDataTotalSize, downloadSize, fileName, folderPath, MediaName);
+                        readSize += m_CommTarget.DownloadFilePart(fs, recvDataTotalSize, downloadSize, fileName, folderPath, MediaName);
 
                         // A negative return means the part failed; throwing sends it to the catch,
                         // which turns it into a cancel.
-                        if (maxReadSize < 0)
+                        if (readSize < 0)
                         {
                             throw new System.InvalidOperationException("Connection fail.");
                         }
 
                         //--- 次にデータを取得するときの先頭位置にセット
-                        recvDataTotalSize += maxReadSize;
+                        recvDataTotalSize += readSize;
 
                         //--- ProgressBarの値 更新
                         this.Invoke(new MethodInvoker(delegate()
@@ -1525,9 +1521,9 @@ namespace PW_Communicator
 
                     //--- Media名、パス、ファイル名を引数に、Media上のファイルを削除する
                     var args = new CCommTarget.ExecQueryEvenArgs(FolderPath, FileName);
-                    string ret2 = m_CommTarget.CmdExecQueryFileDelete(MediaName, args);
+                    string deleteReply = m_CommTarget.CmdExecQueryFileDelete(MediaName, args);
                     // Any answer other than "1" returns false without reading ESR.
-                    if (ret2 != "1")
+                    if (deleteReply != "1")
                     {
                         return ret;
                     }
