@@ -16,50 +16,50 @@ namespace PW_Communicator
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FileDownLoad));
-            this.treeView1 = new System.Windows.Forms.TreeView();
-            this.listBox1 = new System.Windows.Forms.ListBox();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
+            this.treeViewFolders = new System.Windows.Forms.TreeView();
+            this.listBoxFiles = new System.Windows.Forms.ListBox();
+            this.lblFolders = new System.Windows.Forms.Label();
+            this.lblFiles = new System.Windows.Forms.Label();
+            this.lblSaveTo = new System.Windows.Forms.Label();
+            this.lblGuide = new System.Windows.Forms.Label();
             this.txtFolderPath = new System.Windows.Forms.TextBox();
             this.btnSaveFolder = new System.Windows.Forms.Button();
             this.btnDownLoad = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // treeView1
+            // treeViewFolders
             // 
-            resources.ApplyResources(this.treeView1, "treeView1");
-            this.treeView1.Name = "treeView1";
-            this.treeView1.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterSelect);
+            resources.ApplyResources(this.treeViewFolders, "treeViewFolders");
+            this.treeViewFolders.Name = "treeViewFolders";
+            this.treeViewFolders.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewFolders_AfterSelect);
             // 
-            // listBox1
+            // listBoxFiles
             // 
-            resources.ApplyResources(this.listBox1, "listBox1");
-            this.listBox1.FormattingEnabled = true;
-            this.listBox1.Name = "listBox1";
-            this.listBox1.SelectionMode = System.Windows.Forms.SelectionMode.MultiSimple;
+            resources.ApplyResources(this.listBoxFiles, "listBoxFiles");
+            this.listBoxFiles.FormattingEnabled = true;
+            this.listBoxFiles.Name = "listBoxFiles";
+            this.listBoxFiles.SelectionMode = System.Windows.Forms.SelectionMode.MultiSimple;
             // 
-            // label1
+            // lblFolders
             // 
-            resources.ApplyResources(this.label1, "label1");
-            this.label1.Name = "label1";
+            resources.ApplyResources(this.lblFolders, "lblFolders");
+            this.lblFolders.Name = "lblFolders";
             // 
-            // label2
+            // lblFiles
             // 
-            resources.ApplyResources(this.label2, "label2");
-            this.label2.Name = "label2";
+            resources.ApplyResources(this.lblFiles, "lblFiles");
+            this.lblFiles.Name = "lblFiles";
             // 
-            // label3
+            // lblSaveTo
             // 
-            resources.ApplyResources(this.label3, "label3");
-            this.label3.Name = "label3";
+            resources.ApplyResources(this.lblSaveTo, "lblSaveTo");
+            this.lblSaveTo.Name = "lblSaveTo";
             // 
-            // label4
+            // lblGuide
             // 
-            resources.ApplyResources(this.label4, "label4");
-            this.label4.Name = "label4";
+            resources.ApplyResources(this.lblGuide, "lblGuide");
+            this.lblGuide.Name = "lblGuide";
             // 
             // txtFolderPath
             // 
@@ -95,12 +95,12 @@ namespace PW_Communicator
             this.Controls.Add(this.btnDownLoad);
             this.Controls.Add(this.btnSaveFolder);
             this.Controls.Add(this.txtFolderPath);
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
-            this.Controls.Add(this.listBox1);
-            this.Controls.Add(this.treeView1);
+            this.Controls.Add(this.lblGuide);
+            this.Controls.Add(this.lblSaveTo);
+            this.Controls.Add(this.lblFiles);
+            this.Controls.Add(this.lblFolders);
+            this.Controls.Add(this.listBoxFiles);
+            this.Controls.Add(this.treeViewFolders);
             this.Name = "FileDownLoad";
             this.Load += new System.EventHandler(this.FileDownLoad_Load);
             this.ResumeLayout(false);
@@ -108,12 +108,12 @@ namespace PW_Communicator
 
         }
 
-        private System.Windows.Forms.TreeView treeView1;
-        private System.Windows.Forms.ListBox listBox1;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.TreeView treeViewFolders;
+        private System.Windows.Forms.ListBox listBoxFiles;
+        private System.Windows.Forms.Label lblFolders;
+        private System.Windows.Forms.Label lblFiles;
+        private System.Windows.Forms.Label lblSaveTo;
+        private System.Windows.Forms.Label lblGuide;
         private System.Windows.Forms.TextBox txtFolderPath;
         private System.Windows.Forms.Button btnSaveFolder;
         private System.Windows.Forms.Button btnDownLoad;

@@ -28,9 +28,9 @@ namespace PW_Communicator
         {
             TreeNode root = new TreeNode("USB");
             // Folders are asked by their path from the medium's top, which is a node's full path.
-            treeView1.PathSeparator = "/";
+            treeViewFolders.PathSeparator = "/";
             GetSubDirectories("USB", ref root);
-            treeView1.Nodes.Add(root);
+            treeViewFolders.Nodes.Add(root);
         }
 
         private void GetSubDirectories(string targetDir, ref TreeNode node)
@@ -52,7 +52,7 @@ namespace PW_Communicator
 
         private void FileListDisplay(string FolderName)
         {
-            listBox1.Items.Clear();
+            listBoxFiles.Items.Clear();
             string[] names = null ;
 
            
@@ -82,12 +82,12 @@ namespace PW_Communicator
                             tmpName = names[i].PadRight(30, ' ') + names[i + 1].PadLeft(30, ' ');
                         }
 
-                        listBox1.Items.Add(tmpName);
+                        listBoxFiles.Items.Add(tmpName);
                     }
                 }
                 else
                 {
-                    listBox1.Items.Add("ファイルは存在しません。");
+                    listBoxFiles.Items.Add("ファイルは存在しません。");
                 }
 
           
@@ -110,19 +110,19 @@ namespace PW_Communicator
             }
 
             string strSelectedFolder = string.Empty;
-            strSelectedFolder = treeView1.SelectedNode.FullPath ;
+            strSelectedFolder = treeViewFolders.SelectedNode.FullPath ;
             
             string[] strSelectedFiles = null;
-            strSelectedFiles = new string[listBox1.SelectedItems.Count];
+            strSelectedFiles = new string[listBoxFiles.SelectedItems.Count];
 
             //ファイルのサイズ取得
             
 
             string strTarget = string.Empty;
             string strTargetSize = string.Empty;
-            for (int i = 0; i < listBox1.SelectedItems.Count; i++)
+            for (int i = 0; i < listBoxFiles.SelectedItems.Count; i++)
             {
-                strSelectedFiles[i] = listBox1.SelectedItems[i].ToString();
+                strSelectedFiles[i] = listBoxFiles.SelectedItems[i].ToString();
                 // Only rows longer than 30 characters carry a size. A lone name padded to exactly
                 // 30, or the no-file message, is skipped.
                 if (strSelectedFiles[i].Length > 30)
@@ -183,7 +183,7 @@ namespace PW_Communicator
            
         }
 
-        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        private void treeViewFolders_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // The node's path from the medium's top is the listing query argument.
             this.FileListDisplay(e.Node.FullPath);

@@ -336,9 +336,9 @@ namespace PW_Communicator.Tests
                         List<string> messages = null;
                         WhenOpen<FileDownLoad>(picker =>
                         {
-                            TreeView tree = Find<TreeView>(picker, "treeView1");
+                            TreeView tree = Find<TreeView>(picker, "treeViewFolders");
                             tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
-                            ListBox files = Find<ListBox>(picker, "listBox1");
+                            ListBox files = Find<ListBox>(picker, "listBoxFiles");
                             listed = files.Items.Cast<object>().Select(i => tree.SelectedNode.FullPath + ": " + i.ToString().Substring(0, 30).Trim()).ToArray();
                             files.SelectedIndex = 0;
                             // A folder that is not there: its message, and nothing is read or written.
