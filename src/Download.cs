@@ -622,12 +622,12 @@ namespace PW_Communicator
 
                         // Threads start only after GetDownLoadInformation returns, so m_downNum is
                         // final before any thread compares against it.
-                        foreach (DownloadClass var in sendInfoList)
+                        foreach (DownloadClass sendInfo in sendInfoList)
                         {
                             var thread = new System.Threading.Thread(this.DownloadThread);
-                            thread.Name = string.Format("{0}{2}{1}", var.m_USBFolderPath, var.m_USBFileName, var.m_PathSeparator);
+                            thread.Name = string.Format("{0}{2}{1}", sendInfo.m_USBFolderPath, sendInfo.m_USBFileName, sendInfo.m_PathSeparator);
                             m_DownloadCancel_MessageDisp = true;
-                            thread.Start(var);
+                            thread.Start(sendInfo);
                         }
                     }
                 }
@@ -1069,7 +1069,7 @@ namespace PW_Communicator
                 try
                 {
                     bool bret;
-                    DeleteClass var = (DeleteClass)args;
+                    DeleteClass delCls = (DeleteClass)args;
 
                     this.Invoke(new MethodInvoker(delegate()
                     {
@@ -1087,18 +1087,18 @@ namespace PW_Communicator
                     // restored and the finish event is still raised.
                     if (m_cancelFlag == false)
                     {
-                        bret = DeleteFile(var);
+                        bret = DeleteFile(delCls);
                         if (bret)
                         {
-                            var.m_DeleteSuccess = true;
+                            delCls.m_DeleteSuccess = true;
                         }
                         this.Invoke(new MethodInvoker(delegate()
                         {
                             // The node is removed on the UI thread and only after a confirmed
                             // delete; entries built without a loaded node have a null m_treeNode.
-                            if (bret && var.m_treeNode != null)
+                            if (bret && delCls.m_treeNode != null)
                             {
-                                var.m_treeNode.Remove();
+                                delCls.m_treeNode.Remove();
                             }
                         }));
                     }
@@ -1223,26 +1223,26 @@ namespace PW_Communicator
                     break;
                 }
                 var TempFileName = result[i];
-                DeleteClass var;
+                DeleteClass fileDelCls;
                 int iGetNodesIndex = -1;
                 // Only a file node (ImageIndex not 0) with this name matches, so a folder of the
                 // same name isn't picked.
                 iGetNodesIndex = GetNodesIndex(tn, TempFileName, false);
                 if (iGetNodesIndex != -1)
                 {
-                    var = new DeleteClass(tn.Nodes[iGetNodesIndex], MediaName, folderPath, TempFileName,
+                    fileDelCls = new DeleteClass(tn.Nodes[iGetNodesIndex], MediaName, folderPath, TempFileName,
                                                         strPathSeparator, false);
                 }
                 else
                 {
-                    var = new DeleteClass(null, MediaName, folderPath, TempFileName,
+                    fileDelCls = new DeleteClass(null, MediaName, folderPath, TempFileName,
                                                         strPathSeparator, false);
                 }
-                deleteInfoList.Add(var);
+                deleteInfoList.Add(fileDelCls);
 
                 var thread = new System.Threading.Thread(this.DeleteThread);
                 thread.Name = string.Format("{0}{2}{1}", folderPath, TempFileName, strPathSeparator);
-                thread.Start(var);
+                thread.Start(fileDelCls);
             }
             // The UI thread waits here for the file-delete threads. DoEvents keeps the message
             // loop running, which is needed because each DeleteThread calls this.Invoke, and that
@@ -1328,10 +1328,10 @@ namespace PW_Communicator
                 return;
             }
 
-            DeleteClass var = (DeleteClass)args;
+            DeleteClass delCls = (DeleteClass)args;
             // IndexOf compares references, since DeleteClass doesn't override Equals; args has to
             // be the same object that was added to deleteInfoList.
-            int index = deleteInfoList.IndexOf(var);
+            int index = deleteInfoList.IndexOf(delCls);
 
             if (index >= 0)
             {
@@ -1343,7 +1343,7 @@ namespace PW_Communicator
             // because the recursion waits for each subfolder before returning.
             foreach (DeleteClass del in deleteInfoList)
             {
-                if (del.m_FolderPath == var.m_FolderPath && !del.m_FileDeleteFinished)
+                if (del.m_FolderPath == delCls.m_FolderPath && !del.m_FileDeleteFinished)
                 {
                     return;
                 }
