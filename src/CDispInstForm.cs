@@ -1328,10 +1328,6 @@ namespace PW_Communicator
         /// <param name="option"></param>
         void UpdateChart(UPDATE_CHART_ITEM option = UPDATE_CHART_ITEM.ALL)
         {
-            bool tableLayoutPanel_Wave_enable = tableLayoutPanel_Wave.Enabled;
-            DateTime wave_before_time = DateTime.MinValue;
-            DateTime wave_wait_time = DateTime.MinValue;
-            TimeSpan span = TimeSpan.MinValue;
             try
             {
                 // A call made while an update is running is dropped, not queued.
@@ -1358,8 +1354,6 @@ namespace PW_Communicator
                     m_UpdateDispNow = false;
                     return;
                 }
-                DateTime dt_start = DateTime.Now;
-
                 // These controls are re-enabled only in the worker's finally block, which also
                 // resumes the layout suspended below.
                 this.btnUpdate.Enabled = false;
@@ -1415,10 +1409,8 @@ namespace PW_Communicator
                     DateTime dt_start = DateTime.Now;
 
                     chart_u = (int)InstWave.WAVE_INDEX.U;
-                    m_CommTarget.GetInstWave(chart_u);
 
                     chart_i = (int)InstWave.WAVE_INDEX.I;
-                    ChartElement[] ci = m_CommTarget.GetInstWave(chart_i);
                     chart_motor = (int)InstWave.WAVE_INDEX.MOTOR;
                     ChartElement[] cm = m_CommTarget.GetInstWave(chart_motor);
 
@@ -1432,29 +1424,29 @@ namespace PW_Communicator
                         if (option.HasFlag(UPDATE_CHART_ITEM.CHART_U))
                         {
                             int test_DS = 100;
-                            for (int ch = 0; ch < 3; ch++)
+                            for (int ch = 0; ch < m_ChNum; ch++)
                             {
                                 short[] dumy = new short[maxPoint];
                                 double test_value = m_rnd.NextDouble();
                                 if (ch == 0)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(num);
+                                        dumy[i] = (short)i;
                                     }
                                 }
                                 else if (ch == 1)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(0);
+                                        dumy[i] = 0;
                                     }
                                 }
                                 else
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(0);
+                                        dumy[i] = 0;
                                     }
                                 }
 
@@ -1464,29 +1456,29 @@ namespace PW_Communicator
                         if (option.HasFlag(UPDATE_CHART_ITEM.CHART_I))
                         {
                             int test_DI = 10;
-                            for (int ch = 0; ch < 3; ch++)
+                            for (int ch = 0; ch < m_ChNum; ch++)
                             {
                                 short[] dumy = new short[maxPoint];
                                 double test_value = m_rnd.NextDouble() * 100;
                                 if (ch == 0)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(Math.Cos(num * 0.01 / Math.PI) * test_value);
+                                        dumy[i] = (short)(Math.Cos(i * 0.01 / Math.PI) * test_value);
                                     }
                                 }
                                 else if (ch == 1)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(Math.Sin(num * 0.01 / Math.PI) * test_value);
+                                        dumy[i] = (short)(Math.Sin(i * 0.01 / Math.PI) * test_value);
                                     }
                                 }
                                 else
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(Math.Cos(num * 0.005 / Math.PI) * test_value);
+                                        dumy[i] = (short)(Math.Cos(i * 0.005 / Math.PI) * test_value);
                                     }
                                 }
 
@@ -1574,8 +1566,6 @@ namespace PW_Communicator
                               {
                                   int maxCh = m_ChartElement[chart_u].GetLength(0);
 
-                                  double new_sampling_rate = inst_wave.SampligRate;
-
                                   m_DispInstUIControl.initialize_Chart2(chartU, chartI, chartMotor);
                                   m_DispInstUIControl.GetWaveDataAndDisplayChart(inst_wave, (uint)option);
                               }
@@ -1608,22 +1598,22 @@ namespace PW_Communicator
                                   chartMotor.Legends[0].IsDockedInsideChartArea = false;
                                   if (m_CommTarget.OptInfo.HasFlag(CCommTarget.OPT_INFO.OPT243))
                                   {
-                                      int num2 = m_ChartElement[chart_motor].GetLength(0);
+                                      int motor_ch_num = m_ChartElement[chart_motor].GetLength(0);
                                       chartMotor.ChartAreas[0].RecalculateAxesScale();
-                                      for (int ch = 0; ch < num2; ch++)
+                                      for (int ch = 0; ch < motor_ch_num; ch++)
                                       {
                                           if (option.HasFlag(UPDATE_CHART_ITEM.CHART_MOTOR))
                                           {
-                                              Series series2 = GetTargetSeries(InstWave.WAVE_INDEX.MOTOR, ch);
+                                              Series motor_series = GetTargetSeries(InstWave.WAVE_INDEX.MOTOR, ch);
                                               if (cm != null)
                                               {
                                                   if (!cm[ch].IsWaveLogic)
                                                   {
-                                                      series2.LegendText = string.Format("{0}:{1}{2}/div", cm[ch].m_LegendHeaderString, chartMotor.ChartAreas[0].AxisY.MajorGrid.Interval, cm[ch].m_UnitString);
+                                                      motor_series.LegendText = string.Format("{0}:{1}{2}/div", cm[ch].m_LegendHeaderString, chartMotor.ChartAreas[0].AxisY.MajorGrid.Interval, cm[ch].m_UnitString);
                                                   }
                                                   else
                                                   {
-                                                      series2.LegendText = series2.Name + ":Pulse";
+                                                      motor_series.LegendText = motor_series.Name + ":Pulse";
                                                   }
                                               }
                                           }
@@ -1638,8 +1628,7 @@ namespace PW_Communicator
                               if (checkBoxAutoSave.Checked)
                               {
                                   string path_name = textBoxSaveto.Text;
-                                  FileMode m = FileMode.OpenOrCreate;
-                                  FileNameMaker fm = new FileNameMaker(path_name, m);
+                                  FileNameMaker fm = new FileNameMaker(path_name, FileMode.OpenOrCreate);
                                   string file_name = fm.GetUsableFileName();
                                   CsvOutput(file_name, false);
                               }
@@ -1709,7 +1698,7 @@ namespace PW_Communicator
             int chart_i = (int)InstWave.WAVE_INDEX.I;
             int chart_motor = (int)InstWave.WAVE_INDEX.MOTOR;
             ChartElement[] chart_elements_motor = m_CommTarget.GetInstWave(chart_motor);
-            int temp_SkipPoint = anInst_wave.WavePointNumForDisp;
+            int SkipPoint = anInst_wave.WavePointNumForDisp;
             int ch = 0;
             int i = 0;
 
@@ -1753,14 +1742,14 @@ namespace PW_Communicator
                             if (chart_elements_motor != null)
                             {
                                 int point_num = chart_elements_motor[ch].GetDataMAXMIN().GetLength(0);
-                                double[] maxData = new double[Math.Min(temp_SkipPoint, point_num)];
-                                double[] minData = new double[Math.Min(temp_SkipPoint, point_num)];
-                                int SkipNum = (int)Math.Ceiling((double)point_num / (double)temp_SkipPoint);
+                                double[] maxData = new double[Math.Min(SkipPoint, point_num)];
+                                double[] minData = new double[Math.Min(SkipPoint, point_num)];
+                                int SkipNum = (int)Math.Ceiling((double)point_num / (double)SkipPoint);
                                 MakeChartPointSkip(chart_elements_motor[ch], anInst_wave, maxData, minData);
                                 if (minData != null)
                                 {
                                     int mini_length = minData.GetLength(0);
-                                    double temp_12 = 0;
+                                    double x_value = 0;
                                     for (i = 0; i < mini_length; i++)
                                     {
                                         if (i < mini_length)
@@ -1775,13 +1764,13 @@ namespace PW_Communicator
 
                                             if (!chart_elements_motor[ch].IsWaveLogic)
                                             {
-                                                seriesMotor.Points.AddXY(temp_12,
+                                                seriesMotor.Points.AddXY(x_value,
                                                         maxData[i] ,
                                                         minData[i]);
                                             }
                                             else
                                             {
-                                                seriesMotor.Points.AddXY(temp_12,
+                                                seriesMotor.Points.AddXY(x_value,
                                                         maxData[i] + iLogicGraphDispHoseiValue,
                                                         minData[i] + iLogicGraphDispHoseiValue,
                                                         maxData[i],
@@ -1790,14 +1779,14 @@ namespace PW_Communicator
                                         }
                                         else
                                         {
-                                            seriesMotor.Points.AddXY(temp_12,
+                                            seriesMotor.Points.AddXY(x_value,
                                                     double.NaN, double.NaN
                                                     );
                                         }
                                         // X advances by SampligRate * SkipNum per pair, so the
                                         // reduced series still spans the full time range. Example:
                                         // rate 0.01 with SkipNum 10 gives a step of 0.1.
-                                        temp_12 += sampling_rate_i * SkipNum;
+                                        x_value += sampling_rate_i * SkipNum;
                                     }
                                 }
 								// A label of three or more characters shows only its third
@@ -1899,7 +1888,6 @@ namespace PW_Communicator
 
             int valid_ch_num = m_ChartElement[chart_u].GetLength(0);
 
-            double sampling_rate = anInst_wave.SampligRate;
             for (ch = 0; ch < valid_ch_num; ch++)
             {
                 if (option.HasFlag(UPDATE_CHART_ITEM.CHART_U))
@@ -1957,22 +1945,22 @@ namespace PW_Communicator
                         if (minData != null)
                         {
                             int mini_length = minData.GetLength(0);
-                            double temp_12 = 0;
+                            double x_value = 0;
                             for (loop_i = 0; loop_i < mini_length; loop_i++)
                             {
-                                series.Points.AddXY(temp_12,
+                                series.Points.AddXY(x_value,
                                      maxData[loop_i], minData[loop_i]);
-                                temp_12 += SampliongRate * SkipNum;
+                                x_value += SampliongRate * SkipNum;
                             }
 
                             // 始点から終点までデータがない場合 NaN埋め
                             loop_u = Math.Min(point_num, SkipPoint);
                             for (loop_i = mini_length; loop_i < loop_u; loop_i++)
                             {
-                                series.Points.AddXY(temp_12,
+                                series.Points.AddXY(x_value,
                                      double.NaN, double.NaN
                                      );
-                                temp_12 += SampliongRate * SkipNum;
+                                x_value += SampliongRate * SkipNum;
                             }
                         }
                     }
@@ -2138,7 +2126,7 @@ namespace PW_Communicator
                 InstWaveChartSetting instc_setting = m_CommTarget.GetInstWaveChartSetting(axis);
                 Series series;
                 int ch = 0;
-                int ee = chart_element.GetLength(0);
+                int ch_num = chart_element.GetLength(0);
                 int disp_enable_ch = 0;
                 double max_value = 0;
                 double min_value = 0;
@@ -2146,7 +2134,7 @@ namespace PW_Communicator
                 // The checkbox state, checkbox text and color button are the source for each
                 // channel. They are copied into the ChartElement on every call, so values set only
                 // on the ChartElement are overwritten here.
-                for (ch = 0; ch < ee; ch++)
+                for (ch = 0; ch < ch_num; ch++)
                 {
                     series = GetTargetSeries(wave_index, ch);
                     chart_element[ch].m_DispEnable = m_chkbxChartChOnOff[(int)wave_index][ch].Checked;
@@ -2199,7 +2187,7 @@ namespace PW_Communicator
                     ylstyle.Format = chart_element[ch].m_LabelFormatY;
                     if (wave_index == InstWave.WAVE_INDEX.MOTOR)
                     {
-                        for (ch = 0; ch < ee; ch++)
+                        for (ch = 0; ch < ch_num; ch++)
                         {
                             if (!chart_element[ch].IsWaveLogic)
                             {
@@ -2208,7 +2196,7 @@ namespace PW_Communicator
                             }
                         }
 
-                        for (ch = 0; ch < ee; ch++)
+                        for (ch = 0; ch < ch_num; ch++)
                         {
                             if (chart_element[ch].m_DispEnable == true && !chart_element[ch].IsWaveLogic)
                             {
@@ -2239,24 +2227,24 @@ namespace PW_Communicator
                 }
 
                 // (Option 243対応)
-                AxisScaleView aa = chart_area.AxisX.ScaleView;
-                aa.SmallScrollSize = instc_setting.SmallScrollSize;
-                aa.SmallScrollMinSize = instc_setting.SmallScrollMinSize;
+                AxisScaleView x_view = chart_area.AxisX.ScaleView;
+                x_view.SmallScrollSize = instc_setting.SmallScrollSize;
+                x_view.SmallScrollMinSize = instc_setting.SmallScrollMinSize;
 
                 // End (Option 243対応)
                 int top_point_num = inst_wave.WavePointNum;
                 double top_disp_time = sampling_rate * top_point_num;
                 // The X view position goes back to the axis minimum when it is unset or lies past
                 // the data end (sampling rate times WavePointNum).
-                if (double.IsNaN(aa.Position))
+                if (double.IsNaN(x_view.Position))
                 {
-                    aa.Position = axis.Minimum;
+                    x_view.Position = axis.Minimum;
                 }
-                else if (top_disp_time < aa.Position)
+                else if (top_disp_time < x_view.Position)
                 {
-                    aa.Position = axis.Minimum;
+                    x_view.Position = axis.Minimum;
                 }
-                aa.Zoomable = scrl_ena;
+                x_view.Zoomable = scrl_ena;
 
                 // (Option 243対応)
                 System.Windows.Forms.DataVisualization.Charting.Cursor cursor = chart_area.CursorX;    //表示グリッドON No.Parth1-6 #3
@@ -3311,26 +3299,26 @@ namespace PW_Communicator
         /// </summary>
         private int iLogicData_GraphDispHoseiValue(string chName)
         {
-            var hoge = 0;
+            var ch = 0;
             switch (chName)
             {
                 case "A":
-                    hoge = 0;
+                    ch = 0;
                     break;
                 case "B":
-                    hoge = 1;
+                    ch = 1;
                     break;
                 case "C":
-                    hoge = 2;
+                    ch = 2;
                     break;
                 case "D":
-                    hoge = 3;
+                    ch = 3;
                     break;
                 default:
-                    hoge = 1;
+                    ch = 1;
                     break;
             }
-            return iLogicData_GraphDispHoseiValue(hoge);
+            return iLogicData_GraphDispHoseiValue(ch);
         }
 
         private void chartU_SelectionRangeChanged(object sender, CursorEventArgs e)
@@ -3359,7 +3347,6 @@ namespace PW_Communicator
             // smallest view of 0.01.
             if (e.Axis.ScaleView.IsZoomed)
             {
-                double a = e.Axis.ScaleView.Position;
                 if ((e.Axis.Maximum - e.Axis.Minimum) / 10000 > e.Axis.ScaleView.Size)
                 {
                     e.Axis.ScaleView.Size = (e.Axis.Maximum - e.Axis.Minimum) / 10000;
@@ -3418,8 +3405,7 @@ namespace PW_Communicator
                 {
                     string message = string.Empty;
 
-                    int n = hit_test.PointIndex;
-                    DataPoint dpl = hit_test.Series.Points[n];
+                    DataPoint dpl = hit_test.Series.Points[hit_test.PointIndex];
                     // The secondary axis holds logic channels, so the popup shows their raw values
                     // (Y indices 2 and 3) instead of the offset ones.
                     if (hit_test.Series.YAxisType == AxisType.Primary)
