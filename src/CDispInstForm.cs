@@ -1053,8 +1053,6 @@ namespace PW_Communicator
             if (m_CommTarget != null)
             {
                 CDispSetting.MEAS_ITEM_LIST_ELEMENT[] SelectInfo = menu_item.m_MeasItemInfo;
-                int group = SelectInfo[0].group;
-                int item_no = SelectInfo[0].item_no;
                 // Entries with a submenu only open it. Only leaves assign a row.
                 if (!menu_item.HasDropDownItems)
                 {
@@ -1201,7 +1199,7 @@ namespace PW_Communicator
         /// </summary>
         private int CalcFontSize(int height_px, int width_px, int char_num, int line_num = 1)
         {
-            int les_font_size = MIN_FONT_SIZE;
+            int font_size = MIN_FONT_SIZE;
             int margin_w = 0;
             int margin_h = 0;
             float correct_rate = 0.75f;
@@ -1209,13 +1207,13 @@ namespace PW_Communicator
             {
                 int font_size_x = Math.Max(MIN_FONT_SIZE, (width_px - margin_w) / char_num) * 2;
                 int font_size_y = Math.Max(2 * MIN_FONT_SIZE, (height_px - margin_h) / line_num);
-                les_font_size = (int)(Math.Min(font_size_x, font_size_y * correct_rate) * 1);
+                font_size = (int)Math.Min(font_size_x, font_size_y * correct_rate);
             }
             catch (Exception e)
             {
                 Console.WriteLine("DispInst::CalcFontSize():" + e.Message);
             }
-            return les_font_size;
+            return font_size;
         }
 
         /// <summary>
@@ -1303,7 +1301,7 @@ namespace PW_Communicator
                     // The explicit call covers rows whose height did not change.
                     dgvInstNumDisp.Rows[i].Height = height;
                     SetDataListRowStyle(i);
-                    ((DataGridViewButtonCell)dgvInstNumDisp.Rows[i].Cells["colmnSetting"]).Value = ">";
+                    dgvInstNumDisp.Rows[i].Cells["colmnSetting"].Value = ">";
                 }
                 m_InstItemNum = ItemNum;
                 if (m_CommTarget != null)
@@ -2247,7 +2245,7 @@ namespace PW_Communicator
                 x_view.Zoomable = scrl_ena;
 
                 // (Option 243対応)
-                System.Windows.Forms.DataVisualization.Charting.Cursor cursor = chart_area.CursorX;    //表示グリッドON No.Parth1-6 #3
+                System.Windows.Forms.DataVisualization.Charting.Cursor cursor = chart_area.CursorX;    //表示グリッドON
                 cursor.AutoScroll = true;
                 cursor.IsUserEnabled = cursor_enable;
                 cursor.IsUserSelectionEnabled = cursor_enable;
@@ -2256,7 +2254,7 @@ namespace PW_Communicator
                 // count of the first channel's series.
                 cursor.Interval = ((axis.Maximum - axis.Minimum) * cursor_rate) / series.Points.Count;
 
-                System.Windows.Forms.DataVisualization.Charting.Cursor cursor_y = chart_area.CursorY;    //表示グリッドON No.Parth1-6 #3
+                System.Windows.Forms.DataVisualization.Charting.Cursor cursor_y = chart_area.CursorY;    //表示グリッドON
                 cursor_y.AutoScroll = true;
                 cursor_y.IsUserEnabled = cursor_enable;
                 cursor_y.IsUserSelectionEnabled = cursor_enable;
@@ -2422,11 +2420,11 @@ namespace PW_Communicator
                 {
                     return;
                 }
-                ((DataGridViewTextBoxCell)dgvInstNumDisp.Rows[row].Cells["colmnDataName"]).Value = m_MeasValueTitles[row];
+                dgvInstNumDisp.Rows[row].Cells["colmnDataName"].Value = m_MeasValueTitles[row];
                 CDispSetting.MEAS_ITEM_LIST_ELEMENT SelectInfo = m_CommTarget.GetDispListItem(m_DispID, row);
-                DataGridViewTextBoxCell cell2 = ((DataGridViewTextBoxCell)dgvInstNumDisp.Rows[row].Cells["colmnMeasValue"]);
+                DataGridViewCell value_cell = dgvInstNumDisp.Rows[row].Cells["colmnMeasValue"];
                 // Cleared first, so a missing item or calculation leaves the cell empty.
-                cell2.Value = string.Empty;
+                value_cell.Value = string.Empty;
                 // 計測値取得
                 if (SelectInfo.group == CALCULATION_GRP_IDX)
                 {
@@ -2435,7 +2433,7 @@ namespace PW_Communicator
                         CalcOperationBase calc = m_Calculator.GetCalcOperation(SelectInfo.item_no);
                         bool unit = true;
                         bool omit = true;
-                        cell2.Value = calc.GetResultValueString(unit, omit);
+                        value_cell.Value = calc.GetResultValueString(unit, omit);
                     }
                 }
                 else
@@ -2443,17 +2441,15 @@ namespace PW_Communicator
                     CMeasItem meas_item = m_CommTarget.GetMeasItem(SelectInfo.group, SelectInfo.item_no);
                     if (meas_item != null)
                     {
-                        cell2.Value = meas_item.GetMeasValueString(SelectInfo.ch, SelectInfo.type, SelectInfo.ord, true);
+                        value_cell.Value = meas_item.GetMeasValueString(SelectInfo.ch, SelectInfo.type, SelectInfo.ord, true);
                     }
                 }
                 if ((int)m_CommTarget.m_Status == STATUS_ERROR)
                 {
                     dgvInstNumDisp.ClearSelection();
                 }
-                Color standerd;
                 // The value cell's background follows the target's status color.
-                standerd = m_CommTarget.GetStatusColor();
-                cell2.Style.BackColor = standerd;
+                value_cell.Style.BackColor = m_CommTarget.GetStatusColor();
             }
             catch (Exception e)
             {
@@ -2482,7 +2478,7 @@ namespace PW_Communicator
 
                     //表示デバイスの演算結果を再計算
                     //外部直接外部制御アプリケーションから要素参照しているため、外で処理させる。
-                    lock ((object)m_Calculator ?? m_CommTarget.GetMeasDataSyncObject())
+                    lock (m_Calculator ?? m_CommTarget.GetMeasDataSyncObject())
                     {
                         // Lock order is m_Calculator first, then the measurement-data object. Code
                         // that takes both must use the same order. A form built without a
@@ -2938,9 +2934,6 @@ namespace PW_Communicator
             {
                 CCommTarget.GetEncodeForFileOutput(true);
 
-                ArrayList SeriesList = new ArrayList();
-                string wave_csv_delim = NumStringUtility.GetCsvDelim();
-
                 labelWaveState.Visible = true;
                 labelWaveState.Text = Resources.IDS_SAVEING_WAVE;
                 labelWaveState.Update();
@@ -2974,7 +2967,7 @@ namespace PW_Communicator
                 ArrayList SeriesList = new ArrayList();
                 Series CsvOut_series;
                 string wave_csv_delim = NumStringUtility.GetCsvDelim();
-                const long txt000 = 1000;
+                const long msec_per_sec = 1000;
 
                 if (m_CommTarget.m_InstWaveforCSVOut == null)
                 {
@@ -2995,21 +2988,21 @@ namespace PW_Communicator
 
                     // ヘッダー部分
                     lstHeader += "(Time)" + wave_csv_delim;
-                    for (int mi_t = 0; mi_t < 3; mi_t++)
+                    for (int wave_idx = 0; wave_idx < 3; wave_idx++)
                     {
-                        CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(mi_t);
+                        CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(wave_idx);
 
                         if (CsvOutInstWave != null)
                         {
-                            int mi_num = CsvOutInstWave.GetLength(0);
-                            for (ch = 0; ch < mi_num; ch++)
+                            int ch_num = CsvOutInstWave.GetLength(0);
+                            for (ch = 0; ch < ch_num; ch++)
                             {
                                 // The header and the rows use the same filter, which keeps columns
                                 // aligned. Change both together.
                                 if (CsvOutInstWave[ch].DataNum > 0 && CsvOutInstWave[ch].m_DispEnable)
                                 {
                                     string strunit;
-                                    if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR)
+                                    if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR)
                                     {
                                         if (!CsvOutInstWave[ch].IsWaveLogic && CsvOutInstWave[ch].m_UnitString != null && CsvOutInstWave[ch].m_UnitString.Length > 0)
                                         {
@@ -3032,11 +3025,11 @@ namespace PW_Communicator
                                         }
                                     }
 
-                                    if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR && !CsvOutInstWave[ch].IsWaveLogic)
+                                    if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR && !CsvOutInstWave[ch].IsWaveLogic)
                                     {
                                         Label = CsvOutInstWave[ch].m_LegendHeaderString.Replace(" ", "");
                                     }
-                                    else if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR && CsvOutInstWave[ch].IsWaveLogic)
+                                    else if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR && CsvOutInstWave[ch].IsWaveLogic)
                                     {
                                         Label = "CH" + CsvOutInstWave[ch].m_Label;
                                     }
@@ -3053,10 +3046,10 @@ namespace PW_Communicator
                                         lstHeader += "(MAX)" + wave_csv_delim + Label + strunit + "(MIN)";
                                     }
                                     lstHeader += wave_csv_delim;
-                                    CsvOut_series = GetTargetSeries((InstWave.WAVE_INDEX)mi_t, ch);
+                                    CsvOut_series = GetTargetSeries((InstWave.WAVE_INDEX)wave_idx, ch);
 
                                     // (Option 243対応)
-                                    if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR)
+                                    if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR)
                                     {
                                         CsvOut_series.Tag = (CsvOutInstWave[ch].IsWaveLogic).ToString();
                                     }
@@ -3089,16 +3082,16 @@ namespace PW_Communicator
                             string OutputCSVLine = string.Empty;
                             // Time column is sampling_rate * i / 1000. Example: rate 0.01 at row
                             // 5000 gives 5.000000E-02.
-                            OutputCSVLine = (sampling_rate * i / txt000).ToString("0.000000E+00") + wave_csv_delim;
+                            OutputCSVLine = (sampling_rate * i / msec_per_sec).ToString("0.000000E+00") + wave_csv_delim;
 
-                            for (int mi_t = 0; mi_t < 3; mi_t++)
+                            for (int wave_idx = 0; wave_idx < 3; wave_idx++)
                             {
-                                CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(mi_t);
+                                CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(wave_idx);
 
                                 if (CsvOutInstWave != null)
                                 {
-                                    int mi_num = CsvOutInstWave.GetLength(0);
-                                    for (ch = 0; ch < mi_num; ch++)
+                                    int ch_num = CsvOutInstWave.GetLength(0);
+                                    for (ch = 0; ch < ch_num; ch++)
                                     {
                                         if (CsvOutInstWave[ch].DataNum > 0 && CsvOutInstWave[ch].m_DispEnable)
                                         {
@@ -3122,7 +3115,7 @@ namespace PW_Communicator
                 }
                 m_CommTarget.ClearWaveformDataforCSVOut();
             }
-            catch (IOException e)	// No.Parth2-5 23
+            catch (IOException e)
             {
                 // An IOException shows the IDS_FILE_USED message. Any other exception is only
                 // logged.
@@ -3158,7 +3151,7 @@ namespace PW_Communicator
             }
         }
 
-        // CSV出力ボタンが押されたときの動作   No.Parth1-6 #5.2
+        // CSV出力ボタンが押されたときの動作
         private void csvOutputToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
@@ -3166,7 +3159,7 @@ namespace PW_Communicator
             {
                 SaveFileDialog save_file_dialog = saveFileDialog1;
                 string now = System.DateTime.Now.ToString("yyyyMMdd");
-                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加 No.3
+                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加
                 save_file_dialog.Filter = "CSV File|*.csv|AllType(*.*)|*.*";
                 save_file_dialog.FilterIndex = 0;
                 save_file_dialog.FileName = GetFileHeaderName() + "Waveform_" + now + ".csv";
@@ -3546,7 +3539,7 @@ namespace PW_Communicator
             {
                 SaveFileDialog save_file_dialog = saveFileDialog1;
                 string now = System.DateTime.Now.ToString("yyyyMMdd");
-                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加 No.3
+                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加
                 save_file_dialog.Filter = "CSV File|*.csv|AllType(*.*)|*.*";
                 save_file_dialog.FilterIndex = 0;
                 if (textBoxSaveto.Text.Length == 0)
