@@ -79,13 +79,13 @@ namespace PW_Communicator
             this.contextMenuStrip_Chart = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.csvOutputToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveChartImageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.uToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.iToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.motorToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveChartImageUToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveChartImageIToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveChartImageMotorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.copyChartImageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.uToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.iToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.motorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyChartImageUToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyChartImageIToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyChartImageMotorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.chartI = new System.Windows.Forms.DataVisualization.Charting.Chart();
             this.chartMotor = new System.Windows.Forms.DataVisualization.Charting.Chart();
             this.splitContainer_tblLayout_WaveMotor = new System.Windows.Forms.SplitContainer();
@@ -415,56 +415,56 @@ namespace PW_Communicator
             // saveChartImageToolStripMenuItem
             // 
             this.saveChartImageToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.uToolStripMenuItem1,
-            this.iToolStripMenuItem1,
-            this.motorToolStripMenuItem1});
+            this.saveChartImageUToolStripMenuItem,
+            this.saveChartImageIToolStripMenuItem,
+            this.saveChartImageMotorToolStripMenuItem});
             this.saveChartImageToolStripMenuItem.Name = "saveChartImageToolStripMenuItem";
             resources.ApplyResources(this.saveChartImageToolStripMenuItem, "saveChartImageToolStripMenuItem");
             // 
-            // uToolStripMenuItem1
+            // saveChartImageUToolStripMenuItem
             // 
-            this.uToolStripMenuItem1.Name = "uToolStripMenuItem1";
-            resources.ApplyResources(this.uToolStripMenuItem1, "uToolStripMenuItem1");
-            this.uToolStripMenuItem1.Click += new System.EventHandler(this.saveChartImageUToolStripMenuItem_Click);
+            this.saveChartImageUToolStripMenuItem.Name = "saveChartImageUToolStripMenuItem";
+            resources.ApplyResources(this.saveChartImageUToolStripMenuItem, "saveChartImageUToolStripMenuItem");
+            this.saveChartImageUToolStripMenuItem.Click += new System.EventHandler(this.saveChartImageUToolStripMenuItem_Click);
             // 
-            // iToolStripMenuItem1
+            // saveChartImageIToolStripMenuItem
             // 
-            this.iToolStripMenuItem1.Name = "iToolStripMenuItem1";
-            resources.ApplyResources(this.iToolStripMenuItem1, "iToolStripMenuItem1");
-            this.iToolStripMenuItem1.Click += new System.EventHandler(this.saveChartImageIToolStripMenuItem_Click);
+            this.saveChartImageIToolStripMenuItem.Name = "saveChartImageIToolStripMenuItem";
+            resources.ApplyResources(this.saveChartImageIToolStripMenuItem, "saveChartImageIToolStripMenuItem");
+            this.saveChartImageIToolStripMenuItem.Click += new System.EventHandler(this.saveChartImageIToolStripMenuItem_Click);
             // 
-            // motorToolStripMenuItem1
+            // saveChartImageMotorToolStripMenuItem
             // 
-            this.motorToolStripMenuItem1.Name = "motorToolStripMenuItem1";
-            resources.ApplyResources(this.motorToolStripMenuItem1, "motorToolStripMenuItem1");
-            this.motorToolStripMenuItem1.Click += new System.EventHandler(this.saveChartImageMotorToolStripMenuItem_Click);
+            this.saveChartImageMotorToolStripMenuItem.Name = "saveChartImageMotorToolStripMenuItem";
+            resources.ApplyResources(this.saveChartImageMotorToolStripMenuItem, "saveChartImageMotorToolStripMenuItem");
+            this.saveChartImageMotorToolStripMenuItem.Click += new System.EventHandler(this.saveChartImageMotorToolStripMenuItem_Click);
             // 
             // copyChartImageToolStripMenuItem
             // 
             this.copyChartImageToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.uToolStripMenuItem,
-            this.iToolStripMenuItem,
-            this.motorToolStripMenuItem});
+            this.copyChartImageUToolStripMenuItem,
+            this.copyChartImageIToolStripMenuItem,
+            this.copyChartImageMotorToolStripMenuItem});
             this.copyChartImageToolStripMenuItem.Name = "copyChartImageToolStripMenuItem";
             resources.ApplyResources(this.copyChartImageToolStripMenuItem, "copyChartImageToolStripMenuItem");
             // 
-            // uToolStripMenuItem
+            // copyChartImageUToolStripMenuItem
             // 
-            this.uToolStripMenuItem.Name = "uToolStripMenuItem";
-            resources.ApplyResources(this.uToolStripMenuItem, "uToolStripMenuItem");
-            this.uToolStripMenuItem.Click += new System.EventHandler(this.copyChartImageUToolStripMenuItem_Click);
+            this.copyChartImageUToolStripMenuItem.Name = "copyChartImageUToolStripMenuItem";
+            resources.ApplyResources(this.copyChartImageUToolStripMenuItem, "copyChartImageUToolStripMenuItem");
+            this.copyChartImageUToolStripMenuItem.Click += new System.EventHandler(this.copyChartImageUToolStripMenuItem_Click);
             // 
-            // iToolStripMenuItem
+            // copyChartImageIToolStripMenuItem
             // 
-            this.iToolStripMenuItem.Name = "iToolStripMenuItem";
-            resources.ApplyResources(this.iToolStripMenuItem, "iToolStripMenuItem");
-            this.iToolStripMenuItem.Click += new System.EventHandler(this.copyChartImageIToolStripMenuItem_Click);
+            this.copyChartImageIToolStripMenuItem.Name = "copyChartImageIToolStripMenuItem";
+            resources.ApplyResources(this.copyChartImageIToolStripMenuItem, "copyChartImageIToolStripMenuItem");
+            this.copyChartImageIToolStripMenuItem.Click += new System.EventHandler(this.copyChartImageIToolStripMenuItem_Click);
             // 
-            // motorToolStripMenuItem
+            // copyChartImageMotorToolStripMenuItem
             // 
-            this.motorToolStripMenuItem.Name = "motorToolStripMenuItem";
-            resources.ApplyResources(this.motorToolStripMenuItem, "motorToolStripMenuItem");
-            this.motorToolStripMenuItem.Click += new System.EventHandler(this.copyChartImageMotorToolStripMenuItem_Click);
+            this.copyChartImageMotorToolStripMenuItem.Name = "copyChartImageMotorToolStripMenuItem";
+            resources.ApplyResources(this.copyChartImageMotorToolStripMenuItem, "copyChartImageMotorToolStripMenuItem");
+            this.copyChartImageMotorToolStripMenuItem.Click += new System.EventHandler(this.copyChartImageMotorToolStripMenuItem_Click);
             // 
             // chartI
             // 
@@ -738,10 +738,10 @@ namespace PW_Communicator
         private System.Windows.Forms.ToolStripMenuItem csvOutputToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveChartImageToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem copyChartImageToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem uToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem iToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem uToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem iToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem copyChartImageUToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem copyChartImageIToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveChartImageUToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveChartImageIToolStripMenuItem;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
         private System.Windows.Forms.DataGridViewTextBoxColumn colmnDataName;
         private System.Windows.Forms.DataGridViewTextBoxColumn colmnMeasValue;
@@ -753,8 +753,8 @@ namespace PW_Communicator
         private TableLayoutPanelEx tableLayoutPanel_WaveU;
         private TableLayoutPanelEx tableLayoutPanel_WaveI;
         private TableLayoutPanelEx tableLayoutPanel_WaveMotor;
-        private System.Windows.Forms.ToolStripMenuItem motorToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem motorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveChartImageMotorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem copyChartImageMotorToolStripMenuItem;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Label labelWaveState;
         private System.Windows.Forms.ComboBox cmbbxPointNum;

@@ -876,7 +876,7 @@ namespace PW_Communicator
         /// </summary>
         private void BuildContextMenuStrip_Chart()
         {
-            m_DispInstUIControl.BuildContextMenuStrip_Chart(contextMenuStrip_Chart, motorToolStripMenuItem1, motorToolStripMenuItem);
+            m_DispInstUIControl.BuildContextMenuStrip_Chart(contextMenuStrip_Chart, saveChartImageMotorToolStripMenuItem, copyChartImageMotorToolStripMenuItem);
         }
 
 

@@ -60,7 +60,7 @@ namespace PW_Communicator
         {
         }
 
-        public virtual void BuildContextMenuStrip_Chart(ContextMenuStrip contextMenuStrip_Chart, ToolStripMenuItem motorToolStripMenuItem1, ToolStripMenuItem motorToolStripMenuItem)
+        public virtual void BuildContextMenuStrip_Chart(ContextMenuStrip contextMenuStrip_Chart, ToolStripMenuItem saveChartImageMotorToolStripMenuItem, ToolStripMenuItem copyChartImageMotorToolStripMenuItem)
         {
         }
 
@@ -354,9 +354,9 @@ namespace PW_Communicator
         /// チャート用コンテキストメニュー作成
         /// </summary>
         /// <param name="contextChart"></param>
-        /// <param name="motorToolStripMenuItem1"></param>
-        /// <param name="motorToolStripMenuItem"></param>
-        public override void BuildContextMenuStrip_Chart(ContextMenuStrip contextChart, ToolStripMenuItem motorToolStripMenuItem1, ToolStripMenuItem motorToolStripMenuItem)
+        /// <param name="saveChartImageMotorToolStripMenuItem"></param>
+        /// <param name="copyChartImageMotorToolStripMenuItem"></param>
+        public override void BuildContextMenuStrip_Chart(ContextMenuStrip contextChart, ToolStripMenuItem saveChartImageMotorToolStripMenuItem, ToolStripMenuItem copyChartImageMotorToolStripMenuItem)
         {
             // The menu item is looked up by its Name key. If no item has that name, the lookup
             // returns null and setting Visible throws.
@@ -366,13 +366,13 @@ namespace PW_Communicator
             // current target.
             if (m_CommTarget.OptInfo.HasFlag(CCommTarget.OPT_INFO.OPT_MOTOR_SIG))
             {
-                motorToolStripMenuItem1.Visible = true;
-                motorToolStripMenuItem.Visible = true;
+                saveChartImageMotorToolStripMenuItem.Visible = true;
+                copyChartImageMotorToolStripMenuItem.Visible = true;
             }
             else
             {
-                motorToolStripMenuItem1.Visible = false;
-                motorToolStripMenuItem.Visible = false;
+                saveChartImageMotorToolStripMenuItem.Visible = false;
+                copyChartImageMotorToolStripMenuItem.Visible = false;
             }
 
         }
@@ -603,15 +603,15 @@ namespace PW_Communicator
         /// チャート用コンテキストメニュー作成
         /// </summary>
         /// <param name="contextChart"></param>
-        /// <param name="motorToolStripMenuItem1"></param>
-        /// <param name="motorToolStripMenuItem"></param>
-        public override void BuildContextMenuStrip_Chart(ContextMenuStrip contextChart, ToolStripMenuItem motorToolStripMenuItem1, ToolStripMenuItem motorToolStripMenuItem)
+        /// <param name="saveChartImageMotorToolStripMenuItem"></param>
+        /// <param name="copyChartImageMotorToolStripMenuItem"></param>
+        public override void BuildContextMenuStrip_Chart(ContextMenuStrip contextChart, ToolStripMenuItem saveChartImageMotorToolStripMenuItem, ToolStripMenuItem copyChartImageMotorToolStripMenuItem)
         {
             contextChart.Items["csvOutputToolStripMenuItem"].Visible = true;
 
             // Motor信号は無い
-            motorToolStripMenuItem1.Visible = false;
-            motorToolStripMenuItem.Visible = false;
+            saveChartImageMotorToolStripMenuItem.Visible = false;
+            copyChartImageMotorToolStripMenuItem.Visible = false;
         }
 
         public override void GetWaveDataAndDisplayChart(InstWave anInst_wave, uint option)
