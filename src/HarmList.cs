@@ -185,14 +185,14 @@ namespace PW_Communicator
 
                                 contextMenuStrip_ItemSel.Items.Add(submenuItemCategory);
 
-                                for (int j = 0; j < m_CommTarget.m_ChNum; j++)
+                                for (int ch = 0; ch < m_CommTarget.m_ChNum; ch++)
                                 {
                                     CMeasItem measItem
                                         = hmi.GetHarmMeasItem(m_CommTarget, 0);
 
                                     bool use_old_setting = true;
 
-                                    if (measItem.IsEnable(j, use_old_setting) == true && m_CommTarget.IsAvailableCh(j) == true)
+                                    if (measItem.IsEnable(ch, use_old_setting) == true && m_CommTarget.IsAvailableCh(ch) == true)
                                     {
                                         ToolStripMenuItem submenuCh = submenuItemCategory;
                                         // With one channel, the type items hang directly under the
@@ -201,10 +201,10 @@ namespace PW_Communicator
                                         if (m_CommTarget.m_ChNum > 1)
                                         {
                                             CDispSetting.HARM_ITEM_LIST_ELEMENT DispItem
-                                                = new CDispSetting.HARM_ITEM_LIST_ELEMENT(m_CommTarget.m_ID, gid, i, j, 0);
+                                                = new CDispSetting.HARM_ITEM_LIST_ELEMENT(m_CommTarget.m_ID, gid, i, ch, 0);
                                             CMeasItem item = hmi.GetHarmMeasItem(m_CommTarget, 0);
                                             ToolStripMenuItemWithHarmItemInfo submenuItemCh
-                                                = new ToolStripMenuItemWithHarmItemInfo(m_CommTarget.GetMeasItemChLabel(item, j, false), DispItem);
+                                                = new ToolStripMenuItemWithHarmItemInfo(m_CommTarget.GetMeasItemChLabel(item, ch, false), DispItem);
                                             submenuItemCategory.DropDownItems.Add(submenuItemCh);
                                             submenuCh = submenuItemCh;
                                         }
@@ -213,10 +213,10 @@ namespace PW_Communicator
                                         {
                                             for (int t = 0; t < measItem.m_DataTypeNum; t++)
                                             {
-                                                CDispSetting.HARM_ITEM_LIST_ELEMENT type
-                                                    = new CDispSetting.HARM_ITEM_LIST_ELEMENT(m_CommTarget.m_ID, gid, i, j, t);
+                                                CDispSetting.HARM_ITEM_LIST_ELEMENT type_item
+                                                    = new CDispSetting.HARM_ITEM_LIST_ELEMENT(m_CommTarget.m_ID, gid, i, ch, t);
                                                 ToolStripMenuItem submenuType
-                                                    = new ToolStripMenuItemWithHarmItemInfo(measItem.GetDataTypeString(t, CMeasItem.MEAS_ITEM_TYPE_PURPOSE.HARMONIC), type);
+                                                    = new ToolStripMenuItemWithHarmItemInfo(measItem.GetDataTypeString(t, CMeasItem.MEAS_ITEM_TYPE_PURPOSE.HARMONIC), type_item);
                                                 submenuCh.DropDownItems.Add(submenuType);
                                                 submenuType.Click += MenuItemChType_Click;
                                             }
@@ -845,29 +845,29 @@ namespace PW_Communicator
                 CDispSetting.HARM_ITEM_LIST_ELEMENT new_item
                     = m_CommTarget.GetDispHarmItem(m_DispID, e.RowIndex);
                 DataGridViewCheckBoxCell chkCell = null;
-                int flag = 0;
+                int sub_item = 0;
 
-                // flag is the sub-item index used by SetDisp and IsDispEnable: 0 level, 1 content
+                // sub_item is the sub-item index used by SetDisp and IsDispEnable: 0 level, 1 content
                 // rate, 2 phase angle.
                 if (e.ColumnIndex == dgvHarmItem.Columns["colmnLevel"].Index)
                 {
                     chkCell = (DataGridViewCheckBoxCell)dgvHarmItem.Rows[e.RowIndex].Cells["colmnLevel"];
-                    flag = 0;
+                    sub_item = 0;
                 }
                 else if (e.ColumnIndex == dgvHarmItem.Columns["colmnPercent"].Index)
                 {
                     chkCell = (DataGridViewCheckBoxCell)dgvHarmItem.Rows[e.RowIndex].Cells["colmnPercent"];
-                    flag = 1;
+                    sub_item = 1;
                 }
                 else if (e.ColumnIndex == dgvHarmItem.Columns["colmnPhaseAngle"].Index)
                 {
                     chkCell = (DataGridViewCheckBoxCell)dgvHarmItem.Rows[e.RowIndex].Cells["colmnPhaseAngle"];
-                    flag = 2;
+                    sub_item = 2;
                 }
 
                 if (chkCell != null)
                 {
-                    new_item.SetDisp(flag, (bool)chkCell.Value);
+                    new_item.SetDisp(sub_item, (bool)chkCell.Value);
                     m_CommTarget.SetDispHarmItem(m_DispID, e.RowIndex, new_item);
                     BuildHarmDataList();
                     NotifyOutputItems();
@@ -952,8 +952,8 @@ namespace PW_Communicator
                 sf.LineAlignment = StringAlignment.Center;    //文字上下の位置を示す
                 // Row 0 is the Save row, so list row n shows the (n-1)th order of the range. The
                 // number is recomputed from the range rather than read from the item text.
-                int row_idx = trans_row2Ord(e.ItemIndex - 1);
-                item_string = e.ColumnIndex == 0 ? row_idx.ToString() : listHarmData.Items[e.ItemIndex].SubItems[e.ColumnIndex].Text;
+                int order = trans_row2Ord(e.ItemIndex - 1);
+                item_string = e.ColumnIndex == 0 ? order.ToString() : listHarmData.Items[e.ItemIndex].SubItems[e.ColumnIndex].Text;
 
                 Brush SelectedItemColor = SystemBrushes.Highlight;      //選択時の色
                 Brush WinRow1ItemColor = Brushes.LightGray;             //偶数行の選択していないとき色
@@ -961,8 +961,8 @@ namespace PW_Communicator
 
                 if (m_CommTarget != null)
                 {
-                    // Status -1 paints every data row red, whether selected or not.
-                    if ((int)m_CommTarget.m_Status == -1)
+                    // An error status paints every data row red, whether selected or not.
+                    if (m_CommTarget.m_Status == CCommTarget.STATUS.ERROR)
                     {
                         SelectedItemColor = Brushes.Red;
                         WinRow1ItemColor = Brushes.Red;
@@ -1025,12 +1025,10 @@ namespace PW_Communicator
         //"Saveのチェックボックスのクリック"のイベント
         private void listHarmData_MouseClick(object sender, MouseEventArgs e)
         {
-            var lvitem = listHarmData.HitTest(e.X, e.Y);
+            ListViewHitTestInfo hit_info = listHarmData.HitTest(e.X, e.Y);
 
-            var lvsubitem = listHarmData.HitTest(e.X, e.Y).SubItem;
-
-            ListViewItem listViewItem = lvitem.Item;
-            ListViewItem.ListViewSubItem listViewSubItem = lvsubitem;
+            ListViewItem listViewItem = hit_info.Item;
+            ListViewItem.ListViewSubItem listViewSubItem = hit_info.SubItem;
             if (listViewItem == null || listViewSubItem == null)
             {
                 return;
@@ -1115,7 +1113,7 @@ namespace PW_Communicator
         {
             try
             {
-                ListView.ColumnHeaderCollection ch = listHarmData.Columns;
+                ListView.ColumnHeaderCollection headers = listHarmData.Columns;
                 if (listHarmData.Items.Count > 0)
                 {
                     int colmn_n = listHarmData.Items[0].SubItems.Count;
@@ -1123,7 +1121,7 @@ namespace PW_Communicator
                     // at 1.
                     for (int j = 1; j < colmn_n; j++)
                     {
-                        ColumnHeaderHarmData header = (ColumnHeaderHarmData)ch[j];
+                        ColumnHeaderHarmData header = (ColumnHeaderHarmData)headers[j];
                         HarmGraph graph_obj = header.m_HarmGraph;
                         if (graph_obj != null && !graph_obj.IsDisposed)
                         {
@@ -1147,7 +1145,6 @@ namespace PW_Communicator
             int ch = harm_item_elem.ch;
             int type = harm_item_elem.type;
 
-            HARM_ORD_RANGE harmOrderInfo = m_CommTarget.m_DispSetting[m_DispID].HarmOrd;
             // The column state is stored first, because UpdateOrderSetting reads it back and
             // spreads it over the orders.
             meas_item.SetSaveSetting(update_chk_state, ch, type);
@@ -1207,8 +1204,6 @@ namespace PW_Communicator
         /// </summary>
         public void UpdateOrderSettingAll()
         {
-            int colmnCount = listHarmData.Columns.Count;
-            ListView.ColumnHeaderCollection headers = listHarmData.Columns;
             if (m_CommTarget != null)
             {
                 int harmonic_group_no = m_CommTarget.GetHarmonicGourpNo();
@@ -1277,9 +1272,6 @@ namespace PW_Communicator
 
         private void HarmList_SizeChanged(object sender, EventArgs e)
         {
-            Size listSize = this.listHarmData.Size;
-            float itemListHeight = this.tableLayoutPanel_HarmList.RowStyles[1].Height;
-            Size splitSize = this.splitContainer_HarmList.Size;
         }
 
         private void AllDispSaveClear()
@@ -1613,7 +1605,6 @@ namespace PW_Communicator
                 // The channel is written to the target before the request is sent. The range
                 // values are read only after the wait below.
                 int ch = harm_list_elem.ch;
-                string rangeItemName = string.Empty;
                 //切り替えると動作が止まるので一旦待機処理。
                 target.Get_RangeValue_Ch = ch;
                 NotifyOutputItems();
