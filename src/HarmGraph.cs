@@ -68,7 +68,7 @@ namespace PW_Communicator
  
                     
                     //X軸にする列取得し｛設定
-                    this.chartHarm.Series[tmpSeriesName].XValueMember = datasource.Tables[0].Columns[0].ColumnName.ToString();
+                    this.chartHarm.Series[tmpSeriesName].XValueMember = datasource.Tables[0].Columns[0].ColumnName;
                     //横目盛り無し
                     this.chartHarm.ChartAreas[0].AxisX.MajorGrid.Enabled = false;
                     this.chartHarm.ChartAreas[0].AxisX.MinorGrid.Enabled = false;
@@ -260,22 +260,22 @@ namespace PW_Communicator
 
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                ChartImageFormat f = ChartImageFormat.Bmp;
+                ChartImageFormat img_format = ChartImageFormat.Bmp;
 
                 // The format follows the file name ending, not the chosen filter. An ending not
                 // listed, including upper case, keeps Bmp.
-                if (dlg.FileName.EndsWith("bmp")) { f = ChartImageFormat.Bmp; }
-                else if (dlg.FileName.EndsWith("jpg")) { f = ChartImageFormat.Jpeg; }
-                else if (dlg.FileName.EndsWith("emf")) { f = ChartImageFormat.Emf; }
-                else if (dlg.FileName.EndsWith("gif")) { f = ChartImageFormat.Gif; }
-                else if (dlg.FileName.EndsWith("png")) { f = ChartImageFormat.Png; }
-                else if (dlg.FileName.EndsWith("tif")) { f = ChartImageFormat.Tiff; }
+                if (dlg.FileName.EndsWith("bmp")) { img_format = ChartImageFormat.Bmp; }
+                else if (dlg.FileName.EndsWith("jpg")) { img_format = ChartImageFormat.Jpeg; }
+                else if (dlg.FileName.EndsWith("emf")) { img_format = ChartImageFormat.Emf; }
+                else if (dlg.FileName.EndsWith("gif")) { img_format = ChartImageFormat.Gif; }
+                else if (dlg.FileName.EndsWith("png")) { img_format = ChartImageFormat.Png; }
+                else if (dlg.FileName.EndsWith("tif")) { img_format = ChartImageFormat.Tiff; }
 
                 // The legend is turned on just for the saved image, then hidden again for the
                 // screen.
                 Legend legend = chart.Legends[0];
                 legend.Enabled = true;
-                chart.SaveImage(dlg.FileName, f);
+                chart.SaveImage(dlg.FileName, img_format);
                 legend.Enabled = false;
             }
             dlg.Dispose();

@@ -19,7 +19,7 @@ namespace PW_Communicator
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.grpOrder = new System.Windows.Forms.GroupBox();
-            this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
+            this.tableLayoutPanel_Order = new System.Windows.Forms.TableLayoutPanel();
             this.lblItemNumLabel = new System.Windows.Forms.Label();
             this.lblItemNumData = new System.Windows.Forms.Label();
             this.lblUpper = new System.Windows.Forms.Label();
@@ -29,7 +29,7 @@ namespace PW_Communicator
             this.numudUpper = new System.Windows.Forms.NumericUpDown();
             this.numudLower = new System.Windows.Forms.NumericUpDown();
             this.grpOrder.SuspendLayout();
-            this.tableLayoutPanel1.SuspendLayout();
+            this.tableLayoutPanel_Order.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numudUpper)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numudLower)).BeginInit();
             this.SuspendLayout();
@@ -50,23 +50,23 @@ namespace PW_Communicator
             // 
             // grpOrder
             // 
-            this.grpOrder.Controls.Add(this.tableLayoutPanel1);
+            this.grpOrder.Controls.Add(this.tableLayoutPanel_Order);
             resources.ApplyResources(this.grpOrder, "grpOrder");
             this.grpOrder.Name = "grpOrder";
             this.grpOrder.TabStop = false;
             // 
-            // tableLayoutPanel1
+            // tableLayoutPanel_Order
             // 
-            resources.ApplyResources(this.tableLayoutPanel1, "tableLayoutPanel1");
-            this.tableLayoutPanel1.Controls.Add(this.lblItemNumLabel, 3, 0);
-            this.tableLayoutPanel1.Controls.Add(this.lblItemNumData, 3, 1);
-            this.tableLayoutPanel1.Controls.Add(this.lblUpper, 2, 0);
-            this.tableLayoutPanel1.Controls.Add(this.cmbbxDataSel, 0, 1);
-            this.tableLayoutPanel1.Controls.Add(this.lblLower, 1, 0);
-            this.tableLayoutPanel1.Controls.Add(this.lblDataSel, 0, 0);
-            this.tableLayoutPanel1.Controls.Add(this.numudUpper, 2, 1);
-            this.tableLayoutPanel1.Controls.Add(this.numudLower, 1, 1);
-            this.tableLayoutPanel1.Name = "tableLayoutPanel1";
+            resources.ApplyResources(this.tableLayoutPanel_Order, "tableLayoutPanel_Order");
+            this.tableLayoutPanel_Order.Controls.Add(this.lblItemNumLabel, 3, 0);
+            this.tableLayoutPanel_Order.Controls.Add(this.lblItemNumData, 3, 1);
+            this.tableLayoutPanel_Order.Controls.Add(this.lblUpper, 2, 0);
+            this.tableLayoutPanel_Order.Controls.Add(this.cmbbxDataSel, 0, 1);
+            this.tableLayoutPanel_Order.Controls.Add(this.lblLower, 1, 0);
+            this.tableLayoutPanel_Order.Controls.Add(this.lblDataSel, 0, 0);
+            this.tableLayoutPanel_Order.Controls.Add(this.numudUpper, 2, 1);
+            this.tableLayoutPanel_Order.Controls.Add(this.numudLower, 1, 1);
+            this.tableLayoutPanel_Order.Name = "tableLayoutPanel_Order";
             // 
             // lblItemNumLabel
             // 
@@ -142,8 +142,8 @@ namespace PW_Communicator
             this.Name = "HarmListOption";
             this.TopMost = true;
             this.grpOrder.ResumeLayout(false);
-            this.tableLayoutPanel1.ResumeLayout(false);
-            this.tableLayoutPanel1.PerformLayout();
+            this.tableLayoutPanel_Order.ResumeLayout(false);
+            this.tableLayoutPanel_Order.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numudUpper)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numudLower)).EndInit();
             this.ResumeLayout(false);
@@ -157,7 +157,7 @@ namespace PW_Communicator
         private System.Windows.Forms.NumericUpDown numudUpper;
         private System.Windows.Forms.NumericUpDown numudLower;
         private System.Windows.Forms.Label lblItemNumLabel;
-        private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanel_Order;
         private System.Windows.Forms.ComboBox cmbbxDataSel;
         private System.Windows.Forms.Label lblItemNumData;
         private System.Windows.Forms.Label lblDataSel;
