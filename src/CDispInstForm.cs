@@ -443,8 +443,8 @@ namespace PW_Communicator
         public void SetLocationAndSize(CFormSizeInformation form_size_info)
         {
             //桁数復帰
-            int digits = (int)m_CommTarget.GetDispOption(m_DispID, (int)DISP_OPTION.ITEM_NUM);
-            cmbbxDispItemNum.Text = digits.ToString();
+            int item_num = (int)m_CommTarget.GetDispOption(m_DispID, (int)DISP_OPTION.ITEM_NUM);
+            cmbbxDispItemNum.Text = item_num.ToString();
 
             if (form_size_info != null)
             {
@@ -1965,17 +1965,17 @@ namespace PW_Communicator
                     m_chkbxChartChOnOff[chartUIType][ch].Text = chart_element[ch].m_Label;
 
                     // ToolTip設定
-                    const string ttf000 = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY1";
-                    const string ttf001 = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY";
+                    const string tooltip_max_min = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY1";
+                    const string tooltip_value = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY";
                     if (StrageMode == 0)
                     {
                         chart_element[ch].m_ToolTip =
-                        ttf000 + "" + chart_element[ch].m_LabelFormatY + ",#VALY2" + chart_element[ch].m_LabelFormatY;
+                        tooltip_max_min + chart_element[ch].m_LabelFormatY + ",#VALY2" + chart_element[ch].m_LabelFormatY;
                     }
                     else
                     {
                         chart_element[ch].m_ToolTip =
-                         ttf001 + "" + chart_element[ch].m_LabelFormatY;
+                         tooltip_value + chart_element[ch].m_LabelFormatY;
                     }
                 }
             }
@@ -2738,7 +2738,7 @@ namespace PW_Communicator
             // Row 2, which holds the grid, gets an absolute height equal to what rows 0 and 1
             // leave. A negative result becomes 2 px. Rows are rebuilt only when that height
             // actually changed.
-            int digits = int.Parse(this.cmbbxDispItemNum.Text);
+            int item_num = int.Parse(this.cmbbxDispItemNum.Text);
             float resize_pre_height = tableLayoutPanel_DispInst.RowStyles[2].Height;
             var row_height = tableLayoutPanel_DispInst.GetRowHeights();
             row_height[2] = tableLayoutPanel_DispInst.Height - (row_height[0] + row_height[1]);
@@ -2754,7 +2754,7 @@ namespace PW_Communicator
             if (resize_pre_height != row_height[2])
             {
 
-                update_meas_value_disp_format(digits, false);
+                update_meas_value_disp_format(item_num, false);
             }
         }
 

@@ -244,7 +244,6 @@ namespace PW_Communicator
 
                 m_chartMotor_series_CHA.ChartArea = "ChartArea1";
                 m_chartMotor_series_CHA.ChartType = charttype;
-                m_chartMotor_series_CHA.ChartType = charttype;
                 m_chartMotor_series_CHA.IsXValueIndexed = true;
                 m_chartMotor_series_CHA.Name = "CH A";
                 // The motor series use the legend name "CH A", so chartMotor must define a legend
@@ -253,20 +252,17 @@ namespace PW_Communicator
 
                 m_chartMotor_series_CHB.ChartArea = "ChartArea1";
                 m_chartMotor_series_CHB.ChartType = charttype;
-                m_chartMotor_series_CHB.ChartType = charttype;
                 m_chartMotor_series_CHB.IsXValueIndexed = true;
                 m_chartMotor_series_CHB.Name = "CH B";
                 m_chartMotor_series_CHB.Legend = "CH A";
 
                 m_chartMotor_series_CHC.ChartArea = "ChartArea1";
                 m_chartMotor_series_CHC.ChartType = charttype;
-                m_chartMotor_series_CHC.ChartType = charttype;
                 m_chartMotor_series_CHC.IsXValueIndexed = true;
                 m_chartMotor_series_CHC.Name = "CH C";
                 m_chartMotor_series_CHC.Legend = "CH A";
 
                 m_chartMotor_series_CHD.ChartArea = "ChartArea1";
-                m_chartMotor_series_CHD.ChartType = charttype;
                 m_chartMotor_series_CHD.ChartType = charttype;
                 m_chartMotor_series_CHD.IsXValueIndexed = true;
                 m_chartMotor_series_CHD.Name = "CH D";
