@@ -443,8 +443,8 @@ namespace PW_Communicator
         public void SetLocationAndSize(CFormSizeInformation form_size_info)
         {
             //桁数復帰
-            int digits = (int)m_CommTarget.GetDispOption(m_DispID, (int)DISP_OPTION.ITEM_NUM);
-            cmbbxDispItemNum.Text = digits.ToString();
+            int item_num = (int)m_CommTarget.GetDispOption(m_DispID, (int)DISP_OPTION.ITEM_NUM);
+            cmbbxDispItemNum.Text = item_num.ToString();
 
             if (form_size_info != null)
             {
@@ -876,7 +876,7 @@ namespace PW_Communicator
         /// </summary>
         private void BuildContextMenuStrip_Chart()
         {
-            m_DispInstUIControl.BuildContextMenuStrip_Chart(contextMenuStrip_Chart, motorToolStripMenuItem1, motorToolStripMenuItem);
+            m_DispInstUIControl.BuildContextMenuStrip_Chart(contextMenuStrip_Chart, saveChartImageMotorToolStripMenuItem, copyChartImageMotorToolStripMenuItem);
         }
 
 
@@ -1053,8 +1053,6 @@ namespace PW_Communicator
             if (m_CommTarget != null)
             {
                 CDispSetting.MEAS_ITEM_LIST_ELEMENT[] SelectInfo = menu_item.m_MeasItemInfo;
-                int group = SelectInfo[0].group;
-                int item_no = SelectInfo[0].item_no;
                 // Entries with a submenu only open it. Only leaves assign a row.
                 if (!menu_item.HasDropDownItems)
                 {
@@ -1201,7 +1199,7 @@ namespace PW_Communicator
         /// </summary>
         private int CalcFontSize(int height_px, int width_px, int char_num, int line_num = 1)
         {
-            int les_font_size = MIN_FONT_SIZE;
+            int font_size = MIN_FONT_SIZE;
             int margin_w = 0;
             int margin_h = 0;
             float correct_rate = 0.75f;
@@ -1209,13 +1207,13 @@ namespace PW_Communicator
             {
                 int font_size_x = Math.Max(MIN_FONT_SIZE, (width_px - margin_w) / char_num) * 2;
                 int font_size_y = Math.Max(2 * MIN_FONT_SIZE, (height_px - margin_h) / line_num);
-                les_font_size = (int)(Math.Min(font_size_x, font_size_y * correct_rate) * 1);
+                font_size = (int)Math.Min(font_size_x, font_size_y * correct_rate);
             }
             catch (Exception e)
             {
                 Console.WriteLine("DispInst::CalcFontSize():" + e.Message);
             }
-            return les_font_size;
+            return font_size;
         }
 
         /// <summary>
@@ -1303,7 +1301,7 @@ namespace PW_Communicator
                     // The explicit call covers rows whose height did not change.
                     dgvInstNumDisp.Rows[i].Height = height;
                     SetDataListRowStyle(i);
-                    ((DataGridViewButtonCell)dgvInstNumDisp.Rows[i].Cells["colmnSetting"]).Value = ">";
+                    dgvInstNumDisp.Rows[i].Cells["colmnSetting"].Value = ">";
                 }
                 m_InstItemNum = ItemNum;
                 if (m_CommTarget != null)
@@ -1328,10 +1326,6 @@ namespace PW_Communicator
         /// <param name="option"></param>
         void UpdateChart(UPDATE_CHART_ITEM option = UPDATE_CHART_ITEM.ALL)
         {
-            bool tableLayoutPanel_Wave_enable = tableLayoutPanel_Wave.Enabled;
-            DateTime wave_before_time = DateTime.MinValue;
-            DateTime wave_wait_time = DateTime.MinValue;
-            TimeSpan span = TimeSpan.MinValue;
             try
             {
                 // A call made while an update is running is dropped, not queued.
@@ -1358,8 +1352,6 @@ namespace PW_Communicator
                     m_UpdateDispNow = false;
                     return;
                 }
-                DateTime dt_start = DateTime.Now;
-
                 // These controls are re-enabled only in the worker's finally block, which also
                 // resumes the layout suspended below.
                 this.btnUpdate.Enabled = false;
@@ -1415,10 +1407,8 @@ namespace PW_Communicator
                     DateTime dt_start = DateTime.Now;
 
                     chart_u = (int)InstWave.WAVE_INDEX.U;
-                    m_CommTarget.GetInstWave(chart_u);
 
                     chart_i = (int)InstWave.WAVE_INDEX.I;
-                    ChartElement[] ci = m_CommTarget.GetInstWave(chart_i);
                     chart_motor = (int)InstWave.WAVE_INDEX.MOTOR;
                     ChartElement[] cm = m_CommTarget.GetInstWave(chart_motor);
 
@@ -1432,29 +1422,29 @@ namespace PW_Communicator
                         if (option.HasFlag(UPDATE_CHART_ITEM.CHART_U))
                         {
                             int test_DS = 100;
-                            for (int ch = 0; ch < 3; ch++)
+                            for (int ch = 0; ch < m_ChNum; ch++)
                             {
                                 short[] dumy = new short[maxPoint];
                                 double test_value = m_rnd.NextDouble();
                                 if (ch == 0)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(num);
+                                        dumy[i] = (short)i;
                                     }
                                 }
                                 else if (ch == 1)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(0);
+                                        dumy[i] = 0;
                                     }
                                 }
                                 else
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(0);
+                                        dumy[i] = 0;
                                     }
                                 }
 
@@ -1464,29 +1454,29 @@ namespace PW_Communicator
                         if (option.HasFlag(UPDATE_CHART_ITEM.CHART_I))
                         {
                             int test_DI = 10;
-                            for (int ch = 0; ch < 3; ch++)
+                            for (int ch = 0; ch < m_ChNum; ch++)
                             {
                                 short[] dumy = new short[maxPoint];
                                 double test_value = m_rnd.NextDouble() * 100;
                                 if (ch == 0)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(Math.Cos(num * 0.01 / Math.PI) * test_value);
+                                        dumy[i] = (short)(Math.Cos(i * 0.01 / Math.PI) * test_value);
                                     }
                                 }
                                 else if (ch == 1)
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(Math.Sin(num * 0.01 / Math.PI) * test_value);
+                                        dumy[i] = (short)(Math.Sin(i * 0.01 / Math.PI) * test_value);
                                     }
                                 }
                                 else
                                 {
-                                    for (int num = 0; num < maxPoint; num++)
+                                    for (int i = 0; i < maxPoint; i++)
                                     {
-                                        dumy[num] = (short)(Math.Cos(num * 0.005 / Math.PI) * test_value);
+                                        dumy[i] = (short)(Math.Cos(i * 0.005 / Math.PI) * test_value);
                                     }
                                 }
 
@@ -1574,8 +1564,6 @@ namespace PW_Communicator
                               {
                                   int maxCh = m_ChartElement[chart_u].GetLength(0);
 
-                                  double new_sampling_rate = inst_wave.SampligRate;
-
                                   m_DispInstUIControl.initialize_Chart2(chartU, chartI, chartMotor);
                                   m_DispInstUIControl.GetWaveDataAndDisplayChart(inst_wave, (uint)option);
                               }
@@ -1608,22 +1596,22 @@ namespace PW_Communicator
                                   chartMotor.Legends[0].IsDockedInsideChartArea = false;
                                   if (m_CommTarget.OptInfo.HasFlag(CCommTarget.OPT_INFO.OPT243))
                                   {
-                                      int num2 = m_ChartElement[chart_motor].GetLength(0);
+                                      int motor_ch_num = m_ChartElement[chart_motor].GetLength(0);
                                       chartMotor.ChartAreas[0].RecalculateAxesScale();
-                                      for (int ch = 0; ch < num2; ch++)
+                                      for (int ch = 0; ch < motor_ch_num; ch++)
                                       {
                                           if (option.HasFlag(UPDATE_CHART_ITEM.CHART_MOTOR))
                                           {
-                                              Series series2 = GetTargetSeries(InstWave.WAVE_INDEX.MOTOR, ch);
+                                              Series motor_series = GetTargetSeries(InstWave.WAVE_INDEX.MOTOR, ch);
                                               if (cm != null)
                                               {
                                                   if (!cm[ch].IsWaveLogic)
                                                   {
-                                                      series2.LegendText = string.Format("{0}:{1}{2}/div", cm[ch].m_LegendHeaderString, chartMotor.ChartAreas[0].AxisY.MajorGrid.Interval, cm[ch].m_UnitString);
+                                                      motor_series.LegendText = string.Format("{0}:{1}{2}/div", cm[ch].m_LegendHeaderString, chartMotor.ChartAreas[0].AxisY.MajorGrid.Interval, cm[ch].m_UnitString);
                                                   }
                                                   else
                                                   {
-                                                      series2.LegendText = series2.Name + ":Pulse";
+                                                      motor_series.LegendText = motor_series.Name + ":Pulse";
                                                   }
                                               }
                                           }
@@ -1638,8 +1626,7 @@ namespace PW_Communicator
                               if (checkBoxAutoSave.Checked)
                               {
                                   string path_name = textBoxSaveto.Text;
-                                  FileMode m = FileMode.OpenOrCreate;
-                                  FileNameMaker fm = new FileNameMaker(path_name, m);
+                                  FileNameMaker fm = new FileNameMaker(path_name, FileMode.OpenOrCreate);
                                   string file_name = fm.GetUsableFileName();
                                   CsvOutput(file_name, false);
                               }
@@ -1709,7 +1696,7 @@ namespace PW_Communicator
             int chart_i = (int)InstWave.WAVE_INDEX.I;
             int chart_motor = (int)InstWave.WAVE_INDEX.MOTOR;
             ChartElement[] chart_elements_motor = m_CommTarget.GetInstWave(chart_motor);
-            int temp_SkipPoint = anInst_wave.WavePointNumForDisp;
+            int SkipPoint = anInst_wave.WavePointNumForDisp;
             int ch = 0;
             int i = 0;
 
@@ -1753,14 +1740,14 @@ namespace PW_Communicator
                             if (chart_elements_motor != null)
                             {
                                 int point_num = chart_elements_motor[ch].GetDataMAXMIN().GetLength(0);
-                                double[] maxData = new double[Math.Min(temp_SkipPoint, point_num)];
-                                double[] minData = new double[Math.Min(temp_SkipPoint, point_num)];
-                                int SkipNum = (int)Math.Ceiling((double)point_num / (double)temp_SkipPoint);
+                                double[] maxData = new double[Math.Min(SkipPoint, point_num)];
+                                double[] minData = new double[Math.Min(SkipPoint, point_num)];
+                                int SkipNum = (int)Math.Ceiling((double)point_num / (double)SkipPoint);
                                 MakeChartPointSkip(chart_elements_motor[ch], anInst_wave, maxData, minData);
                                 if (minData != null)
                                 {
                                     int mini_length = minData.GetLength(0);
-                                    double temp_12 = 0;
+                                    double x_value = 0;
                                     for (i = 0; i < mini_length; i++)
                                     {
                                         if (i < mini_length)
@@ -1775,13 +1762,13 @@ namespace PW_Communicator
 
                                             if (!chart_elements_motor[ch].IsWaveLogic)
                                             {
-                                                seriesMotor.Points.AddXY(temp_12,
+                                                seriesMotor.Points.AddXY(x_value,
                                                         maxData[i] ,
                                                         minData[i]);
                                             }
                                             else
                                             {
-                                                seriesMotor.Points.AddXY(temp_12,
+                                                seriesMotor.Points.AddXY(x_value,
                                                         maxData[i] + iLogicGraphDispHoseiValue,
                                                         minData[i] + iLogicGraphDispHoseiValue,
                                                         maxData[i],
@@ -1790,14 +1777,14 @@ namespace PW_Communicator
                                         }
                                         else
                                         {
-                                            seriesMotor.Points.AddXY(temp_12,
+                                            seriesMotor.Points.AddXY(x_value,
                                                     double.NaN, double.NaN
                                                     );
                                         }
                                         // X advances by SampligRate * SkipNum per pair, so the
                                         // reduced series still spans the full time range. Example:
                                         // rate 0.01 with SkipNum 10 gives a step of 0.1.
-                                        temp_12 += sampling_rate_i * SkipNum;
+                                        x_value += sampling_rate_i * SkipNum;
                                     }
                                 }
 								// A label of three or more characters shows only its third
@@ -1899,7 +1886,6 @@ namespace PW_Communicator
 
             int valid_ch_num = m_ChartElement[chart_u].GetLength(0);
 
-            double sampling_rate = anInst_wave.SampligRate;
             for (ch = 0; ch < valid_ch_num; ch++)
             {
                 if (option.HasFlag(UPDATE_CHART_ITEM.CHART_U))
@@ -1957,39 +1943,39 @@ namespace PW_Communicator
                         if (minData != null)
                         {
                             int mini_length = minData.GetLength(0);
-                            double temp_12 = 0;
+                            double x_value = 0;
                             for (loop_i = 0; loop_i < mini_length; loop_i++)
                             {
-                                series.Points.AddXY(temp_12,
+                                series.Points.AddXY(x_value,
                                      maxData[loop_i], minData[loop_i]);
-                                temp_12 += SampliongRate * SkipNum;
+                                x_value += SampliongRate * SkipNum;
                             }
 
                             // 始点から終点までデータがない場合 NaN埋め
                             loop_u = Math.Min(point_num, SkipPoint);
                             for (loop_i = mini_length; loop_i < loop_u; loop_i++)
                             {
-                                series.Points.AddXY(temp_12,
+                                series.Points.AddXY(x_value,
                                      double.NaN, double.NaN
                                      );
-                                temp_12 += SampliongRate * SkipNum;
+                                x_value += SampliongRate * SkipNum;
                             }
                         }
                     }
                     m_chkbxChartChOnOff[chartUIType][ch].Text = chart_element[ch].m_Label;
 
                     // ToolTip設定
-                    const string ttf000 = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY1";
-                    const string ttf001 = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY";
+                    const string tooltip_max_min = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY1";
+                    const string tooltip_value = "#SERIESNAME(Data No.#INDEX) \n #VALX{F2}ms \n #VALY";
                     if (StrageMode == 0)
                     {
                         chart_element[ch].m_ToolTip =
-                        ttf000 + "" + chart_element[ch].m_LabelFormatY + ",#VALY2" + chart_element[ch].m_LabelFormatY;
+                        tooltip_max_min + chart_element[ch].m_LabelFormatY + ",#VALY2" + chart_element[ch].m_LabelFormatY;
                     }
                     else
                     {
                         chart_element[ch].m_ToolTip =
-                         ttf001 + "" + chart_element[ch].m_LabelFormatY;
+                         tooltip_value + chart_element[ch].m_LabelFormatY;
                     }
                 }
             }
@@ -2138,7 +2124,7 @@ namespace PW_Communicator
                 InstWaveChartSetting instc_setting = m_CommTarget.GetInstWaveChartSetting(axis);
                 Series series;
                 int ch = 0;
-                int ee = chart_element.GetLength(0);
+                int ch_num = chart_element.GetLength(0);
                 int disp_enable_ch = 0;
                 double max_value = 0;
                 double min_value = 0;
@@ -2146,7 +2132,7 @@ namespace PW_Communicator
                 // The checkbox state, checkbox text and color button are the source for each
                 // channel. They are copied into the ChartElement on every call, so values set only
                 // on the ChartElement are overwritten here.
-                for (ch = 0; ch < ee; ch++)
+                for (ch = 0; ch < ch_num; ch++)
                 {
                     series = GetTargetSeries(wave_index, ch);
                     chart_element[ch].m_DispEnable = m_chkbxChartChOnOff[(int)wave_index][ch].Checked;
@@ -2199,7 +2185,7 @@ namespace PW_Communicator
                     ylstyle.Format = chart_element[ch].m_LabelFormatY;
                     if (wave_index == InstWave.WAVE_INDEX.MOTOR)
                     {
-                        for (ch = 0; ch < ee; ch++)
+                        for (ch = 0; ch < ch_num; ch++)
                         {
                             if (!chart_element[ch].IsWaveLogic)
                             {
@@ -2208,7 +2194,7 @@ namespace PW_Communicator
                             }
                         }
 
-                        for (ch = 0; ch < ee; ch++)
+                        for (ch = 0; ch < ch_num; ch++)
                         {
                             if (chart_element[ch].m_DispEnable == true && !chart_element[ch].IsWaveLogic)
                             {
@@ -2239,27 +2225,27 @@ namespace PW_Communicator
                 }
 
                 // (Option 243対応)
-                AxisScaleView aa = chart_area.AxisX.ScaleView;
-                aa.SmallScrollSize = instc_setting.SmallScrollSize;
-                aa.SmallScrollMinSize = instc_setting.SmallScrollMinSize;
+                AxisScaleView x_view = chart_area.AxisX.ScaleView;
+                x_view.SmallScrollSize = instc_setting.SmallScrollSize;
+                x_view.SmallScrollMinSize = instc_setting.SmallScrollMinSize;
 
                 // End (Option 243対応)
                 int top_point_num = inst_wave.WavePointNum;
                 double top_disp_time = sampling_rate * top_point_num;
                 // The X view position goes back to the axis minimum when it is unset or lies past
                 // the data end (sampling rate times WavePointNum).
-                if (double.IsNaN(aa.Position))
+                if (double.IsNaN(x_view.Position))
                 {
-                    aa.Position = axis.Minimum;
+                    x_view.Position = axis.Minimum;
                 }
-                else if (top_disp_time < aa.Position)
+                else if (top_disp_time < x_view.Position)
                 {
-                    aa.Position = axis.Minimum;
+                    x_view.Position = axis.Minimum;
                 }
-                aa.Zoomable = scrl_ena;
+                x_view.Zoomable = scrl_ena;
 
                 // (Option 243対応)
-                System.Windows.Forms.DataVisualization.Charting.Cursor cursor = chart_area.CursorX;    //表示グリッドON No.Parth1-6 #3
+                System.Windows.Forms.DataVisualization.Charting.Cursor cursor = chart_area.CursorX;    //表示グリッドON
                 cursor.AutoScroll = true;
                 cursor.IsUserEnabled = cursor_enable;
                 cursor.IsUserSelectionEnabled = cursor_enable;
@@ -2268,7 +2254,7 @@ namespace PW_Communicator
                 // count of the first channel's series.
                 cursor.Interval = ((axis.Maximum - axis.Minimum) * cursor_rate) / series.Points.Count;
 
-                System.Windows.Forms.DataVisualization.Charting.Cursor cursor_y = chart_area.CursorY;    //表示グリッドON No.Parth1-6 #3
+                System.Windows.Forms.DataVisualization.Charting.Cursor cursor_y = chart_area.CursorY;    //表示グリッドON
                 cursor_y.AutoScroll = true;
                 cursor_y.IsUserEnabled = cursor_enable;
                 cursor_y.IsUserSelectionEnabled = cursor_enable;
@@ -2434,11 +2420,11 @@ namespace PW_Communicator
                 {
                     return;
                 }
-                ((DataGridViewTextBoxCell)dgvInstNumDisp.Rows[row].Cells["colmnDataName"]).Value = m_MeasValueTitles[row];
+                dgvInstNumDisp.Rows[row].Cells["colmnDataName"].Value = m_MeasValueTitles[row];
                 CDispSetting.MEAS_ITEM_LIST_ELEMENT SelectInfo = m_CommTarget.GetDispListItem(m_DispID, row);
-                DataGridViewTextBoxCell cell2 = ((DataGridViewTextBoxCell)dgvInstNumDisp.Rows[row].Cells["colmnMeasValue"]);
+                DataGridViewCell value_cell = dgvInstNumDisp.Rows[row].Cells["colmnMeasValue"];
                 // Cleared first, so a missing item or calculation leaves the cell empty.
-                cell2.Value = string.Empty;
+                value_cell.Value = string.Empty;
                 // 計測値取得
                 if (SelectInfo.group == CALCULATION_GRP_IDX)
                 {
@@ -2447,7 +2433,7 @@ namespace PW_Communicator
                         CalcOperationBase calc = m_Calculator.GetCalcOperation(SelectInfo.item_no);
                         bool unit = true;
                         bool omit = true;
-                        cell2.Value = calc.GetResultValueString(unit, omit);
+                        value_cell.Value = calc.GetResultValueString(unit, omit);
                     }
                 }
                 else
@@ -2455,17 +2441,15 @@ namespace PW_Communicator
                     CMeasItem meas_item = m_CommTarget.GetMeasItem(SelectInfo.group, SelectInfo.item_no);
                     if (meas_item != null)
                     {
-                        cell2.Value = meas_item.GetMeasValueString(SelectInfo.ch, SelectInfo.type, SelectInfo.ord, true);
+                        value_cell.Value = meas_item.GetMeasValueString(SelectInfo.ch, SelectInfo.type, SelectInfo.ord, true);
                     }
                 }
                 if ((int)m_CommTarget.m_Status == STATUS_ERROR)
                 {
                     dgvInstNumDisp.ClearSelection();
                 }
-                Color standerd;
                 // The value cell's background follows the target's status color.
-                standerd = m_CommTarget.GetStatusColor();
-                cell2.Style.BackColor = standerd;
+                value_cell.Style.BackColor = m_CommTarget.GetStatusColor();
             }
             catch (Exception e)
             {
@@ -2494,7 +2478,7 @@ namespace PW_Communicator
 
                     //表示デバイスの演算結果を再計算
                     //外部直接外部制御アプリケーションから要素参照しているため、外で処理させる。
-                    lock ((object)m_Calculator ?? m_CommTarget.GetMeasDataSyncObject())
+                    lock (m_Calculator ?? m_CommTarget.GetMeasDataSyncObject())
                     {
                         // Lock order is m_Calculator first, then the measurement-data object. Code
                         // that takes both must use the same order. A form built without a
@@ -2754,7 +2738,7 @@ namespace PW_Communicator
             // Row 2, which holds the grid, gets an absolute height equal to what rows 0 and 1
             // leave. A negative result becomes 2 px. Rows are rebuilt only when that height
             // actually changed.
-            int digits = int.Parse(this.cmbbxDispItemNum.Text);
+            int item_num = int.Parse(this.cmbbxDispItemNum.Text);
             float resize_pre_height = tableLayoutPanel_DispInst.RowStyles[2].Height;
             var row_height = tableLayoutPanel_DispInst.GetRowHeights();
             row_height[2] = tableLayoutPanel_DispInst.Height - (row_height[0] + row_height[1]);
@@ -2770,7 +2754,7 @@ namespace PW_Communicator
             if (resize_pre_height != row_height[2])
             {
 
-                update_meas_value_disp_format(digits, false);
+                update_meas_value_disp_format(item_num, false);
             }
         }
 
@@ -2950,9 +2934,6 @@ namespace PW_Communicator
             {
                 CCommTarget.GetEncodeForFileOutput(true);
 
-                ArrayList SeriesList = new ArrayList();
-                string wave_csv_delim = NumStringUtility.GetCsvDelim();
-
                 labelWaveState.Visible = true;
                 labelWaveState.Text = Resources.IDS_SAVEING_WAVE;
                 labelWaveState.Update();
@@ -2986,7 +2967,7 @@ namespace PW_Communicator
                 ArrayList SeriesList = new ArrayList();
                 Series CsvOut_series;
                 string wave_csv_delim = NumStringUtility.GetCsvDelim();
-                const long txt000 = 1000;
+                const long msec_per_sec = 1000;
 
                 if (m_CommTarget.m_InstWaveforCSVOut == null)
                 {
@@ -3007,21 +2988,21 @@ namespace PW_Communicator
 
                     // ヘッダー部分
                     lstHeader += "(Time)" + wave_csv_delim;
-                    for (int mi_t = 0; mi_t < 3; mi_t++)
+                    for (int wave_idx = 0; wave_idx < 3; wave_idx++)
                     {
-                        CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(mi_t);
+                        CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(wave_idx);
 
                         if (CsvOutInstWave != null)
                         {
-                            int mi_num = CsvOutInstWave.GetLength(0);
-                            for (ch = 0; ch < mi_num; ch++)
+                            int ch_num = CsvOutInstWave.GetLength(0);
+                            for (ch = 0; ch < ch_num; ch++)
                             {
                                 // The header and the rows use the same filter, which keeps columns
                                 // aligned. Change both together.
                                 if (CsvOutInstWave[ch].DataNum > 0 && CsvOutInstWave[ch].m_DispEnable)
                                 {
                                     string strunit;
-                                    if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR)
+                                    if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR)
                                     {
                                         if (!CsvOutInstWave[ch].IsWaveLogic && CsvOutInstWave[ch].m_UnitString != null && CsvOutInstWave[ch].m_UnitString.Length > 0)
                                         {
@@ -3044,11 +3025,11 @@ namespace PW_Communicator
                                         }
                                     }
 
-                                    if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR && !CsvOutInstWave[ch].IsWaveLogic)
+                                    if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR && !CsvOutInstWave[ch].IsWaveLogic)
                                     {
                                         Label = CsvOutInstWave[ch].m_LegendHeaderString.Replace(" ", "");
                                     }
-                                    else if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR && CsvOutInstWave[ch].IsWaveLogic)
+                                    else if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR && CsvOutInstWave[ch].IsWaveLogic)
                                     {
                                         Label = "CH" + CsvOutInstWave[ch].m_Label;
                                     }
@@ -3065,10 +3046,10 @@ namespace PW_Communicator
                                         lstHeader += "(MAX)" + wave_csv_delim + Label + strunit + "(MIN)";
                                     }
                                     lstHeader += wave_csv_delim;
-                                    CsvOut_series = GetTargetSeries((InstWave.WAVE_INDEX)mi_t, ch);
+                                    CsvOut_series = GetTargetSeries((InstWave.WAVE_INDEX)wave_idx, ch);
 
                                     // (Option 243対応)
-                                    if (mi_t == (int)InstWave.WAVE_INDEX.MOTOR)
+                                    if (wave_idx == (int)InstWave.WAVE_INDEX.MOTOR)
                                     {
                                         CsvOut_series.Tag = (CsvOutInstWave[ch].IsWaveLogic).ToString();
                                     }
@@ -3101,16 +3082,16 @@ namespace PW_Communicator
                             string OutputCSVLine = string.Empty;
                             // Time column is sampling_rate * i / 1000. Example: rate 0.01 at row
                             // 5000 gives 5.000000E-02.
-                            OutputCSVLine = (sampling_rate * i / txt000).ToString("0.000000E+00") + wave_csv_delim;
+                            OutputCSVLine = (sampling_rate * i / msec_per_sec).ToString("0.000000E+00") + wave_csv_delim;
 
-                            for (int mi_t = 0; mi_t < 3; mi_t++)
+                            for (int wave_idx = 0; wave_idx < 3; wave_idx++)
                             {
-                                CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(mi_t);
+                                CsvOutInstWave = m_CommTarget.GetInstWaveforCSVOut(wave_idx);
 
                                 if (CsvOutInstWave != null)
                                 {
-                                    int mi_num = CsvOutInstWave.GetLength(0);
-                                    for (ch = 0; ch < mi_num; ch++)
+                                    int ch_num = CsvOutInstWave.GetLength(0);
+                                    for (ch = 0; ch < ch_num; ch++)
                                     {
                                         if (CsvOutInstWave[ch].DataNum > 0 && CsvOutInstWave[ch].m_DispEnable)
                                         {
@@ -3134,7 +3115,7 @@ namespace PW_Communicator
                 }
                 m_CommTarget.ClearWaveformDataforCSVOut();
             }
-            catch (IOException e)	// No.Parth2-5 23
+            catch (IOException e)
             {
                 // An IOException shows the IDS_FILE_USED message. Any other exception is only
                 // logged.
@@ -3170,7 +3151,7 @@ namespace PW_Communicator
             }
         }
 
-        // CSV出力ボタンが押されたときの動作   No.Parth1-6 #5.2
+        // CSV出力ボタンが押されたときの動作
         private void csvOutputToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
@@ -3178,7 +3159,7 @@ namespace PW_Communicator
             {
                 SaveFileDialog save_file_dialog = saveFileDialog1;
                 string now = System.DateTime.Now.ToString("yyyyMMdd");
-                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加 No.3
+                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加
                 save_file_dialog.Filter = "CSV File|*.csv|AllType(*.*)|*.*";
                 save_file_dialog.FilterIndex = 0;
                 save_file_dialog.FileName = GetFileHeaderName() + "Waveform_" + now + ".csv";
@@ -3311,26 +3292,26 @@ namespace PW_Communicator
         /// </summary>
         private int iLogicData_GraphDispHoseiValue(string chName)
         {
-            var hoge = 0;
+            var ch = 0;
             switch (chName)
             {
                 case "A":
-                    hoge = 0;
+                    ch = 0;
                     break;
                 case "B":
-                    hoge = 1;
+                    ch = 1;
                     break;
                 case "C":
-                    hoge = 2;
+                    ch = 2;
                     break;
                 case "D":
-                    hoge = 3;
+                    ch = 3;
                     break;
                 default:
-                    hoge = 1;
+                    ch = 1;
                     break;
             }
-            return iLogicData_GraphDispHoseiValue(hoge);
+            return iLogicData_GraphDispHoseiValue(ch);
         }
 
         private void chartU_SelectionRangeChanged(object sender, CursorEventArgs e)
@@ -3359,7 +3340,6 @@ namespace PW_Communicator
             // smallest view of 0.01.
             if (e.Axis.ScaleView.IsZoomed)
             {
-                double a = e.Axis.ScaleView.Position;
                 if ((e.Axis.Maximum - e.Axis.Minimum) / 10000 > e.Axis.ScaleView.Size)
                 {
                     e.Axis.ScaleView.Size = (e.Axis.Maximum - e.Axis.Minimum) / 10000;
@@ -3418,8 +3398,7 @@ namespace PW_Communicator
                 {
                     string message = string.Empty;
 
-                    int n = hit_test.PointIndex;
-                    DataPoint dpl = hit_test.Series.Points[n];
+                    DataPoint dpl = hit_test.Series.Points[hit_test.PointIndex];
                     // The secondary axis holds logic channels, so the popup shows their raw values
                     // (Y indices 2 and 3) instead of the offset ones.
                     if (hit_test.Series.YAxisType == AxisType.Primary)
@@ -3560,7 +3539,7 @@ namespace PW_Communicator
             {
                 SaveFileDialog save_file_dialog = saveFileDialog1;
                 string now = System.DateTime.Now.ToString("yyyyMMdd");
-                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加 No.3
+                //----- 書き出しボタン押したときに最初書いてた時刻をファイル名に追加
                 save_file_dialog.Filter = "CSV File|*.csv|AllType(*.*)|*.*";
                 save_file_dialog.FilterIndex = 0;
                 if (textBoxSaveto.Text.Length == 0)
