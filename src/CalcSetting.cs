@@ -217,14 +217,14 @@ namespace PW_Communicator
             try
             {
                 contextMenuStrip = new ContextMenuStrip(components);
-                CalcFactor calcFactor2;
+                CalcFactor factor;
                 int targetNum = m_Calculator.m_CommTargets.m_TargetNum;
                 // The "OFF" entry carries target number -1. SetCalcFactor builds no factor for it,
                 // which clears the operand and empties the button text.
-                CDispSetting.MEAS_ITEM_LIST_ELEMENT[] array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, 0, 0, 0, 0, 0, 0) };
-                ToolStripMenuItemWithMeasItemInfo tmiwmi = new ToolStripMenuItemWithMeasItemInfo("OFF", array);
-                contextMenuStrip.Items.Add(tmiwmi);
-                tmiwmi.Click += MenuSelEvent;
+                CDispSetting.MEAS_ITEM_LIST_ELEMENT[] itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, 0, 0, 0, 0, 0, 0) };
+                ToolStripMenuItemWithMeasItemInfo offItem = new ToolStripMenuItemWithMeasItemInfo("OFF", itemInfo);
+                contextMenuStrip.Items.Add(offItem);
+                offItem.Click += MenuSelEvent;
                 for (int i = 0; i < targetNum; i++)
                 {
                     CCommTarget cCommTarget = m_Calculator.m_CommTargets.m_CommTarget[i];
@@ -235,13 +235,13 @@ namespace PW_Communicator
 
                     // Targets are lettered by index: 0 gives "A" and 2 gives "C". Targets that are
                     // null or not alive are skipped, so letters can have gaps.
-                    string text = ((char)(65 + i)).ToString();
+                    string targetLetter = ((char)('A' + i)).ToString();
                     // A target may build its own submenu. The generic group/item/channel tree
                     // below is built only when it returns null.
-                    ToolStripMenuItem toolStripMenuItem = cCommTarget.CreateCalcFactorItemMenu(text, MenuSelEvent);
-                    if (toolStripMenuItem == null)
+                    ToolStripMenuItem targetMenu = cCommTarget.CreateCalcFactorItemMenu(targetLetter, MenuSelEvent);
+                    if (targetMenu == null)
                     {
-                        toolStripMenuItem = new ToolStripMenuItem(text);
+                        targetMenu = new ToolStripMenuItem(targetLetter);
                         int groupNum = cCommTarget.GetGroupNum();
                         // The model name must start with "PW6001". The target is then cast to
                         // CPw6001, and a failed cast ends the build through the catch below.
@@ -256,8 +256,8 @@ namespace PW_Communicator
                                     continue;
                                 }
 
-                                ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem(cCommTarget.GetGroupLabal(j));
-                                toolStripMenuItem.DropDownItems.Add(toolStripMenuItem2);
+                                ToolStripMenuItem groupMenu = new ToolStripMenuItem(cCommTarget.GetGroupLabal(j));
+                                targetMenu.DropDownItems.Add(groupMenu);
                                 for (int k = 0; k < groupItemNum; k++)
                                 {
                                     CMeasItemPw6001 cMeasItemPw = (CMeasItemPw6001)((CPw6001)cCommTarget).GetMeasItem_Pw6001(j, k);
@@ -266,43 +266,43 @@ namespace PW_Communicator
                                         continue;
                                     }
 
-                                    array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k) };
-                                    ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo = new ToolStripMenuItemWithMeasItemInfo(cMeasItemPw.m_DispLabel, array);
-                                    toolStripMenuItem2.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo);
-                                    toolStripMenuItemWithMeasItemInfo.Click += MenuSelEvent;
+                                    itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k) };
+                                    ToolStripMenuItemWithMeasItemInfo itemMenu = new ToolStripMenuItemWithMeasItemInfo(cMeasItemPw.m_DispLabel, itemInfo);
+                                    groupMenu.DropDownItems.Add(itemMenu);
+                                    itemMenu.Click += MenuSelEvent;
                                     bool eachPhaseFlag = false;
                                     bool isDefaultImage = true;
-                                    for (int l = 0; l < cMeasItemPw.m_ChNum; l++)
+                                    for (int ch = 0; ch < cMeasItemPw.m_ChNum; ch++)
                                     {
                                         // For Uunb and Iunb only the last two channels are listed.
                                         // With m_ChNum 4, only channels 2 and 3 produce entries.
-                                        if ((cMeasItemPw.m_DispLabel != "Uunb" && cMeasItemPw.m_DispLabel != "Iunb") || l >= cMeasItemPw.m_ChNum - 2)
+                                        if ((cMeasItemPw.m_DispLabel != "Uunb" && cMeasItemPw.m_DispLabel != "Iunb") || ch >= cMeasItemPw.m_ChNum - 2)
                                         {
-                                            string measItemChLabel = cCommTarget.GetMeasItemChLabel(cMeasItemPw, l);
-                                            array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k, l) };
-                                            calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                            string text2 = text + ":" + calcFactor2.GetDispString(eachPhaseFlag, isDefaultImage);
+                                            string measItemChLabel = cCommTarget.GetMeasItemChLabel(cMeasItemPw, ch);
+                                            itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k, ch) };
+                                            factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                            string infoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             // A multi-channel item gets one child per channel. A
                                             // single-channel item is itself the leaf and carries
                                             // the info string that is shown after selection.
                                             if (cMeasItemPw.m_ChNum > 1)
                                             {
-                                                ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo2 = new ToolStripMenuItemWithMeasItemInfo(measItemChLabel, array, text2);
-                                                toolStripMenuItemWithMeasItemInfo.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo2);
-                                                toolStripMenuItemWithMeasItemInfo2.Click += MenuSelEvent;
+                                                ToolStripMenuItemWithMeasItemInfo chItem = new ToolStripMenuItemWithMeasItemInfo(measItemChLabel, itemInfo, infoString);
+                                                itemMenu.DropDownItems.Add(chItem);
+                                                chItem.Click += MenuSelEvent;
                                             }
                                             else
                                             {
-                                                calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                                toolStripMenuItemWithMeasItemInfo.m_InfoString = text + ":" + calcFactor2.GetDispString(eachPhaseFlag, isDefaultImage);
+                                                factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                                itemMenu.m_InfoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             }
 
                                             // Pushing the index to m_ChNum ends the channel loop.
                                             // Under this attribute value only the first channel
                                             // that passes the filter produces an entry.
-                                            if (cMeasItemPw.m_ChExistAttr == 2147483648u)
+                                            if (cMeasItemPw.m_ChExistAttr == 0x80000000)
                                             {
-                                                l = cMeasItemPw.m_ChNum;
+                                                ch = cMeasItemPw.m_ChNum;
                                             }
                                         }
                                     }
@@ -311,19 +311,19 @@ namespace PW_Communicator
                         }
                         else
                         {
-                            for (int m = 0; m < groupNum; m++)
+                            for (int grp = 0; grp < groupNum; grp++)
                             {
-                                int groupItemNum2 = cCommTarget.GetGroupItemNum(m);
-                                if (groupItemNum2 <= 0 || cCommTarget.IsHarmonicGourp(m))
+                                int groupItemNum = cCommTarget.GetGroupItemNum(grp);
+                                if (groupItemNum <= 0 || cCommTarget.IsHarmonicGourp(grp))
                                 {
                                     continue;
                                 }
 
-                                ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem(cCommTarget.GetGroupLabal(m));
-                                toolStripMenuItem.DropDownItems.Add(toolStripMenuItem3);
-                                for (int n = 0; n < groupItemNum2; n++)
+                                ToolStripMenuItem groupMenu = new ToolStripMenuItem(cCommTarget.GetGroupLabal(grp));
+                                targetMenu.DropDownItems.Add(groupMenu);
+                                for (int item = 0; item < groupItemNum; item++)
                                 {
-                                    CMeasItem measItem = cCommTarget.GetMeasItem(m, n);
+                                    CMeasItem measItem = cCommTarget.GetMeasItem(grp, item);
                                     // Items that are absent or have m_ChExistAttr 0 are left out
                                     // entirely.
                                     if (measItem == null || measItem.m_ChExistAttr == 0)
@@ -331,22 +331,22 @@ namespace PW_Communicator
                                         continue;
                                     }
 
-                                    array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, m, n) };
-                                    ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo3 = new ToolStripMenuItemWithMeasItemInfo(measItem.m_DispLabel, array);
-                                    toolStripMenuItem3.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo3);
-                                    toolStripMenuItemWithMeasItemInfo3.Click += MenuSelEvent;
-                                    bool eachPhaseFlag2 = false;
-                                    bool isDefaultImage2 = true;
-                                    bool flag = true;
-                                    ToolStripMenuItem toolStripMenuItem4 = toolStripMenuItemWithMeasItemInfo3;
-                                    for (int num = 0; num < measItem.m_ChNum; num++)
+                                    itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item) };
+                                    ToolStripMenuItemWithMeasItemInfo itemMenu = new ToolStripMenuItemWithMeasItemInfo(measItem.m_DispLabel, itemInfo);
+                                    groupMenu.DropDownItems.Add(itemMenu);
+                                    itemMenu.Click += MenuSelEvent;
+                                    bool eachPhaseFlag = false;
+                                    bool isDefaultImage = true;
+                                    bool useOldSetting = true;
+                                    ToolStripMenuItem dataTypeParent = itemMenu;
+                                    for (int ch = 0; ch < measItem.m_ChNum; ch++)
                                     {
                                         // A channel is listed only when both the item and the
                                         // target report it as usable. The label is computed first
                                         // but is used only for channels that pass.
-                                        bool flag2 = measItem.IsEnable(num, flag) && cCommTarget.IsAvailableCh(num);
-                                        string text3 = (measItem.IsEnable(num) ? cCommTarget.GetMeasItemChLabel(measItem, num) : string.Empty);
-                                        if (!flag2)
+                                        bool isAvailable = measItem.IsEnable(ch, useOldSetting) && cCommTarget.IsAvailableCh(ch);
+                                        string chLabel = (measItem.IsEnable(ch) ? cCommTarget.GetMeasItemChLabel(measItem, ch) : string.Empty);
+                                        if (!isAvailable)
                                         {
                                             continue;
                                         }
@@ -354,60 +354,60 @@ namespace PW_Communicator
                                         // With several data types, each type becomes a leaf. For
                                         // an enabled channel of a multi-channel item, the types go
                                         // under a new channel submenu. Otherwise they go under
-                                        // toolStripMenuItem4, which keeps the last parent used
+                                        // dataTypeParent, which keeps the last parent used
                                         // across channels.
                                         if (measItem.m_DataTypeNum > 1)
                                         {
-                                            if (measItem.IsEnable(num))
+                                            if (measItem.IsEnable(ch))
                                             {
                                                 if (measItem.m_ChNum > 1)
                                                 {
-                                                    ToolStripMenuItem toolStripMenuItem5 = new ToolStripMenuItem(text3);
-                                                    toolStripMenuItemWithMeasItemInfo3.DropDownItems.Add(toolStripMenuItem5);
-                                                    toolStripMenuItem4 = toolStripMenuItem5;
+                                                    ToolStripMenuItem chMenu = new ToolStripMenuItem(chLabel);
+                                                    itemMenu.DropDownItems.Add(chMenu);
+                                                    dataTypeParent = chMenu;
                                                 }
                                             }
-                                            else if (measItem.m_ChExistAttr != 2147483648u)
+                                            else if (measItem.m_ChExistAttr != 0x80000000)
                                             {
                                                 continue;
                                             }
 
-                                            for (int num2 = 0; num2 < measItem.m_DataTypeNum; num2++)
+                                            for (int dataType = 0; dataType < measItem.m_DataTypeNum; dataType++)
                                             {
-                                                array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, m, n, num, num2) };
-                                                string dataTypeString = measItem.GetDataTypeString(num2);
-                                                calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                                string text4 = text + ":" + calcFactor2.GetDispString(eachPhaseFlag2, isDefaultImage2);
-                                                ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo4 = new ToolStripMenuItemWithMeasItemInfo(dataTypeString, array, text4);
-                                                toolStripMenuItem4.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo4);
-                                                toolStripMenuItemWithMeasItemInfo4.Click += MenuSelEvent;
+                                                itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, ch, dataType) };
+                                                string dataTypeString = measItem.GetDataTypeString(dataType);
+                                                factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                                string infoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
+                                                ToolStripMenuItemWithMeasItemInfo dataTypeItem = new ToolStripMenuItemWithMeasItemInfo(dataTypeString, itemInfo, infoString);
+                                                dataTypeParent.DropDownItems.Add(dataTypeItem);
+                                                dataTypeItem.Click += MenuSelEvent;
                                             }
                                         }
                                         else
                                         {
-                                            array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, m, n, num) };
-                                            calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                            string text5 = text + ":" + calcFactor2.GetDispString(eachPhaseFlag2, isDefaultImage2);
+                                            itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, ch) };
+                                            factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                            string infoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             // With a single data type, an enabled channel of a
                                             // multi-channel item becomes its own leaf. Otherwise
                                             // the item itself becomes the leaf and takes the info
                                             // string.
-                                            if (measItem.IsEnable(num) && measItem.m_ChNum > 1)
+                                            if (measItem.IsEnable(ch) && measItem.m_ChNum > 1)
                                             {
-                                                ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo5 = new ToolStripMenuItemWithMeasItemInfo(text3, array, text5);
-                                                toolStripMenuItemWithMeasItemInfo3.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo5);
-                                                toolStripMenuItemWithMeasItemInfo5.Click += MenuSelEvent;
+                                                ToolStripMenuItemWithMeasItemInfo chItem = new ToolStripMenuItemWithMeasItemInfo(chLabel, itemInfo, infoString);
+                                                itemMenu.DropDownItems.Add(chItem);
+                                                chItem.Click += MenuSelEvent;
                                             }
                                             else
                                             {
-                                                calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                                toolStripMenuItemWithMeasItemInfo3.m_InfoString = text + ":" + calcFactor2.GetDispString(eachPhaseFlag2, isDefaultImage2);
+                                                factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                                itemMenu.m_InfoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             }
                                         }
 
-                                        if (measItem.m_ChExistAttr == 2147483648u)
+                                        if (measItem.m_ChExistAttr == 0x80000000)
                                         {
-                                            num = measItem.m_ChNum;
+                                            ch = measItem.m_ChNum;
                                         }
                                     }
                                 }
@@ -415,30 +415,28 @@ namespace PW_Communicator
                         }
                     }
 
-                    contextMenuStrip.Items.Add(toolStripMenuItem);
+                    contextMenuStrip.Items.Add(targetMenu);
                 }
 
                 // Only earlier rows are offered as result operands, so row 0 gets no such submenu.
                 // For calc_no 3, rows 0, 1 and 2 are listed.
                 if (m_Calculator != null && calc_no > 0)
                 {
-                    ToolStripMenuItem toolStripMenuItem6 = new ToolStripMenuItem(Resources.IDS_CAL);
-                    contextMenuStrip.Items.Add(toolStripMenuItem6);
-                    for (int num3 = 0; num3 < calc_no; num3++)
+                    ToolStripMenuItem calcMenu = new ToolStripMenuItem(Resources.IDS_CAL);
+                    contextMenuStrip.Items.Add(calcMenu);
+                    for (int calcNo = 0; calcNo < calc_no; calcNo++)
                     {
-                        string text6 = (string)((DataGridViewTextBoxCell)dgvCalcSetting.Rows[num3].Cells["colmnId"]).Value;
+                        string calcId = (string)dgvCalcSetting.Rows[calcNo].Cells["colmnId"].Value;
                         // A target number of 1000 marks a reference to a calculation result, and
                         // the second value is the row index. SetCalcFactor checks for this value
                         // before it handles instrument targets.
-                        array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(1000, num3) };
-                        CalcOperationBase calcOperation = GetCalcOperation(num3);
+                        itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(CalcFactor.CALC_RESULT_TARGET_NO, calcNo) };
+                        CalcOperationBase calcOperation = GetCalcOperation(calcNo);
                         if (calcOperation != null)
                         {
-                            CalcFactor calcFactor3 = calcOperation.m_Result;
-                            string text7 = text6;
-                            ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo6 = new ToolStripMenuItemWithMeasItemInfo(text6, array, text7);
-                            toolStripMenuItem6.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo6);
-                            toolStripMenuItemWithMeasItemInfo6.Click += MenuSelEvent;
+                            ToolStripMenuItemWithMeasItemInfo calcItem = new ToolStripMenuItemWithMeasItemInfo(calcId, itemInfo, calcId);
+                            calcMenu.DropDownItems.Add(calcItem);
+                            calcItem.Click += MenuSelEvent;
                         }
                     }
                 }
