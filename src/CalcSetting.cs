@@ -157,7 +157,7 @@ namespace PW_Communicator
                 for (int i = 0; i < m_CalcNum; i++)
                 {
                     dgvCalcSetting.Rows.Add();
-                    ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnId"]).Style.BackColor = Color.LightGray;
+                    dgvCalcSetting.Rows[i].Cells["colmnId"].Style.BackColor = Color.LightGray;
                     DataGridViewComboBoxCell dgvcb = (DataGridViewComboBoxCell)dgvCalcSetting.Rows[i].Cells["colmnCalcSelect"];
                     dgvcb.Items.Clear();
                     // UpdateOperationInfo falls back to Items[0], so this list must not be empty.
@@ -169,16 +169,16 @@ namespace PW_Communicator
                     dtStart = DateTime.Now;
                     // The X and Y buttons of a row share one menu. Which operand a click sets is
                     // decided later from m_SelectedCalcColmn.
-                    ContextMenuStrip sub2 = BuildContextMenu(i);
+                    ContextMenuStrip factMenu = BuildContextMenu(i);
                     DataGridViewButtonCell dgvbc1 = (DataGridViewButtonCell)dgvCalcSetting.Rows[i].Cells["colmnFactX"];
                     DataGridViewButtonCell dgvbc2 = (DataGridViewButtonCell)dgvCalcSetting.Rows[i].Cells["colmnFactY"];
-                    sub2.Opening += fact_menu_Opening;
-                    dgvbc1.ContextMenuStrip = sub2;
-                    dgvbc2.ContextMenuStrip = sub2;
+                    factMenu.Opening += fact_menu_Opening;
+                    dgvbc1.ContextMenuStrip = factMenu;
+                    dgvbc2.ContextMenuStrip = factMenu;
                     dtEnd = DateTime.Now;
                     ts = new TimeSpan(dtEnd.Ticks - dtStart.Ticks);
                     Console.WriteLine("CalcSetting::CalcSetting():演算項目コンテキストメニュー１回あたりの構築時間 {0}sec:totaltimes={1}", ts.TotalSeconds, i);
-                    ((DataGridViewButtonCell)dgvCalcSetting.Rows[i].Cells["colmnExecCheck"]).Value = Resources.IDS_EXEC;
+                    dgvCalcSetting.Rows[i].Cells["colmnExecCheck"].Value = Resources.IDS_EXEC;
                     DataGridViewTextBoxCell dgvtb1 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataX"];
                     DataGridViewTextBoxCell dgvtb2 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataY"];
                     DataGridViewTextBoxCell dgvtb3 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestCalcValue"];
@@ -463,39 +463,39 @@ namespace PW_Communicator
                 CalcOperationBase calcOperation = GetCalcOperation(ope_no);
                 if (calcOperation != null)
                 {
-                    ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnId"]).Value = calcOperation.m_IdString;
-                    ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnLabel"]).Value = calcOperation.m_InfoString;
-                    DataGridViewCheckBoxCell dataGridViewCheckBoxCell = (DataGridViewCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnEnableCheck"];
+                    dgvCalcSetting.Rows[ope_no].Cells["colmnId"].Value = calcOperation.m_IdString;
+                    dgvCalcSetting.Rows[ope_no].Cells["colmnLabel"].Value = calcOperation.m_InfoString;
+                    DataGridViewCheckBoxCell enableCell = (DataGridViewCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnEnableCheck"];
                     // Written only when it differs: Mono raises CellValueChanged for an equal value
                     // too, and its handler calls back here.
-                    if (!Equals(dataGridViewCheckBoxCell.Value, calcOperation.m_ExecEnable))
+                    if (!Equals(enableCell.Value, calcOperation.m_ExecEnable))
                     {
-                        dataGridViewCheckBoxCell.Value = calcOperation.m_ExecEnable;
+                        enableCell.Value = calcOperation.m_ExecEnable;
                     }
-                    dataGridViewCheckBoxCell.ReadOnly = false;
-                    DataGridViewDisableCheckBoxCell dataGridViewDisableCheckBoxCell = (DataGridViewDisableCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnSaveEnable"];
-                    if (!Equals(dataGridViewDisableCheckBoxCell.Value, calcOperation.m_FileSaveEnable))
+                    enableCell.ReadOnly = false;
+                    DataGridViewDisableCheckBoxCell saveCell = (DataGridViewDisableCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnSaveEnable"];
+                    if (!Equals(saveCell.Value, calcOperation.m_FileSaveEnable))
                     {
-                        dataGridViewDisableCheckBoxCell.Value = calcOperation.m_FileSaveEnable;
+                        saveCell.Value = calcOperation.m_FileSaveEnable;
                     }
-                    dataGridViewDisableCheckBoxCell.ReadOnly = !calcOperation.Enable;
-                    dataGridViewDisableCheckBoxCell.Enabled = calcOperation.Enable;
-                    DataGridViewDisableComboBoxCell dataGridViewDisableComboBoxCell = (DataGridViewDisableComboBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnCalcSelect"];
-                    if (dataGridViewDisableComboBoxCell.Items.IndexOf(calcOperation.m_OperationString) >= 0)
+                    saveCell.ReadOnly = !calcOperation.Enable;
+                    saveCell.Enabled = calcOperation.Enable;
+                    DataGridViewDisableComboBoxCell calcSelectCell = (DataGridViewDisableComboBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnCalcSelect"];
+                    if (calcSelectCell.Items.IndexOf(calcOperation.m_OperationString) >= 0)
                     {
-                        dataGridViewDisableComboBoxCell.Value = calcOperation.m_OperationString;
+                        calcSelectCell.Value = calcOperation.m_OperationString;
                     }
                     else
                     {
                         // An operation string that is not in the list shows the first entry
                         // instead.
-                        dataGridViewDisableComboBoxCell.Value = dataGridViewDisableComboBoxCell.Items[0];
+                        calcSelectCell.Value = calcSelectCell.Items[0];
                     }
 
-                    dataGridViewDisableComboBoxCell.ReadOnly = !calcOperation.m_ExecEnable;
-                    dataGridViewDisableComboBoxCell.Enabled = calcOperation.m_ExecEnable;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactX"];
-                    dataGridViewDisableButtonCell.Value = calcOperation.GetFactInfoString(0);
+                    calcSelectCell.ReadOnly = !calcOperation.m_ExecEnable;
+                    calcSelectCell.Enabled = calcOperation.m_ExecEnable;
+                    DataGridViewDisableButtonCell factXCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactX"];
+                    factXCell.Value = calcOperation.GetFactInfoString(0);
                     // Button rule: X, Exec and Option need at least one factor, and Y needs two,
                     // all only while Enable holds. With m_FactNum 1, X is usable and Y is not.
                     enabled = calcOperation.m_FactNum > 0;
@@ -504,39 +504,39 @@ namespace PW_Communicator
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell.Enabled = enabled;
-                    dataGridViewDisableButtonCell.ContextMenuStrip.Enabled = enabled;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell2 = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactY"];
-                    dataGridViewDisableButtonCell2.Value = calcOperation.GetFactInfoString(1);
+                    factXCell.ReadOnly = !enabled;
+                    factXCell.Enabled = enabled;
+                    factXCell.ContextMenuStrip.Enabled = enabled;
+                    DataGridViewDisableButtonCell factYCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactY"];
+                    factYCell.Value = calcOperation.GetFactInfoString(1);
                     enabled = calcOperation.m_FactNum > 1;
                     if (!calcOperation.Enable)
                     {
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell2.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell2.Enabled = enabled;
-                    dataGridViewDisableButtonCell2.ContextMenuStrip.Enabled = enabled;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell3 = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnExecCheck"];
+                    factYCell.ReadOnly = !enabled;
+                    factYCell.Enabled = enabled;
+                    factYCell.ContextMenuStrip.Enabled = enabled;
+                    DataGridViewDisableButtonCell execCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnExecCheck"];
                     enabled = calcOperation.m_FactNum > 0;
                     if (!calcOperation.Enable)
                     {
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell3.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell3.Enabled = enabled;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell4 = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnOption"];
-                    dataGridViewDisableButtonCell4.Value = Resources.IDS_OPTION;
+                    execCell.ReadOnly = !enabled;
+                    execCell.Enabled = enabled;
+                    DataGridViewDisableButtonCell optionCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnOption"];
+                    optionCell.Value = Resources.IDS_OPTION;
                     enabled = calcOperation.m_FactNum > 0;
                     if (!calcOperation.Enable)
                     {
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell4.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell4.Enabled = enabled;
+                    optionCell.ReadOnly = !enabled;
+                    optionCell.Enabled = enabled;
                     dgvCalcSetting.InvalidateRow(ope_no);
                 }
             }
@@ -553,14 +553,14 @@ namespace PW_Communicator
         /// </summary>
         private void MenuSelEvent(object sender, EventArgs e)
         {
-            ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo = (ToolStripMenuItemWithMeasItemInfo)sender;
+            ToolStripMenuItemWithMeasItemInfo menuItem = (ToolStripMenuItemWithMeasItemInfo)sender;
             if (m_Calculator != null)
             {
                 // Items that have children also subscribe to this handler, so only leaf items may
                 // change a factor. A click on a parent item is ignored.
-                if (!toolStripMenuItemWithMeasItemInfo.HasDropDownItems)
+                if (!menuItem.HasDropDownItems)
                 {
-                    SetCalcFactor(toolStripMenuItemWithMeasItemInfo, m_SelectedCalcNo, m_SelectedCalcColmn);
+                    SetCalcFactor(menuItem, m_SelectedCalcNo, m_SelectedCalcColmn);
                 }
             }
         }
@@ -577,16 +577,16 @@ namespace PW_Communicator
             {
                 if (m_Calculator != null)
                 {
-                    CDispSetting.MEAS_ITEM_LIST_ELEMENT mEAS_ITEM_LIST_ELEMENT = tsmi.m_MeasItemInfo[0];
+                    CDispSetting.MEAS_ITEM_LIST_ELEMENT itemInfo = tsmi.m_MeasItemInfo[0];
                     // A result reference (1000) has no communication target. A negative target, as
                     // with "OFF", leaves calcFactor null, and that clears the operand.
-                    if (mEAS_ITEM_LIST_ELEMENT.target_no == 1000)
+                    if (itemInfo.target_no == CalcFactor.CALC_RESULT_TARGET_NO)
                     {
-                        calcFactor = new CalcFactor(null, mEAS_ITEM_LIST_ELEMENT);
+                        calcFactor = new CalcFactor(null, itemInfo);
                     }
-                    else if (mEAS_ITEM_LIST_ELEMENT.target_no >= 0)
+                    else if (itemInfo.target_no >= 0)
                     {
-                        calcFactor = new CalcFactor(m_Calculator.m_CommTargets.m_CommTarget[mEAS_ITEM_LIST_ELEMENT.target_no], mEAS_ITEM_LIST_ELEMENT);
+                        calcFactor = new CalcFactor(m_Calculator.m_CommTargets.m_CommTarget[itemInfo.target_no], itemInfo);
                     }
 
                     CalcOperationBase calcOperation = m_Calculator.GetCalcOperation(row);
@@ -601,9 +601,9 @@ namespace PW_Communicator
                         m_Calculator.SetCalcFactor(row, calcFactor, factor);
                     }
 
-                    DataGridViewButtonCell dataGridViewButtonCell = (DataGridViewButtonCell)dgvCalcSetting.Rows[row].Cells[colmn];
+                    DataGridViewButtonCell cell = (DataGridViewButtonCell)dgvCalcSetting.Rows[row].Cells[colmn];
                     string text = ((calcFactor != null) ? tsmi.m_InfoString : string.Empty);
-                    dataGridViewButtonCell.Value = text;
+                    cell.Value = text;
                     if (calcFactor != null)
                     {
                         // Stored on the factor because CellContentClick later redisplays the
@@ -631,14 +631,14 @@ namespace PW_Communicator
         {
             m_SelectedCalcNo = e.RowIndex;
             m_SelectedCalcColmn = e.ColumnIndex;
-            bool flag = false;
+            bool enable = false;
             CalcOperationBase calcOperation = GetCalcOperation(m_SelectedCalcNo);
             if (calcOperation != null)
             {
-                flag = calcOperation.Enable;
+                enable = calcOperation.Enable;
             }
 
-            if (!flag)
+            if (!enable)
             {
                 return;
             }
@@ -646,21 +646,21 @@ namespace PW_Communicator
             if (e.ColumnIndex == dgvCalcSetting.Columns["colmnFactX"].Index || e.ColumnIndex == dgvCalcSetting.Columns["colmnFactY"].Index)
             {
                 // 0 selects the first operand (X) and 1 the second (Y).
-                int num = ((e.ColumnIndex == dgvCalcSetting.Columns["colmnFactY"].Index) ? 1 : 0);
-                CalcItemSetting calcItemSetting = new CalcItemSetting(m_SelectedCalcNo, num, m_Calculator);
+                int factNo = ((e.ColumnIndex == dgvCalcSetting.Columns["colmnFactY"].Index) ? 1 : 0);
+                CalcItemSetting calcItemSetting = new CalcItemSetting(m_SelectedCalcNo, factNo, m_Calculator);
                 calcItemSetting.ShowDialog();
-                DataGridViewButtonCell dataGridViewButtonCell = (DataGridViewButtonCell)dgvCalcSetting.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                DataGridViewButtonCell cell = (DataGridViewButtonCell)dgvCalcSetting.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 // Reached only when an operation exists, which needs m_Calculator, so the direct
                 // access here relies on that.
                 CalcOperationBase calcOperationBase = m_Calculator.m_Operations[m_SelectedCalcNo];
-                CalcFactor calcFactor = ((num != 0) ? calcOperationBase.m_Factor2 : calcOperationBase.m_Factor1);
+                CalcFactor calcFactor = ((factNo != 0) ? calcOperationBase.m_Factor2 : calcOperationBase.m_Factor1);
                 if (calcFactor != null)
                 {
-                    dataGridViewButtonCell.Value = calcFactor.m_InfoString;
+                    cell.Value = calcFactor.m_InfoString;
                 }
                 else
                 {
-                    dataGridViewButtonCell.Value = string.Empty;
+                    cell.Value = string.Empty;
                 }
             }
             else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnCalcSelect"].Index)
@@ -686,34 +686,34 @@ namespace PW_Communicator
             bool result = true;
             try
             {
-                DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataX"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell2 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataY"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell3 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
+                DataGridViewTextBoxCell testDataXCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataX"];
+                DataGridViewTextBoxCell testDataYCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataY"];
+                DataGridViewTextBoxCell testCalcValueCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
                 bool isDefaultImage = true;
                 if (m_Calculator != null)
                 {
                     CalcOperationBase calcOperation = m_Calculator.GetCalcOperation(calc_no);
-                    bool flag = m_Calculator.StandbyCalculation(calc_no, isDefaultImage);
+                    bool isReady = m_Calculator.StandbyCalculation(calc_no, isDefaultImage);
                     CalcFactor factor = calcOperation.m_Factor1;
                     // A null operand leaves its cell with the text it already had.
                     if (factor != null)
                     {
-                        dataGridViewTextBoxCell.Value = factor.GetValueStringEng();
+                        testDataXCell.Value = factor.GetValueStringEng();
                     }
 
                     CalcFactor factor2 = calcOperation.m_Factor2;
                     if (factor2 != null)
                     {
-                        dataGridViewTextBoxCell2.Value = factor2.GetValueStringEng();
+                        testDataYCell.Value = factor2.GetValueStringEng();
                     }
 
-                    if (flag)
+                    if (isReady)
                     {
                         calcOperation.ExecOperation(factor, factor2);
                     }
 
-                    bool flag2 = true;
-                    dataGridViewTextBoxCell3.Value = calcOperation.GetResultValueString(isDefaultImage, flag2);
+                    bool omit = true;
+                    testCalcValueCell.Value = calcOperation.GetResultValueString(isDefaultImage, omit);
                 }
             }
             catch (Exception ex)
@@ -755,12 +755,12 @@ namespace PW_Communicator
         {
             for (int i = 0; i < m_CalcNum; i++)
             {
-                DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataX"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell2 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataY"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell3 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestCalcValue"];
-                dataGridViewTextBoxCell.Value = string.Empty;
-                dataGridViewTextBoxCell2.Value = string.Empty;
-                dataGridViewTextBoxCell3.Value = string.Empty;
+                DataGridViewTextBoxCell testDataXCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataX"];
+                DataGridViewTextBoxCell testDataYCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataY"];
+                DataGridViewTextBoxCell testCalcValueCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestCalcValue"];
+                testDataXCell.Value = string.Empty;
+                testDataYCell.Value = string.Empty;
+                testCalcValueCell.Value = string.Empty;
                 CalcOperationBase calcOperation = m_Calculator.GetCalcOperation(i);
                 if (calcOperation != null)
                 {
@@ -778,11 +778,11 @@ namespace PW_Communicator
             CalcOperationBase calcOperation = GetCalcOperation(calc_no);
             CalcSettingDetail calcSettingDetail = new CalcSettingDetail(calcOperation);
             calcSettingDetail.ShowDialog(this);
-            DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
-            if (!string.IsNullOrWhiteSpace((string)dataGridViewTextBoxCell.Value))
+            DataGridViewTextBoxCell testCalcValueCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
+            if (!string.IsNullOrWhiteSpace((string)testCalcValueCell.Value))
             {
                 bool isDefaultImage = true;
-                dataGridViewTextBoxCell.Value = calcOperation.GetResultValueString(isDefaultImage, true);
+                testCalcValueCell.Value = calcOperation.GetResultValueString(isDefaultImage, true);
             }
         }
 
@@ -814,18 +814,17 @@ namespace PW_Communicator
         {
             if (e.ColumnIndex == dgvCalcSetting.Columns["colmnSaveEnable"].Index && e.RowIndex == -1 && (e.PaintParts & DataGridViewPaintParts.Background) == DataGridViewPaintParts.Background)
             {
-                IconUtility iconUtility = new IconUtility();
                 ImageList imageList = new ImageList();
                 int iIcon = 258;
                 int iIcon2 = 194;
                 // The second icon index is tried only when the first cannot be loaded.
-                bool flag = IconUtility.ImageAddIcon("Shell32.dll", iIcon, imageList);
-                if (!flag)
+                bool isLoaded = IconUtility.ImageAddIcon("Shell32.dll", iIcon, imageList);
+                if (!isLoaded)
                 {
-                    flag = IconUtility.ImageAddIcon("Shell32.dll", iIcon2, imageList);
+                    isLoaded = IconUtility.ImageAddIcon("Shell32.dll", iIcon2, imageList);
                 }
 
-                if (flag)
+                if (isLoaded)
                 {
                     dgvCalcSetting.Columns["colmnSaveEnable"].HeaderText = "";
                     // Background parts are painted first, the icon over them, and then the
@@ -835,10 +834,10 @@ namespace PW_Communicator
                     e.Paint(e.ClipBounds, excludeParts);
                     Size size = new Size(16, 16);
                     // Centers a 16x16 icon. A 40x24 header cell gives an offset of (12, 4).
-                    int num = (e.CellBounds.Size.Width - size.Width) / 2;
-                    int num2 = (e.CellBounds.Size.Height - size.Height) / 2;
+                    int offsetX = (e.CellBounds.Size.Width - size.Width) / 2;
+                    int offsetY = (e.CellBounds.Size.Height - size.Height) / 2;
                     Point location = e.CellBounds.Location;
-                    location.Offset(num, num2);
+                    location.Offset(offsetX, offsetY);
                     e.Graphics.DrawImage(imageList.Images[0], new Rectangle(location, size));
                     DataGridViewPaintParts paintParts = e.PaintParts & ~excludeParts;
                     e.Paint(e.ClipBounds, paintParts);
@@ -877,14 +876,14 @@ namespace PW_Communicator
             try
             {
                 CalcOperationBase calcOperation = GetCalcOperation(rowIndex);
-                bool flag = false;
-                bool flag2 = false;
+                bool updateRow = false;
+                bool isRefused = false;
                 if (m_Calculator != null)
                 {
                     if (e.ColumnIndex == dgvCalcSetting.Columns["colmnLabel"].Index)
                     {
-                        DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnLabel"];
-                        m_Calculator.SetLabelString(rowIndex, (string)dataGridViewTextBoxCell.Value);
+                        DataGridViewTextBoxCell labelCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnLabel"];
+                        m_Calculator.SetLabelString(rowIndex, (string)labelCell.Value);
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnEnableCheck"].Index)
                     {
@@ -894,13 +893,13 @@ namespace PW_Communicator
                         // under Mono).
                         if (!isEnable && m_Calculator.CheckRelation(rowIndex))
                         {
-                            flag2 = true;
+                            isRefused = true;
                         }
 
-                        if (!flag2)
+                        if (!isRefused)
                         {
                             m_Calculator.SetCalcEnable(rowIndex, isEnable);
-                            flag = true;
+                            updateRow = true;
                         }
                         else
                         {
@@ -910,26 +909,26 @@ namespace PW_Communicator
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnSaveEnable"].Index)
                     {
-                        bool isEnable2 = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnSaveEnable"]).Value;
-                        m_Calculator.SetFileSaveEnable(rowIndex, isEnable2);
-                        flag = true;
+                        bool isSaveEnable = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnSaveEnable"]).Value;
+                        m_Calculator.SetFileSaveEnable(rowIndex, isSaveEnable);
+                        updateRow = true;
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnCalcSelect"].Index)
                     {
-                        DataGridViewComboBoxCell dataGridViewComboBoxCell = (DataGridViewComboBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnCalcSelect"];
-                        if (dataGridViewComboBoxCell != null)
+                        DataGridViewComboBoxCell calcSelectCell = (DataGridViewComboBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnCalcSelect"];
+                        if (calcSelectCell != null)
                         {
-                            string opeTypeName = (string)dataGridViewComboBoxCell.Value;
+                            string opeTypeName = (string)calcSelectCell.Value;
                             Calculator.OpeType opeType = m_Calculator.String2OpeType(opeTypeName);
                             // Switching to INVALID is refused under the same relation check. The
                             // stored operation is restored, and the open list is moved down to
                             // that index and closed with Escape.
                             if (opeType == Calculator.OpeType.INVALID && m_Calculator.CheckRelation(rowIndex))
                             {
-                                flag2 = true;
+                                isRefused = true;
                             }
 
-                            if (!flag2)
+                            if (!isRefused)
                             {
                                 // Test results are cleared before the operation changes, so no
                                 // result from the old operation stays on screen.
@@ -940,11 +939,11 @@ namespace PW_Communicator
                             {
                                 MessageBox.Show(Resources.IDS_RESULT_OTHER_USE);
                                 CalcOperationBase calcOperation2 = GetCalcOperation(rowIndex);
-                                int num = dataGridViewComboBoxCell.Items.IndexOf(calcOperation2.m_OperationString);
-                                if (num >= 0)
+                                int index = calcSelectCell.Items.IndexOf(calcOperation2.m_OperationString);
+                                if (index >= 0)
                                 {
-                                    dataGridViewComboBoxCell.Value = calcOperation2.m_OperationString;
-                                    for (int i = 0; i < num; i++)
+                                    calcSelectCell.Value = calcOperation2.m_OperationString;
+                                    for (int i = 0; i < index; i++)
                                     {
                                         SendKeys.Send("{DOWN}");
                                     }
@@ -955,11 +954,11 @@ namespace PW_Communicator
 
                             // Set even when the change is refused, so the row is refreshed from
                             // the calculator.
-                            flag = true;
+                            updateRow = true;
                         }
                     }
 
-                    if (flag)
+                    if (updateRow)
                     {
                         UpdateOperationInfo(rowIndex);
                     }
@@ -998,10 +997,10 @@ namespace PW_Communicator
         /// </summary>
         private void dgvCalcSetting_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            int index = dgvCalcSetting.Columns["colmnEnableCheck"].Index;
-            int index2 = dgvCalcSetting.Columns["colmnSaveEnable"].Index;
-            int index3 = dgvCalcSetting.Columns["colmnCalcSelect"].Index;
-            if (dgvCalcSetting.IsCurrentCellDirty && (dgvCalcSetting.CurrentCellAddress.X == index || dgvCalcSetting.CurrentCellAddress.X == index2 || dgvCalcSetting.CurrentCellAddress.X == index3))
+            int enableIndex = dgvCalcSetting.Columns["colmnEnableCheck"].Index;
+            int saveIndex = dgvCalcSetting.Columns["colmnSaveEnable"].Index;
+            int calcSelectIndex = dgvCalcSetting.Columns["colmnCalcSelect"].Index;
+            if (dgvCalcSetting.IsCurrentCellDirty && (dgvCalcSetting.CurrentCellAddress.X == enableIndex || dgvCalcSetting.CurrentCellAddress.X == saveIndex || dgvCalcSetting.CurrentCellAddress.X == calcSelectIndex))
             {
                 dgvCalcSetting.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
