@@ -238,7 +238,7 @@ namespace PW_Communicator
         {
             try
             {
-                var comm_target = m_CalcFactorWork?.m_CommTarget ?? null;
+                var comm_target = m_CalcFactorWork?.m_CommTarget;
 
                 uint setting_upper = 1000;
                 uint setting_lower = 0;
@@ -368,8 +368,6 @@ namespace PW_Communicator
 
             if (m_Calculator != null)
             {
-                var item_info = tsmi.m_MeasItemInfo; // 項目紐づけ情報
-
                 // Only leaf items set the operand; clicking an item that opens a submenu does
                 // nothing here. Every item wired to this handler is a
                 // ToolStripMenuItemWithMeasItemInfo, as the cast above requires.
@@ -769,12 +767,12 @@ namespace PW_Communicator
                     int grp = meas_item_list_element.group;
 
                     // 高調波次数の初期値の反映
-                    if (meas_item_list_element.target_no == 1000)
+                    if (meas_item_list_element.target_no == CalcFactor.CALC_RESULT_TARGET_NO)
                     {
                         // 演算処理と紐づけられた項目情報は新規で作り直し
                         m_CalcFactorWork = new CalcFactor(null, meas_item_list_element);
                     }
-                    else if (meas_item_list_element.target_no == 1100)
+                    else if (meas_item_list_element.target_no == CalcFactor.CONSTANT_TARGET_NO)
                     {
                         // 定数と紐づけられた項目情報は新規で作り直し
                         m_CalcFactorWork = new CalcFactor(null, meas_item_list_element);
@@ -922,7 +920,7 @@ namespace PW_Communicator
                 CalcFactor calc_fact;
 
                 // With no calculator the menu holds only OFF.
-                var item_num = m_Calculator != null ? m_Calculator.m_CommTargets.m_TargetNum : 0;
+                var target_num = m_Calculator != null ? m_Calculator.m_CommTargets.m_TargetNum : 0;
 
                 // Create [OFF] item info
                 var off_element = new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, 0, 0, 0, 0, 0, 0);
@@ -935,22 +933,22 @@ namespace PW_Communicator
                 off_tsmi.Click += new EventHandler(MenuSelEvent);
 
                 // CH
-                for (int i = 0; i < item_num; i++)
+                for (int i = 0; i < target_num; i++)
                 {
                     var comm_target = m_Calculator.m_CommTargets.m_CommTarget[i];
                     if (comm_target != null && comm_target.IsAliveTarget())
                     {
                         // Letters follow the table index, not the count of live targets: if target
                         // 1 is not alive, target 2 still shows as C.
-                        var meas_ch = ((char)('A' + i)).ToString();
+                        var target_letter = ((char)('A' + i)).ToString();
 
                         // グループ
-                        var grp_item = comm_target.CreateCalcFactorItemMenu(meas_ch, MenuSelEvent);
+                        var target_item = comm_target.CreateCalcFactorItemMenu(target_letter, MenuSelEvent);
                         // A target may build its own submenu. The generic group and item tree
                         // below is built only when it returns null.
-                        if (grp_item == null)
+                        if (target_item == null)
                         {
-                            grp_item = new ToolStripMenuItem(meas_ch);
+                            target_item = new ToolStripMenuItem(target_letter);
 
                             int group_num = comm_target.GetGroupNum();
 
@@ -969,7 +967,7 @@ namespace PW_Communicator
                                     {
                                         // Groups without items get no entry.
                                         var grp_nm_item = new ToolStripMenuItem(comm_target.GetGroupLabal(grp));
-                                        grp_item.DropDownItems.Add(grp_nm_item);
+                                        target_item.DropDownItems.Add(grp_nm_item);
 
                                         for (int item = 0; item < item_num_in_grp; item++)
                                         {
@@ -982,9 +980,9 @@ namespace PW_Communicator
                                                     { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, 0, 0, 0, 0) };
 
                                                 // 測定項目名
-                                                var grp_nm_item2 = new ToolStripMenuItemWithMeasItemInfo(meas_item_pw.m_DispLabel, meas_item_list_element, null);
-                                                grp_nm_item.DropDownItems.Add(grp_nm_item2);
-                                                grp_nm_item2.Click += new EventHandler(MenuSelEvent);
+                                                var meas_item_menu = new ToolStripMenuItemWithMeasItemInfo(meas_item_pw.m_DispLabel, meas_item_list_element, null);
+                                                grp_nm_item.DropDownItems.Add(meas_item_menu);
+                                                meas_item_menu.Click += new EventHandler(MenuSelEvent);
 
                                                 // Ch
                                                 // グループ、アイテムで有効CH数が異なる CH1、CH2、4wD、I積算 *6:00:30versionでの修正対象
@@ -1006,13 +1004,13 @@ namespace PW_Communicator
                                                             { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, ch, 0, 0, 0) };
 
                                                         calc_fact = new CalcFactor(comm_target, meas_item_list_element[0]);
-                                                        var dispstr = meas_ch + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
+                                                        var dispstr = target_letter + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
                                                         // With several channels, each gets its own leaf;
                                                         // with one channel, the item itself is the leaf.
                                                         if (meas_item_pw.m_ChNum > 1)
                                                         {
                                                             var ChMenu = new ToolStripMenuItemWithMeasItemInfo(ch_label, meas_item_list_element, dispstr);
-                                                            grp_nm_item2.DropDownItems.Add(ChMenu);
+                                                            meas_item_menu.DropDownItems.Add(ChMenu);
                                                             ChMenu.Click += new EventHandler(MenuSelEvent);
                                                         }
                                                         else
@@ -1022,7 +1020,7 @@ namespace PW_Communicator
                                                             // The single-channel item is the leaf that gets
                                                             // clicked, so SetCalcFactor shows this string on the
                                                             // button.
-                                                            grp_nm_item2.m_InfoString = meas_ch + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
+                                                            meas_item_menu.m_InfoString = target_letter + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
                                                         }
 
                                                         if (meas_item_pw.m_ChExistAttr == 0x80000000)
@@ -1052,7 +1050,7 @@ namespace PW_Communicator
                                     if (item_num_in_grp > 0)
                                     {
                                         var grp_nm_item = new ToolStripMenuItem(comm_target.GetGroupLabal(grp));
-                                        grp_item.DropDownItems.Add(grp_nm_item);
+                                        target_item.DropDownItems.Add(grp_nm_item);
 
                                         for (int item = 0; item < item_num_in_grp; item++)
                                         {
@@ -1067,9 +1065,9 @@ namespace PW_Communicator
                                                     { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, 0, 0, 0, 0) };
 
                                                 // 測定項目名
-                                                var grp_nm_item2 = new ToolStripMenuItemWithMeasItemInfo(meas_item.m_DispLabel, meas_item_list_element, null);
-                                                grp_nm_item.DropDownItems.Add(grp_nm_item2);
-                                                grp_nm_item2.Click += new EventHandler(MenuSelEvent);
+                                                var meas_item_menu = new ToolStripMenuItemWithMeasItemInfo(meas_item.m_DispLabel, meas_item_list_element, null);
+                                                grp_nm_item.DropDownItems.Add(meas_item_menu);
+                                                meas_item_menu.Click += new EventHandler(MenuSelEvent);
 
 
                                                 // Ch
@@ -1081,7 +1079,7 @@ namespace PW_Communicator
                                                 // item itself until a channel submenu is made, then
                                                 // that submenu. It is declared outside the channel
                                                 // loop, so it keeps the last submenu made.
-                                                ToolStripMenuItem menuObjectOfCh = grp_nm_item2;
+                                                ToolStripMenuItem menuObjectOfCh = meas_item_menu;
                                                 for (int ch = 0; ch < meas_item.m_ChNum; ch++)
                                                 {
                                                     // 騒音レベル計測グループ、許容瞬時電圧変動計測(IEC)グループの複数結ぶ項目用
@@ -1101,7 +1099,7 @@ namespace PW_Communicator
                                                                 {
                                                                     // CH1,CH2,CH3,PHA出力の場合に利用
                                                                     var ChMenu = new ToolStripMenuItem(ch_label);
-                                                                    grp_nm_item2.DropDownItems.Add(ChMenu);
+                                                                    meas_item_menu.DropDownItems.Add(ChMenu);
                                                                     menuObjectOfCh = ChMenu;
                                                                 }
                                                             }
@@ -1121,7 +1119,7 @@ namespace PW_Communicator
                                                                 // and type index in its element.
                                                                 var data_type_str = meas_item.GetDataTypeString(type, CMeasItem.MEAS_ITEM_TYPE_PURPOSE.ITEM);
                                                                 calc_fact = new CalcFactor(comm_target, meas_item_list_element[0]);
-                                                                var dispstr = meas_ch + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
+                                                                var dispstr = target_letter + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
                                                                 //紐づけるデータ情報の移植用構造体
                                                                 var meas_item_type = new ToolStripMenuItemWithMeasItemInfo(data_type_str, meas_item_list_element, dispstr);
                                                                 menuObjectOfCh.DropDownItems.Add(meas_item_type);
@@ -1135,21 +1133,21 @@ namespace PW_Communicator
                                                             meas_item_list_element = new[]
                                                                 { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, ch, 0, 0, 0) };
                                                             calc_fact = new CalcFactor(comm_target, meas_item_list_element[0]);
-                                                            var dispstr = meas_ch + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
+                                                            var dispstr = target_letter + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
 
                                                             // 測定要素
                                                             if (meas_item.IsEnable(ch, false) && meas_item.m_ChNum > 1)
                                                             {
                                                                 // CH1,CH2,CH3出力の場合に利用
                                                                 var meas_item_ch = new ToolStripMenuItemWithMeasItemInfo(ch_label, meas_item_list_element, dispstr);
-                                                                grp_nm_item2.DropDownItems.Add(meas_item_ch);
+                                                                meas_item_menu.DropDownItems.Add(meas_item_ch);
                                                                 meas_item_ch.Click += new EventHandler(MenuSelEvent);
                                                             }
                                                             else
                                                             {
                                                                 // CHがないメニューでもchレベルで紐づけ数情報を引き継ぐ
                                                                 calc_fact = new CalcFactor(comm_target, meas_item_list_element[0]);
-                                                                grp_nm_item2.m_InfoString = meas_ch + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
+                                                                meas_item_menu.m_InfoString = target_letter + ":" + calc_fact.GetDispString(iswithPhaseA, iswiththdF);
                                                             }
                                                         }
 
@@ -1170,9 +1168,9 @@ namespace PW_Communicator
                                 } // for (int grp = 0; grp < group_num; grp++)
                             } // 旧機種　対応　PW3365など
                         }
-                        menu.Items.Add(grp_item);
+                        menu.Items.Add(target_item);
                     }  // if(CommTarget !=null)
-                } // for (int i = 0; i < ItemNum; i++)
+                } // for (int i = 0; i < target_num; i++)
 
                 if (m_Calculator != null)
                 {
@@ -1191,7 +1189,7 @@ namespace PW_Communicator
                         // target_no 1000 marks an earlier calculation. Its number goes in the
                         // group field, which SetCalcFactor passes to the new CalcFactor.
                         var meas_item_list_element = new[]
-                            { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(1000, calc_no, 0, 0, 0, 0, 0) };
+                            { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(CalcFactor.CALC_RESULT_TARGET_NO, calc_no, 0, 0, 0, 0, 0) };
 
                         if (calcoperation != null)
                         {
@@ -1202,11 +1200,7 @@ namespace PW_Communicator
                                 calc_name = calcoperation.m_IdString;
                             }
 
-                            var pw3365_fact = calcoperation.m_Result;
-
-                            var dispstr = calc_name;
-
-                            var calc_name_item = new ToolStripMenuItemWithMeasItemInfo(calc_name, meas_item_list_element, dispstr);
+                            var calc_name_item = new ToolStripMenuItemWithMeasItemInfo(calc_name, meas_item_list_element, calc_name);
                             grp_item.DropDownItems.Add(calc_name_item);
                             calc_name_item.Click += new EventHandler(MenuSelEvent);
                         }
@@ -1214,7 +1208,7 @@ namespace PW_Communicator
 
                     // 定数項目(const)
                     var meas_item_list_element2 = new[]
-                        { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(1100, 0, 0, 0, 0, 0, 0) };
+                        { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(CalcFactor.CONSTANT_TARGET_NO, 0, 0, 0, 0, 0, 0) };
                     // target_no 1100 marks the constant operand.
                     var constant_item = new ToolStripMenuItemWithMeasItemInfo("CONST", meas_item_list_element2, "CONST");
 
