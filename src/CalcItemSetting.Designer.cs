@@ -30,7 +30,7 @@ namespace PW_Communicator
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CalcItemSetting));
             this.numudConstant = new System.Windows.Forms.NumericUpDown();
             this.lblConstant = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblUnaryOpe = new System.Windows.Forms.Label();
             this.cmbbxUnaryOpe = new System.Windows.Forms.ComboBox();
             this.grpHarmOrder = new System.Windows.Forms.GroupBox();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
@@ -89,10 +89,10 @@ namespace PW_Communicator
             resources.ApplyResources(this.lblConstant, "lblConstant");
             this.lblConstant.Name = "lblConstant";
             // 
-            // label2
+            // lblUnaryOpe
             // 
-            resources.ApplyResources(this.label2, "label2");
-            this.label2.Name = "label2";
+            resources.ApplyResources(this.lblUnaryOpe, "lblUnaryOpe");
+            this.lblUnaryOpe.Name = "lblUnaryOpe";
             // 
             // cmbbxUnaryOpe
             // 
@@ -259,7 +259,7 @@ namespace PW_Communicator
             this.Controls.Add(this.btnCalcItem);
             this.Controls.Add(this.grpHarmOrder);
             this.Controls.Add(this.cmbbxUnaryOpe);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lblUnaryOpe);
             this.Controls.Add(this.lblConstant);
             this.Controls.Add(this.numudConstant);
             this.Name = "CalcItemSetting";
@@ -281,7 +281,7 @@ namespace PW_Communicator
 
         private System.Windows.Forms.NumericUpDown numudConstant;
         private System.Windows.Forms.Label lblConstant;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lblUnaryOpe;
         private System.Windows.Forms.ComboBox cmbbxUnaryOpe;
         private System.Windows.Forms.GroupBox grpHarmOrder;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
