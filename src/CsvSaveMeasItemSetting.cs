@@ -146,7 +146,6 @@ namespace PW_Communicator
 
             //列
             int[] basePanelcols = basePanel.GetColumnWidths();
-            int[] headpanelcols = headpanel.GetColumnWidths();
             for (int j = 0; j < basePanel.ColumnCount; j++)
             {
                 headpanel.SetColumnStyle(j, SizeType.Absolute, basePanelcols[j] - 1);
@@ -231,7 +230,6 @@ namespace PW_Communicator
                 for (j = 1; j < basePanel.ColumnCount; j++)
                 {
                     Label label = new Label();
-                    ((CPw6001)m_CommTarget).GetMeasItem_Pw6001(grp, 0);
                     label.Text = m_CommTarget.GetMeasItemChLabel(j - 1, false);
 
                     label.Anchor = AnchorStyles.Bottom;
@@ -354,12 +352,10 @@ namespace PW_Communicator
                 }
                 //列幅を調整する
                 int[] basepanelcols = basePanel.GetColumnWidths();
-                int[] headpanelcols = headpanel.GetColumnWidths();
                 for (j = 0; j < basePanel.ColumnCount; j++)
                 {
                     headpanel.SetColumnStyle(j, SizeType.Absolute, basepanelcols[j] - 1);
                 }
-                headpanelcols = headpanel.GetColumnWidths();
             }
             catch (Exception ex)      //−−−−　エラー発生
             {
@@ -633,11 +629,11 @@ namespace PW_Communicator
         {
             // UpdateSaveSetting reads this setting on each check change, so a new range applies
             // from the next check or select-all onward.
-            HarmListOption harmarm = new HarmListOption(((CPw6001)m_CommTarget).m_HarmOrd_CSVSaveSetting);
-            harmarm.Text = PW_Communicator.Properties.Resources.IDS_HARMLISTOPTION;
-            if (harmarm.ShowDialog(this) == DialogResult.OK)
+            HarmListOption option = new HarmListOption(((CPw6001)m_CommTarget).m_HarmOrd_CSVSaveSetting);
+            option.Text = PW_Communicator.Properties.Resources.IDS_HARMLISTOPTION;
+            if (option.ShowDialog(this) == DialogResult.OK)
             {
-                ((CPw6001)m_CommTarget).m_HarmOrd_CSVSaveSetting = harmarm.m_HarmOrd;
+                ((CPw6001)m_CommTarget).m_HarmOrd_CSVSaveSetting = option.m_HarmOrd;
             }
         }
 

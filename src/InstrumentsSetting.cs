@@ -753,8 +753,8 @@ namespace PW_Communicator {
                }
                csv.Dispose();
             } else {
-               bool bolResetFlag = true;
-               SaveItemSetting csv = new SaveItemSetting( m_CommTarget, bolResetFlag );
+               bool called_by_instrument_setting = true;
+               SaveItemSetting csv = new SaveItemSetting( m_CommTarget, called_by_instrument_setting );
                csv.MaximumSize = new Size( item_width, 1000 );
                csv.Width = item_width;
 

@@ -202,7 +202,6 @@ namespace PW_Communicator
             if (mitem == null)
                 return;
             int[] cw = mitem.GetColumnWidths();
-            int[] hw = hdext.GetColumnWidths();
             for (int i = 0; i < mitem.ColumnCount; ++i)
             {
                 // Each header column takes the width of the item column below it, minus 1. For
@@ -351,11 +350,10 @@ namespace PW_Communicator
                 // The label column takes 20 percent and the channels share the rest. For example,
                 // 4 channels get (100 - 20) / 4 = 20 percent each. With m_ChNum 0 this is
                 // infinity, but the loop below does not run.
-                float w = (100.0f - origin0) / (float)(m_CommTarget.m_ChNum);
+                float w = (100.0f - origin0) / m_CommTarget.m_ChNum;
                 for (ch = 1; ch < mitem.ColumnCount; ++ch)
                 {
                     Label lblHeader = new Label();
-                    CMeasItem _item = m_CommTarget.GetMeasItem(grp, 0);
                     lblHeader.Text = m_CommTarget.GetMeasItemChLabel(ch - 1, false); // 位置とfor文のインデックスのオフセットを解消する
                     lblHeader.Anchor = AnchorStyles.Bottom;
                     lblHeader.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
@@ -369,9 +367,8 @@ namespace PW_Communicator
                 int row = 0;
                 for (i = 0; i < mitemnum; ++i)
                 {
-                    int idx = i;
                     // 行にはどの測定項目か
-                    CMeasItem item = m_CommTarget.GetMeasItem(grp, idx);
+                    CMeasItem item = m_CommTarget.GetMeasItem(grp, i);
 
                     Label lblMeasItem = new Label();
                     lblMeasItem.Text = item.m_DispLabel;
@@ -471,7 +468,6 @@ namespace PW_Communicator
                                     for (int j = 0; j < item.m_DataTypeNum; ++j)
                                     {
                                         cclbCell.Items.Insert(j, item.GetDataTypeString(j, CMeasItem.MEAS_ITEM_TYPE_PURPOSE.FOR_SAVE_SETTING));
-                                        CheckState checkState = item.GetSaveSetting(chIdx, j);
                                         // Both the shown state and the stored setting are cleared,
                                         // so this channel is not counted as saved for the item.
                                         cclbCell.SetItemCheckState(j, CheckState.Unchecked);
@@ -544,7 +540,6 @@ namespace PW_Communicator
 
                 // 項目の列とヘッダの列の幅を合わせる
                 int[] wds = mitem.GetColumnWidths();
-                int[] wh = hdext.GetColumnWidths();
                 for (ch = 0; ch < mitem.ColumnCount; ++ch)
                 {
                     // The same width rule as in AdjustLayaut, applied once right after the grid is
@@ -594,7 +589,7 @@ namespace PW_Communicator
                             cb.SetItemChecked(0, true);
                         }
                         else if ((meas_item.m_DispLabel == "ETIME")
-                                && ((int)e.NewValue == (int)CheckState.Unchecked))
+                                && (e.NewValue == CheckState.Unchecked))
                         {
                             CMeasItem faze_item = m_CommTarget.GetMeasItem(grp_no, disp_row + 1);
                             UpdateSaveSetting(faze_item, disp_col, disp_itm_idx, e.NewValue);
