@@ -887,7 +887,7 @@ namespace PW_Communicator
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnEnableCheck"].Index)
                     {
-                        bool isEnable = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"]).Value;
+                        bool isEnable = (bool)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"].Value;
                         // Unchecking is refused when CheckRelation reports the row in use, and the
                         // check is set back (a space key sent to the check box did not reach it
                         // under Mono).
@@ -904,12 +904,12 @@ namespace PW_Communicator
                         else
                         {
                             MessageBox.Show(Resources.IDS_RESULT_OTHER_USE);
-                            ((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"]).Value = true;
+                            dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"].Value = true;
                         }
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnSaveEnable"].Index)
                     {
-                        bool isSaveEnable = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnSaveEnable"]).Value;
+                        bool isSaveEnable = (bool)dgvCalcSetting.Rows[rowIndex].Cells["colmnSaveEnable"].Value;
                         m_Calculator.SetFileSaveEnable(rowIndex, isSaveEnable);
                         updateRow = true;
                     }
