@@ -157,7 +157,7 @@ namespace PW_Communicator
                 for (int i = 0; i < m_CalcNum; i++)
                 {
                     dgvCalcSetting.Rows.Add();
-                    ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnId"]).Style.BackColor = Color.LightGray;
+                    dgvCalcSetting.Rows[i].Cells["colmnId"].Style.BackColor = Color.LightGray;
                     DataGridViewComboBoxCell dgvcb = (DataGridViewComboBoxCell)dgvCalcSetting.Rows[i].Cells["colmnCalcSelect"];
                     dgvcb.Items.Clear();
                     // UpdateOperationInfo falls back to Items[0], so this list must not be empty.
@@ -169,16 +169,16 @@ namespace PW_Communicator
                     dtStart = DateTime.Now;
                     // The X and Y buttons of a row share one menu. Which operand a click sets is
                     // decided later from m_SelectedCalcColmn.
-                    ContextMenuStrip sub2 = BuildContextMenu(i);
+                    ContextMenuStrip factMenu = BuildContextMenu(i);
                     DataGridViewButtonCell dgvbc1 = (DataGridViewButtonCell)dgvCalcSetting.Rows[i].Cells["colmnFactX"];
                     DataGridViewButtonCell dgvbc2 = (DataGridViewButtonCell)dgvCalcSetting.Rows[i].Cells["colmnFactY"];
-                    sub2.Opening += fact_menu_Opening;
-                    dgvbc1.ContextMenuStrip = sub2;
-                    dgvbc2.ContextMenuStrip = sub2;
+                    factMenu.Opening += fact_menu_Opening;
+                    dgvbc1.ContextMenuStrip = factMenu;
+                    dgvbc2.ContextMenuStrip = factMenu;
                     dtEnd = DateTime.Now;
                     ts = new TimeSpan(dtEnd.Ticks - dtStart.Ticks);
                     Console.WriteLine("CalcSetting::CalcSetting():演算項目コンテキストメニュー１回あたりの構築時間 {0}sec:totaltimes={1}", ts.TotalSeconds, i);
-                    ((DataGridViewButtonCell)dgvCalcSetting.Rows[i].Cells["colmnExecCheck"]).Value = Resources.IDS_EXEC;
+                    dgvCalcSetting.Rows[i].Cells["colmnExecCheck"].Value = Resources.IDS_EXEC;
                     DataGridViewTextBoxCell dgvtb1 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataX"];
                     DataGridViewTextBoxCell dgvtb2 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataY"];
                     DataGridViewTextBoxCell dgvtb3 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestCalcValue"];
@@ -217,14 +217,14 @@ namespace PW_Communicator
             try
             {
                 contextMenuStrip = new ContextMenuStrip(components);
-                CalcFactor calcFactor2;
+                CalcFactor factor;
                 int targetNum = m_Calculator.m_CommTargets.m_TargetNum;
                 // The "OFF" entry carries target number -1. SetCalcFactor builds no factor for it,
                 // which clears the operand and empties the button text.
-                CDispSetting.MEAS_ITEM_LIST_ELEMENT[] array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, 0, 0, 0, 0, 0, 0) };
-                ToolStripMenuItemWithMeasItemInfo tmiwmi = new ToolStripMenuItemWithMeasItemInfo("OFF", array);
-                contextMenuStrip.Items.Add(tmiwmi);
-                tmiwmi.Click += MenuSelEvent;
+                CDispSetting.MEAS_ITEM_LIST_ELEMENT[] itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(-1, 0, 0, 0, 0, 0, 0) };
+                ToolStripMenuItemWithMeasItemInfo offItem = new ToolStripMenuItemWithMeasItemInfo("OFF", itemInfo);
+                contextMenuStrip.Items.Add(offItem);
+                offItem.Click += MenuSelEvent;
                 for (int i = 0; i < targetNum; i++)
                 {
                     CCommTarget cCommTarget = m_Calculator.m_CommTargets.m_CommTarget[i];
@@ -235,13 +235,13 @@ namespace PW_Communicator
 
                     // Targets are lettered by index: 0 gives "A" and 2 gives "C". Targets that are
                     // null or not alive are skipped, so letters can have gaps.
-                    string text = ((char)(65 + i)).ToString();
+                    string targetLetter = ((char)('A' + i)).ToString();
                     // A target may build its own submenu. The generic group/item/channel tree
                     // below is built only when it returns null.
-                    ToolStripMenuItem toolStripMenuItem = cCommTarget.CreateCalcFactorItemMenu(text, MenuSelEvent);
-                    if (toolStripMenuItem == null)
+                    ToolStripMenuItem targetMenu = cCommTarget.CreateCalcFactorItemMenu(targetLetter, MenuSelEvent);
+                    if (targetMenu == null)
                     {
-                        toolStripMenuItem = new ToolStripMenuItem(text);
+                        targetMenu = new ToolStripMenuItem(targetLetter);
                         int groupNum = cCommTarget.GetGroupNum();
                         // The model name must start with "PW6001". The target is then cast to
                         // CPw6001, and a failed cast ends the build through the catch below.
@@ -256,8 +256,8 @@ namespace PW_Communicator
                                     continue;
                                 }
 
-                                ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem(cCommTarget.GetGroupLabal(j));
-                                toolStripMenuItem.DropDownItems.Add(toolStripMenuItem2);
+                                ToolStripMenuItem groupMenu = new ToolStripMenuItem(cCommTarget.GetGroupLabal(j));
+                                targetMenu.DropDownItems.Add(groupMenu);
                                 for (int k = 0; k < groupItemNum; k++)
                                 {
                                     CMeasItemPw6001 cMeasItemPw = (CMeasItemPw6001)((CPw6001)cCommTarget).GetMeasItem_Pw6001(j, k);
@@ -266,43 +266,43 @@ namespace PW_Communicator
                                         continue;
                                     }
 
-                                    array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k) };
-                                    ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo = new ToolStripMenuItemWithMeasItemInfo(cMeasItemPw.m_DispLabel, array);
-                                    toolStripMenuItem2.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo);
-                                    toolStripMenuItemWithMeasItemInfo.Click += MenuSelEvent;
+                                    itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k) };
+                                    ToolStripMenuItemWithMeasItemInfo itemMenu = new ToolStripMenuItemWithMeasItemInfo(cMeasItemPw.m_DispLabel, itemInfo);
+                                    groupMenu.DropDownItems.Add(itemMenu);
+                                    itemMenu.Click += MenuSelEvent;
                                     bool eachPhaseFlag = false;
                                     bool isDefaultImage = true;
-                                    for (int l = 0; l < cMeasItemPw.m_ChNum; l++)
+                                    for (int ch = 0; ch < cMeasItemPw.m_ChNum; ch++)
                                     {
                                         // For Uunb and Iunb only the last two channels are listed.
                                         // With m_ChNum 4, only channels 2 and 3 produce entries.
-                                        if ((cMeasItemPw.m_DispLabel != "Uunb" && cMeasItemPw.m_DispLabel != "Iunb") || l >= cMeasItemPw.m_ChNum - 2)
+                                        if ((cMeasItemPw.m_DispLabel != "Uunb" && cMeasItemPw.m_DispLabel != "Iunb") || ch >= cMeasItemPw.m_ChNum - 2)
                                         {
-                                            string measItemChLabel = cCommTarget.GetMeasItemChLabel(cMeasItemPw, l);
-                                            array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k, l) };
-                                            calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                            string text2 = text + ":" + calcFactor2.GetDispString(eachPhaseFlag, isDefaultImage);
+                                            string measItemChLabel = cCommTarget.GetMeasItemChLabel(cMeasItemPw, ch);
+                                            itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, j, k, ch) };
+                                            factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                            string infoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             // A multi-channel item gets one child per channel. A
                                             // single-channel item is itself the leaf and carries
                                             // the info string that is shown after selection.
                                             if (cMeasItemPw.m_ChNum > 1)
                                             {
-                                                ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo2 = new ToolStripMenuItemWithMeasItemInfo(measItemChLabel, array, text2);
-                                                toolStripMenuItemWithMeasItemInfo.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo2);
-                                                toolStripMenuItemWithMeasItemInfo2.Click += MenuSelEvent;
+                                                ToolStripMenuItemWithMeasItemInfo chItem = new ToolStripMenuItemWithMeasItemInfo(measItemChLabel, itemInfo, infoString);
+                                                itemMenu.DropDownItems.Add(chItem);
+                                                chItem.Click += MenuSelEvent;
                                             }
                                             else
                                             {
-                                                calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                                toolStripMenuItemWithMeasItemInfo.m_InfoString = text + ":" + calcFactor2.GetDispString(eachPhaseFlag, isDefaultImage);
+                                                factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                                itemMenu.m_InfoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             }
 
                                             // Pushing the index to m_ChNum ends the channel loop.
                                             // Under this attribute value only the first channel
                                             // that passes the filter produces an entry.
-                                            if (cMeasItemPw.m_ChExistAttr == 2147483648u)
+                                            if (cMeasItemPw.m_ChExistAttr == 0x80000000)
                                             {
-                                                l = cMeasItemPw.m_ChNum;
+                                                ch = cMeasItemPw.m_ChNum;
                                             }
                                         }
                                     }
@@ -311,19 +311,19 @@ namespace PW_Communicator
                         }
                         else
                         {
-                            for (int m = 0; m < groupNum; m++)
+                            for (int grp = 0; grp < groupNum; grp++)
                             {
-                                int groupItemNum2 = cCommTarget.GetGroupItemNum(m);
-                                if (groupItemNum2 <= 0 || cCommTarget.IsHarmonicGourp(m))
+                                int groupItemNum = cCommTarget.GetGroupItemNum(grp);
+                                if (groupItemNum <= 0 || cCommTarget.IsHarmonicGourp(grp))
                                 {
                                     continue;
                                 }
 
-                                ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem(cCommTarget.GetGroupLabal(m));
-                                toolStripMenuItem.DropDownItems.Add(toolStripMenuItem3);
-                                for (int n = 0; n < groupItemNum2; n++)
+                                ToolStripMenuItem groupMenu = new ToolStripMenuItem(cCommTarget.GetGroupLabal(grp));
+                                targetMenu.DropDownItems.Add(groupMenu);
+                                for (int item = 0; item < groupItemNum; item++)
                                 {
-                                    CMeasItem measItem = cCommTarget.GetMeasItem(m, n);
+                                    CMeasItem measItem = cCommTarget.GetMeasItem(grp, item);
                                     // Items that are absent or have m_ChExistAttr 0 are left out
                                     // entirely.
                                     if (measItem == null || measItem.m_ChExistAttr == 0)
@@ -331,22 +331,22 @@ namespace PW_Communicator
                                         continue;
                                     }
 
-                                    array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, m, n) };
-                                    ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo3 = new ToolStripMenuItemWithMeasItemInfo(measItem.m_DispLabel, array);
-                                    toolStripMenuItem3.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo3);
-                                    toolStripMenuItemWithMeasItemInfo3.Click += MenuSelEvent;
-                                    bool eachPhaseFlag2 = false;
-                                    bool isDefaultImage2 = true;
-                                    bool flag = true;
-                                    ToolStripMenuItem toolStripMenuItem4 = toolStripMenuItemWithMeasItemInfo3;
-                                    for (int num = 0; num < measItem.m_ChNum; num++)
+                                    itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item) };
+                                    ToolStripMenuItemWithMeasItemInfo itemMenu = new ToolStripMenuItemWithMeasItemInfo(measItem.m_DispLabel, itemInfo);
+                                    groupMenu.DropDownItems.Add(itemMenu);
+                                    itemMenu.Click += MenuSelEvent;
+                                    bool eachPhaseFlag = false;
+                                    bool isDefaultImage = true;
+                                    bool useOldSetting = true;
+                                    ToolStripMenuItem dataTypeParent = itemMenu;
+                                    for (int ch = 0; ch < measItem.m_ChNum; ch++)
                                     {
                                         // A channel is listed only when both the item and the
                                         // target report it as usable. The label is computed first
                                         // but is used only for channels that pass.
-                                        bool flag2 = measItem.IsEnable(num, flag) && cCommTarget.IsAvailableCh(num);
-                                        string text3 = (measItem.IsEnable(num) ? cCommTarget.GetMeasItemChLabel(measItem, num) : string.Empty);
-                                        if (!flag2)
+                                        bool isAvailable = measItem.IsEnable(ch, useOldSetting) && cCommTarget.IsAvailableCh(ch);
+                                        string chLabel = (measItem.IsEnable(ch) ? cCommTarget.GetMeasItemChLabel(measItem, ch) : string.Empty);
+                                        if (!isAvailable)
                                         {
                                             continue;
                                         }
@@ -354,60 +354,60 @@ namespace PW_Communicator
                                         // With several data types, each type becomes a leaf. For
                                         // an enabled channel of a multi-channel item, the types go
                                         // under a new channel submenu. Otherwise they go under
-                                        // toolStripMenuItem4, which keeps the last parent used
+                                        // dataTypeParent, which keeps the last parent used
                                         // across channels.
                                         if (measItem.m_DataTypeNum > 1)
                                         {
-                                            if (measItem.IsEnable(num))
+                                            if (measItem.IsEnable(ch))
                                             {
                                                 if (measItem.m_ChNum > 1)
                                                 {
-                                                    ToolStripMenuItem toolStripMenuItem5 = new ToolStripMenuItem(text3);
-                                                    toolStripMenuItemWithMeasItemInfo3.DropDownItems.Add(toolStripMenuItem5);
-                                                    toolStripMenuItem4 = toolStripMenuItem5;
+                                                    ToolStripMenuItem chMenu = new ToolStripMenuItem(chLabel);
+                                                    itemMenu.DropDownItems.Add(chMenu);
+                                                    dataTypeParent = chMenu;
                                                 }
                                             }
-                                            else if (measItem.m_ChExistAttr != 2147483648u)
+                                            else if (measItem.m_ChExistAttr != 0x80000000)
                                             {
                                                 continue;
                                             }
 
-                                            for (int num2 = 0; num2 < measItem.m_DataTypeNum; num2++)
+                                            for (int dataType = 0; dataType < measItem.m_DataTypeNum; dataType++)
                                             {
-                                                array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, m, n, num, num2) };
-                                                string dataTypeString = measItem.GetDataTypeString(num2);
-                                                calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                                string text4 = text + ":" + calcFactor2.GetDispString(eachPhaseFlag2, isDefaultImage2);
-                                                ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo4 = new ToolStripMenuItemWithMeasItemInfo(dataTypeString, array, text4);
-                                                toolStripMenuItem4.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo4);
-                                                toolStripMenuItemWithMeasItemInfo4.Click += MenuSelEvent;
+                                                itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, ch, dataType) };
+                                                string dataTypeString = measItem.GetDataTypeString(dataType);
+                                                factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                                string infoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
+                                                ToolStripMenuItemWithMeasItemInfo dataTypeItem = new ToolStripMenuItemWithMeasItemInfo(dataTypeString, itemInfo, infoString);
+                                                dataTypeParent.DropDownItems.Add(dataTypeItem);
+                                                dataTypeItem.Click += MenuSelEvent;
                                             }
                                         }
                                         else
                                         {
-                                            array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, m, n, num) };
-                                            calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                            string text5 = text + ":" + calcFactor2.GetDispString(eachPhaseFlag2, isDefaultImage2);
+                                            itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(i, grp, item, ch) };
+                                            factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                            string infoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             // With a single data type, an enabled channel of a
                                             // multi-channel item becomes its own leaf. Otherwise
                                             // the item itself becomes the leaf and takes the info
                                             // string.
-                                            if (measItem.IsEnable(num) && measItem.m_ChNum > 1)
+                                            if (measItem.IsEnable(ch) && measItem.m_ChNum > 1)
                                             {
-                                                ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo5 = new ToolStripMenuItemWithMeasItemInfo(text3, array, text5);
-                                                toolStripMenuItemWithMeasItemInfo3.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo5);
-                                                toolStripMenuItemWithMeasItemInfo5.Click += MenuSelEvent;
+                                                ToolStripMenuItemWithMeasItemInfo chItem = new ToolStripMenuItemWithMeasItemInfo(chLabel, itemInfo, infoString);
+                                                itemMenu.DropDownItems.Add(chItem);
+                                                chItem.Click += MenuSelEvent;
                                             }
                                             else
                                             {
-                                                calcFactor2 = new CalcFactor(cCommTarget, array[0]);
-                                                toolStripMenuItemWithMeasItemInfo3.m_InfoString = text + ":" + calcFactor2.GetDispString(eachPhaseFlag2, isDefaultImage2);
+                                                factor = new CalcFactor(cCommTarget, itemInfo[0]);
+                                                itemMenu.m_InfoString = targetLetter + ":" + factor.GetDispString(eachPhaseFlag, isDefaultImage);
                                             }
                                         }
 
-                                        if (measItem.m_ChExistAttr == 2147483648u)
+                                        if (measItem.m_ChExistAttr == 0x80000000)
                                         {
-                                            num = measItem.m_ChNum;
+                                            ch = measItem.m_ChNum;
                                         }
                                     }
                                 }
@@ -415,30 +415,28 @@ namespace PW_Communicator
                         }
                     }
 
-                    contextMenuStrip.Items.Add(toolStripMenuItem);
+                    contextMenuStrip.Items.Add(targetMenu);
                 }
 
                 // Only earlier rows are offered as result operands, so row 0 gets no such submenu.
                 // For calc_no 3, rows 0, 1 and 2 are listed.
                 if (m_Calculator != null && calc_no > 0)
                 {
-                    ToolStripMenuItem toolStripMenuItem6 = new ToolStripMenuItem(Resources.IDS_CAL);
-                    contextMenuStrip.Items.Add(toolStripMenuItem6);
-                    for (int num3 = 0; num3 < calc_no; num3++)
+                    ToolStripMenuItem calcMenu = new ToolStripMenuItem(Resources.IDS_CAL);
+                    contextMenuStrip.Items.Add(calcMenu);
+                    for (int calcNo = 0; calcNo < calc_no; calcNo++)
                     {
-                        string text6 = (string)((DataGridViewTextBoxCell)dgvCalcSetting.Rows[num3].Cells["colmnId"]).Value;
+                        string calcId = (string)dgvCalcSetting.Rows[calcNo].Cells["colmnId"].Value;
                         // A target number of 1000 marks a reference to a calculation result, and
                         // the second value is the row index. SetCalcFactor checks for this value
                         // before it handles instrument targets.
-                        array = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(1000, num3) };
-                        CalcOperationBase calcOperation = GetCalcOperation(num3);
+                        itemInfo = new CDispSetting.MEAS_ITEM_LIST_ELEMENT[1] { new CDispSetting.MEAS_ITEM_LIST_ELEMENT(CalcFactor.CALC_RESULT_TARGET_NO, calcNo) };
+                        CalcOperationBase calcOperation = GetCalcOperation(calcNo);
                         if (calcOperation != null)
                         {
-                            CalcFactor calcFactor3 = calcOperation.m_Result;
-                            string text7 = text6;
-                            ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo6 = new ToolStripMenuItemWithMeasItemInfo(text6, array, text7);
-                            toolStripMenuItem6.DropDownItems.Add(toolStripMenuItemWithMeasItemInfo6);
-                            toolStripMenuItemWithMeasItemInfo6.Click += MenuSelEvent;
+                            ToolStripMenuItemWithMeasItemInfo calcItem = new ToolStripMenuItemWithMeasItemInfo(calcId, itemInfo, calcId);
+                            calcMenu.DropDownItems.Add(calcItem);
+                            calcItem.Click += MenuSelEvent;
                         }
                     }
                 }
@@ -465,39 +463,39 @@ namespace PW_Communicator
                 CalcOperationBase calcOperation = GetCalcOperation(ope_no);
                 if (calcOperation != null)
                 {
-                    ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnId"]).Value = calcOperation.m_IdString;
-                    ((DataGridViewTextBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnLabel"]).Value = calcOperation.m_InfoString;
-                    DataGridViewCheckBoxCell dataGridViewCheckBoxCell = (DataGridViewCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnEnableCheck"];
+                    dgvCalcSetting.Rows[ope_no].Cells["colmnId"].Value = calcOperation.m_IdString;
+                    dgvCalcSetting.Rows[ope_no].Cells["colmnLabel"].Value = calcOperation.m_InfoString;
+                    DataGridViewCheckBoxCell enableCell = (DataGridViewCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnEnableCheck"];
                     // Written only when it differs: Mono raises CellValueChanged for an equal value
                     // too, and its handler calls back here.
-                    if (!Equals(dataGridViewCheckBoxCell.Value, calcOperation.m_ExecEnable))
+                    if (!Equals(enableCell.Value, calcOperation.m_ExecEnable))
                     {
-                        dataGridViewCheckBoxCell.Value = calcOperation.m_ExecEnable;
+                        enableCell.Value = calcOperation.m_ExecEnable;
                     }
-                    dataGridViewCheckBoxCell.ReadOnly = false;
-                    DataGridViewDisableCheckBoxCell dataGridViewDisableCheckBoxCell = (DataGridViewDisableCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnSaveEnable"];
-                    if (!Equals(dataGridViewDisableCheckBoxCell.Value, calcOperation.m_FileSaveEnable))
+                    enableCell.ReadOnly = false;
+                    DataGridViewDisableCheckBoxCell saveCell = (DataGridViewDisableCheckBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnSaveEnable"];
+                    if (!Equals(saveCell.Value, calcOperation.m_FileSaveEnable))
                     {
-                        dataGridViewDisableCheckBoxCell.Value = calcOperation.m_FileSaveEnable;
+                        saveCell.Value = calcOperation.m_FileSaveEnable;
                     }
-                    dataGridViewDisableCheckBoxCell.ReadOnly = !calcOperation.Enable;
-                    dataGridViewDisableCheckBoxCell.Enabled = calcOperation.Enable;
-                    DataGridViewDisableComboBoxCell dataGridViewDisableComboBoxCell = (DataGridViewDisableComboBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnCalcSelect"];
-                    if (dataGridViewDisableComboBoxCell.Items.IndexOf(calcOperation.m_OperationString) >= 0)
+                    saveCell.ReadOnly = !calcOperation.Enable;
+                    saveCell.Enabled = calcOperation.Enable;
+                    DataGridViewDisableComboBoxCell calcSelectCell = (DataGridViewDisableComboBoxCell)dgvCalcSetting.Rows[ope_no].Cells["colmnCalcSelect"];
+                    if (calcSelectCell.Items.IndexOf(calcOperation.m_OperationString) >= 0)
                     {
-                        dataGridViewDisableComboBoxCell.Value = calcOperation.m_OperationString;
+                        calcSelectCell.Value = calcOperation.m_OperationString;
                     }
                     else
                     {
                         // An operation string that is not in the list shows the first entry
                         // instead.
-                        dataGridViewDisableComboBoxCell.Value = dataGridViewDisableComboBoxCell.Items[0];
+                        calcSelectCell.Value = calcSelectCell.Items[0];
                     }
 
-                    dataGridViewDisableComboBoxCell.ReadOnly = !calcOperation.m_ExecEnable;
-                    dataGridViewDisableComboBoxCell.Enabled = calcOperation.m_ExecEnable;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactX"];
-                    dataGridViewDisableButtonCell.Value = calcOperation.GetFactInfoString(0);
+                    calcSelectCell.ReadOnly = !calcOperation.m_ExecEnable;
+                    calcSelectCell.Enabled = calcOperation.m_ExecEnable;
+                    DataGridViewDisableButtonCell factXCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactX"];
+                    factXCell.Value = calcOperation.GetFactInfoString(0);
                     // Button rule: X, Exec and Option need at least one factor, and Y needs two,
                     // all only while Enable holds. With m_FactNum 1, X is usable and Y is not.
                     enabled = calcOperation.m_FactNum > 0;
@@ -506,39 +504,39 @@ namespace PW_Communicator
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell.Enabled = enabled;
-                    dataGridViewDisableButtonCell.ContextMenuStrip.Enabled = enabled;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell2 = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactY"];
-                    dataGridViewDisableButtonCell2.Value = calcOperation.GetFactInfoString(1);
+                    factXCell.ReadOnly = !enabled;
+                    factXCell.Enabled = enabled;
+                    factXCell.ContextMenuStrip.Enabled = enabled;
+                    DataGridViewDisableButtonCell factYCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnFactY"];
+                    factYCell.Value = calcOperation.GetFactInfoString(1);
                     enabled = calcOperation.m_FactNum > 1;
                     if (!calcOperation.Enable)
                     {
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell2.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell2.Enabled = enabled;
-                    dataGridViewDisableButtonCell2.ContextMenuStrip.Enabled = enabled;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell3 = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnExecCheck"];
+                    factYCell.ReadOnly = !enabled;
+                    factYCell.Enabled = enabled;
+                    factYCell.ContextMenuStrip.Enabled = enabled;
+                    DataGridViewDisableButtonCell execCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnExecCheck"];
                     enabled = calcOperation.m_FactNum > 0;
                     if (!calcOperation.Enable)
                     {
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell3.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell3.Enabled = enabled;
-                    DataGridViewDisableButtonCell dataGridViewDisableButtonCell4 = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnOption"];
-                    dataGridViewDisableButtonCell4.Value = Resources.IDS_OPTION;
+                    execCell.ReadOnly = !enabled;
+                    execCell.Enabled = enabled;
+                    DataGridViewDisableButtonCell optionCell = (DataGridViewDisableButtonCell)dgvCalcSetting.Rows[ope_no].Cells["colmnOption"];
+                    optionCell.Value = Resources.IDS_OPTION;
                     enabled = calcOperation.m_FactNum > 0;
                     if (!calcOperation.Enable)
                     {
                         enabled = false;
                     }
 
-                    dataGridViewDisableButtonCell4.ReadOnly = !enabled;
-                    dataGridViewDisableButtonCell4.Enabled = enabled;
+                    optionCell.ReadOnly = !enabled;
+                    optionCell.Enabled = enabled;
                     dgvCalcSetting.InvalidateRow(ope_no);
                 }
             }
@@ -555,14 +553,14 @@ namespace PW_Communicator
         /// </summary>
         private void MenuSelEvent(object sender, EventArgs e)
         {
-            ToolStripMenuItemWithMeasItemInfo toolStripMenuItemWithMeasItemInfo = (ToolStripMenuItemWithMeasItemInfo)sender;
+            ToolStripMenuItemWithMeasItemInfo menuItem = (ToolStripMenuItemWithMeasItemInfo)sender;
             if (m_Calculator != null)
             {
                 // Items that have children also subscribe to this handler, so only leaf items may
                 // change a factor. A click on a parent item is ignored.
-                if (!toolStripMenuItemWithMeasItemInfo.HasDropDownItems)
+                if (!menuItem.HasDropDownItems)
                 {
-                    SetCalcFactor(toolStripMenuItemWithMeasItemInfo, m_SelectedCalcNo, m_SelectedCalcColmn);
+                    SetCalcFactor(menuItem, m_SelectedCalcNo, m_SelectedCalcColmn);
                 }
             }
         }
@@ -579,16 +577,16 @@ namespace PW_Communicator
             {
                 if (m_Calculator != null)
                 {
-                    CDispSetting.MEAS_ITEM_LIST_ELEMENT mEAS_ITEM_LIST_ELEMENT = tsmi.m_MeasItemInfo[0];
+                    CDispSetting.MEAS_ITEM_LIST_ELEMENT itemInfo = tsmi.m_MeasItemInfo[0];
                     // A result reference (1000) has no communication target. A negative target, as
                     // with "OFF", leaves calcFactor null, and that clears the operand.
-                    if (mEAS_ITEM_LIST_ELEMENT.target_no == 1000)
+                    if (itemInfo.target_no == CalcFactor.CALC_RESULT_TARGET_NO)
                     {
-                        calcFactor = new CalcFactor(null, mEAS_ITEM_LIST_ELEMENT);
+                        calcFactor = new CalcFactor(null, itemInfo);
                     }
-                    else if (mEAS_ITEM_LIST_ELEMENT.target_no >= 0)
+                    else if (itemInfo.target_no >= 0)
                     {
-                        calcFactor = new CalcFactor(m_Calculator.m_CommTargets.m_CommTarget[mEAS_ITEM_LIST_ELEMENT.target_no], mEAS_ITEM_LIST_ELEMENT);
+                        calcFactor = new CalcFactor(m_Calculator.m_CommTargets.m_CommTarget[itemInfo.target_no], itemInfo);
                     }
 
                     CalcOperationBase calcOperation = m_Calculator.GetCalcOperation(row);
@@ -603,9 +601,9 @@ namespace PW_Communicator
                         m_Calculator.SetCalcFactor(row, calcFactor, factor);
                     }
 
-                    DataGridViewButtonCell dataGridViewButtonCell = (DataGridViewButtonCell)dgvCalcSetting.Rows[row].Cells[colmn];
+                    DataGridViewButtonCell cell = (DataGridViewButtonCell)dgvCalcSetting.Rows[row].Cells[colmn];
                     string text = ((calcFactor != null) ? tsmi.m_InfoString : string.Empty);
-                    dataGridViewButtonCell.Value = text;
+                    cell.Value = text;
                     if (calcFactor != null)
                     {
                         // Stored on the factor because CellContentClick later redisplays the
@@ -633,14 +631,14 @@ namespace PW_Communicator
         {
             m_SelectedCalcNo = e.RowIndex;
             m_SelectedCalcColmn = e.ColumnIndex;
-            bool flag = false;
+            bool enable = false;
             CalcOperationBase calcOperation = GetCalcOperation(m_SelectedCalcNo);
             if (calcOperation != null)
             {
-                flag = calcOperation.Enable;
+                enable = calcOperation.Enable;
             }
 
-            if (!flag)
+            if (!enable)
             {
                 return;
             }
@@ -648,21 +646,21 @@ namespace PW_Communicator
             if (e.ColumnIndex == dgvCalcSetting.Columns["colmnFactX"].Index || e.ColumnIndex == dgvCalcSetting.Columns["colmnFactY"].Index)
             {
                 // 0 selects the first operand (X) and 1 the second (Y).
-                int num = ((e.ColumnIndex == dgvCalcSetting.Columns["colmnFactY"].Index) ? 1 : 0);
-                CalcItemSetting calcItemSetting = new CalcItemSetting(m_SelectedCalcNo, num, m_Calculator);
+                int factNo = ((e.ColumnIndex == dgvCalcSetting.Columns["colmnFactY"].Index) ? 1 : 0);
+                CalcItemSetting calcItemSetting = new CalcItemSetting(m_SelectedCalcNo, factNo, m_Calculator);
                 calcItemSetting.ShowDialog();
-                DataGridViewButtonCell dataGridViewButtonCell = (DataGridViewButtonCell)dgvCalcSetting.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                DataGridViewButtonCell cell = (DataGridViewButtonCell)dgvCalcSetting.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 // Reached only when an operation exists, which needs m_Calculator, so the direct
                 // access here relies on that.
                 CalcOperationBase calcOperationBase = m_Calculator.m_Operations[m_SelectedCalcNo];
-                CalcFactor calcFactor = ((num != 0) ? calcOperationBase.m_Factor2 : calcOperationBase.m_Factor1);
+                CalcFactor calcFactor = ((factNo != 0) ? calcOperationBase.m_Factor2 : calcOperationBase.m_Factor1);
                 if (calcFactor != null)
                 {
-                    dataGridViewButtonCell.Value = calcFactor.m_InfoString;
+                    cell.Value = calcFactor.m_InfoString;
                 }
                 else
                 {
-                    dataGridViewButtonCell.Value = string.Empty;
+                    cell.Value = string.Empty;
                 }
             }
             else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnCalcSelect"].Index)
@@ -688,34 +686,34 @@ namespace PW_Communicator
             bool result = true;
             try
             {
-                DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataX"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell2 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataY"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell3 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
+                DataGridViewTextBoxCell testDataXCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataX"];
+                DataGridViewTextBoxCell testDataYCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestDataY"];
+                DataGridViewTextBoxCell testCalcValueCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
                 bool isDefaultImage = true;
                 if (m_Calculator != null)
                 {
                     CalcOperationBase calcOperation = m_Calculator.GetCalcOperation(calc_no);
-                    bool flag = m_Calculator.StandbyCalculation(calc_no, isDefaultImage);
+                    bool isReady = m_Calculator.StandbyCalculation(calc_no, isDefaultImage);
                     CalcFactor factor = calcOperation.m_Factor1;
                     // A null operand leaves its cell with the text it already had.
                     if (factor != null)
                     {
-                        dataGridViewTextBoxCell.Value = factor.GetValueStringEng();
+                        testDataXCell.Value = factor.GetValueStringEng();
                     }
 
                     CalcFactor factor2 = calcOperation.m_Factor2;
                     if (factor2 != null)
                     {
-                        dataGridViewTextBoxCell2.Value = factor2.GetValueStringEng();
+                        testDataYCell.Value = factor2.GetValueStringEng();
                     }
 
-                    if (flag)
+                    if (isReady)
                     {
                         calcOperation.ExecOperation(factor, factor2);
                     }
 
-                    bool flag2 = true;
-                    dataGridViewTextBoxCell3.Value = calcOperation.GetResultValueString(isDefaultImage, flag2);
+                    bool omit = true;
+                    testCalcValueCell.Value = calcOperation.GetResultValueString(isDefaultImage, omit);
                 }
             }
             catch (Exception ex)
@@ -757,12 +755,12 @@ namespace PW_Communicator
         {
             for (int i = 0; i < m_CalcNum; i++)
             {
-                DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataX"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell2 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataY"];
-                DataGridViewTextBoxCell dataGridViewTextBoxCell3 = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestCalcValue"];
-                dataGridViewTextBoxCell.Value = string.Empty;
-                dataGridViewTextBoxCell2.Value = string.Empty;
-                dataGridViewTextBoxCell3.Value = string.Empty;
+                DataGridViewTextBoxCell testDataXCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataX"];
+                DataGridViewTextBoxCell testDataYCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestDataY"];
+                DataGridViewTextBoxCell testCalcValueCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[i].Cells["colmnTestCalcValue"];
+                testDataXCell.Value = string.Empty;
+                testDataYCell.Value = string.Empty;
+                testCalcValueCell.Value = string.Empty;
                 CalcOperationBase calcOperation = m_Calculator.GetCalcOperation(i);
                 if (calcOperation != null)
                 {
@@ -780,11 +778,11 @@ namespace PW_Communicator
             CalcOperationBase calcOperation = GetCalcOperation(calc_no);
             CalcSettingDetail calcSettingDetail = new CalcSettingDetail(calcOperation);
             calcSettingDetail.ShowDialog(this);
-            DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
-            if (!string.IsNullOrWhiteSpace((string)dataGridViewTextBoxCell.Value))
+            DataGridViewTextBoxCell testCalcValueCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[calc_no].Cells["colmnTestCalcValue"];
+            if (!string.IsNullOrWhiteSpace((string)testCalcValueCell.Value))
             {
                 bool isDefaultImage = true;
-                dataGridViewTextBoxCell.Value = calcOperation.GetResultValueString(isDefaultImage, true);
+                testCalcValueCell.Value = calcOperation.GetResultValueString(isDefaultImage, true);
             }
         }
 
@@ -816,18 +814,17 @@ namespace PW_Communicator
         {
             if (e.ColumnIndex == dgvCalcSetting.Columns["colmnSaveEnable"].Index && e.RowIndex == -1 && (e.PaintParts & DataGridViewPaintParts.Background) == DataGridViewPaintParts.Background)
             {
-                IconUtility iconUtility = new IconUtility();
                 ImageList imageList = new ImageList();
                 int iIcon = 258;
                 int iIcon2 = 194;
                 // The second icon index is tried only when the first cannot be loaded.
-                bool flag = IconUtility.ImageAddIcon("Shell32.dll", iIcon, imageList);
-                if (!flag)
+                bool isLoaded = IconUtility.ImageAddIcon("Shell32.dll", iIcon, imageList);
+                if (!isLoaded)
                 {
-                    flag = IconUtility.ImageAddIcon("Shell32.dll", iIcon2, imageList);
+                    isLoaded = IconUtility.ImageAddIcon("Shell32.dll", iIcon2, imageList);
                 }
 
-                if (flag)
+                if (isLoaded)
                 {
                     dgvCalcSetting.Columns["colmnSaveEnable"].HeaderText = "";
                     // Background parts are painted first, the icon over them, and then the
@@ -837,10 +834,10 @@ namespace PW_Communicator
                     e.Paint(e.ClipBounds, excludeParts);
                     Size size = new Size(16, 16);
                     // Centers a 16x16 icon. A 40x24 header cell gives an offset of (12, 4).
-                    int num = (e.CellBounds.Size.Width - size.Width) / 2;
-                    int num2 = (e.CellBounds.Size.Height - size.Height) / 2;
+                    int offsetX = (e.CellBounds.Size.Width - size.Width) / 2;
+                    int offsetY = (e.CellBounds.Size.Height - size.Height) / 2;
                     Point location = e.CellBounds.Location;
-                    location.Offset(num, num2);
+                    location.Offset(offsetX, offsetY);
                     e.Graphics.DrawImage(imageList.Images[0], new Rectangle(location, size));
                     DataGridViewPaintParts paintParts = e.PaintParts & ~excludeParts;
                     e.Paint(e.ClipBounds, paintParts);
@@ -879,59 +876,59 @@ namespace PW_Communicator
             try
             {
                 CalcOperationBase calcOperation = GetCalcOperation(rowIndex);
-                bool flag = false;
-                bool flag2 = false;
+                bool updateRow = false;
+                bool isRefused = false;
                 if (m_Calculator != null)
                 {
                     if (e.ColumnIndex == dgvCalcSetting.Columns["colmnLabel"].Index)
                     {
-                        DataGridViewTextBoxCell dataGridViewTextBoxCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnLabel"];
-                        m_Calculator.SetLabelString(rowIndex, (string)dataGridViewTextBoxCell.Value);
+                        DataGridViewTextBoxCell labelCell = (DataGridViewTextBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnLabel"];
+                        m_Calculator.SetLabelString(rowIndex, (string)labelCell.Value);
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnEnableCheck"].Index)
                     {
-                        bool isEnable = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"]).Value;
+                        bool isEnable = (bool)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"].Value;
                         // Unchecking is refused when CheckRelation reports the row in use, and the
                         // check is set back (a space key sent to the check box did not reach it
                         // under Mono).
                         if (!isEnable && m_Calculator.CheckRelation(rowIndex))
                         {
-                            flag2 = true;
+                            isRefused = true;
                         }
 
-                        if (!flag2)
+                        if (!isRefused)
                         {
                             m_Calculator.SetCalcEnable(rowIndex, isEnable);
-                            flag = true;
+                            updateRow = true;
                         }
                         else
                         {
                             MessageBox.Show(Resources.IDS_RESULT_OTHER_USE);
-                            ((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"]).Value = true;
+                            dgvCalcSetting.Rows[rowIndex].Cells["colmnEnableCheck"].Value = true;
                         }
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnSaveEnable"].Index)
                     {
-                        bool isEnable2 = (bool)((DataGridViewCheckBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnSaveEnable"]).Value;
-                        m_Calculator.SetFileSaveEnable(rowIndex, isEnable2);
-                        flag = true;
+                        bool isSaveEnable = (bool)dgvCalcSetting.Rows[rowIndex].Cells["colmnSaveEnable"].Value;
+                        m_Calculator.SetFileSaveEnable(rowIndex, isSaveEnable);
+                        updateRow = true;
                     }
                     else if (e.ColumnIndex == dgvCalcSetting.Columns["colmnCalcSelect"].Index)
                     {
-                        DataGridViewComboBoxCell dataGridViewComboBoxCell = (DataGridViewComboBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnCalcSelect"];
-                        if (dataGridViewComboBoxCell != null)
+                        DataGridViewComboBoxCell calcSelectCell = (DataGridViewComboBoxCell)dgvCalcSetting.Rows[rowIndex].Cells["colmnCalcSelect"];
+                        if (calcSelectCell != null)
                         {
-                            string opeTypeName = (string)dataGridViewComboBoxCell.Value;
+                            string opeTypeName = (string)calcSelectCell.Value;
                             Calculator.OpeType opeType = m_Calculator.String2OpeType(opeTypeName);
                             // Switching to INVALID is refused under the same relation check. The
                             // stored operation is restored, and the open list is moved down to
                             // that index and closed with Escape.
                             if (opeType == Calculator.OpeType.INVALID && m_Calculator.CheckRelation(rowIndex))
                             {
-                                flag2 = true;
+                                isRefused = true;
                             }
 
-                            if (!flag2)
+                            if (!isRefused)
                             {
                                 // Test results are cleared before the operation changes, so no
                                 // result from the old operation stays on screen.
@@ -942,11 +939,11 @@ namespace PW_Communicator
                             {
                                 MessageBox.Show(Resources.IDS_RESULT_OTHER_USE);
                                 CalcOperationBase calcOperation2 = GetCalcOperation(rowIndex);
-                                int num = dataGridViewComboBoxCell.Items.IndexOf(calcOperation2.m_OperationString);
-                                if (num >= 0)
+                                int index = calcSelectCell.Items.IndexOf(calcOperation2.m_OperationString);
+                                if (index >= 0)
                                 {
-                                    dataGridViewComboBoxCell.Value = calcOperation2.m_OperationString;
-                                    for (int i = 0; i < num; i++)
+                                    calcSelectCell.Value = calcOperation2.m_OperationString;
+                                    for (int i = 0; i < index; i++)
                                     {
                                         SendKeys.Send("{DOWN}");
                                     }
@@ -957,11 +954,11 @@ namespace PW_Communicator
 
                             // Set even when the change is refused, so the row is refreshed from
                             // the calculator.
-                            flag = true;
+                            updateRow = true;
                         }
                     }
 
-                    if (flag)
+                    if (updateRow)
                     {
                         UpdateOperationInfo(rowIndex);
                     }
@@ -1000,10 +997,10 @@ namespace PW_Communicator
         /// </summary>
         private void dgvCalcSetting_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            int index = dgvCalcSetting.Columns["colmnEnableCheck"].Index;
-            int index2 = dgvCalcSetting.Columns["colmnSaveEnable"].Index;
-            int index3 = dgvCalcSetting.Columns["colmnCalcSelect"].Index;
-            if (dgvCalcSetting.IsCurrentCellDirty && (dgvCalcSetting.CurrentCellAddress.X == index || dgvCalcSetting.CurrentCellAddress.X == index2 || dgvCalcSetting.CurrentCellAddress.X == index3))
+            int enableIndex = dgvCalcSetting.Columns["colmnEnableCheck"].Index;
+            int saveIndex = dgvCalcSetting.Columns["colmnSaveEnable"].Index;
+            int calcSelectIndex = dgvCalcSetting.Columns["colmnCalcSelect"].Index;
+            if (dgvCalcSetting.IsCurrentCellDirty && (dgvCalcSetting.CurrentCellAddress.X == enableIndex || dgvCalcSetting.CurrentCellAddress.X == saveIndex || dgvCalcSetting.CurrentCellAddress.X == calcSelectIndex))
             {
                 dgvCalcSetting.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
