@@ -1100,7 +1100,7 @@ namespace PW_Communicator
             }
         }
 
-        private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void dgvTargetList_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             try
             {
@@ -1121,7 +1121,7 @@ namespace PW_Communicator
                     //測定値を表示ボタンが押されたときの処理
                     else if (e.ColumnIndex == dgvTargetList.Columns["colmnDispMeasValue"].Index)
                     {
-                        // targetがnullの場合、contextMenuStrip1を使わない
+                        // targetがnullの場合、contextMenuStrip_DispMeasValueを使わない
                         if ( null != target)
                         { 
                             {
@@ -1172,7 +1172,7 @@ namespace PW_Communicator
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine("MainWindow dataGridView1_CellContentClick():" + ex.Message);
+                System.Console.WriteLine("MainWindow dgvTargetList_CellContentClick():" + ex.Message);
             }
         }
 
@@ -4457,7 +4457,7 @@ namespace PW_Communicator
             this.dgvTargetList.RowHeadersVisible = false;
             this.dgvTargetList.RowTemplate.Height = 21;
             this.dgvTargetList.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.dgvTargetList.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellContentClick);
+            this.dgvTargetList.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvTargetList_CellContentClick);
             this.dgvTargetList.CellContextMenuStripNeeded += new System.Windows.Forms.DataGridViewCellContextMenuStripNeededEventHandler(this.dgvTargetList_CellContextMenuStripNeeded);
             this.dgvTargetList.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgvTargetList_CellPainting);
             this.dgvTargetList.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvTargetList_CellValueChanged);

@@ -86,7 +86,7 @@ namespace PW_Communicator.Tests
                 };
                 timer.Start();
                 DataGridView grid = Find<DataGridView>(window, "dgvTargetList");
-                typeof(MainWindow).GetMethod("dataGridView1_CellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                typeof(MainWindow).GetMethod("dgvTargetList_CellContentClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(window, new object[] { grid, new DataGridViewCellEventArgs(grid.Columns["colmnRegist"].Index, row) });
                 timer.Stop();
             }

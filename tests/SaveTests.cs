@@ -164,7 +164,7 @@ namespace PW_Communicator.Tests
                             }
                         };
                         timer.Start();
-                        Call(window, "dataGridView1_CellContentClick", grid, new DataGridViewCellEventArgs(grid.Columns["colmnSaveSetting"].Index, 1));
+                        Call(window, "dgvTargetList_CellContentClick", grid, new DataGridViewCellEventArgs(grid.Columns["colmnSaveSetting"].Index, 1));
                     }
                     bool ok = (answer == DialogResult.OK);
                     Assert.Equal(new[] { ok ? "1" : "3", ok ? "3" : "1", ok ? "Power(1)" : "Power(0)" }, seen);
