@@ -1340,12 +1340,12 @@ namespace PW_Communicator
                 m_3390SlaveNum = 0;
                 for (int j = 0; j < m_TargetNum; j++)
                 {
-                    CCommTarget targetw = m_CommSaveTargets.GetTarget(j);
-                    if (targetw != null)
+                    CCommTarget target = m_CommSaveTargets.GetTarget(j);
+                    if (target != null)
                     { 
-                        if(targetw is C3390)
+                        if(target is C3390)
                         {
-                            if( targetw.m_SyncControl == CCommTarget.SYNC_CONT.SAMPLE_SLAVE )
+                            if( target.m_SyncControl == CCommTarget.SYNC_CONT.SAMPLE_SLAVE )
                             {
                                 m_3390SlaveNum++;
                             }
@@ -1366,9 +1366,9 @@ namespace PW_Communicator
                 // here only when no save runs.
                 if (false == m_SaveStatus)
                 {
-                    bool l_on = CheakCommCondition_Sync();
-                    btnExecIntervalSave.Enabled = l_on;
-                    btnExecOneShotSave.Enabled = l_on;
+                    bool sync_ok = CheakCommCondition_Sync();
+                    btnExecIntervalSave.Enabled = sync_ok;
+                    btnExecOneShotSave.Enabled = sync_ok;
                 }
             }
             catch (Exception e)
@@ -1389,29 +1389,29 @@ namespace PW_Communicator
             cell.Style.BackColor = isValid ? Color.White : Color.Gray;
 
             //測定値を表示タブ
-            DataGridViewDisableButtonCell cell2 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnDispMeasValue"]);
-            cell2.ReadOnly = !(isValid);
-            cell2.Enabled = isValid;
+            DataGridViewDisableButtonCell disp_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnDispMeasValue"]);
+            disp_cell.ReadOnly = !(isValid);
+            disp_cell.Enabled = isValid;
 
             //装置個別設定タブ
-            DataGridViewDisableButtonCell cell3 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnInstrumentSetting"]);
-            cell3.ReadOnly = !(isValid);
-            cell3.Enabled = isValid;
+            DataGridViewDisableButtonCell setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnInstrumentSetting"]);
+            setting_cell.ReadOnly = !(isValid);
+            setting_cell.Enabled = isValid;
 
             //保存ON/OFFチェック
-            DataGridViewDisableCheckBoxCell cell4 = (DataGridViewDisableCheckBoxCell)(this.dgvTargetList.Rows[no].Cells["colmnDataSaveOnOff"]);
-            cell4.ReadOnly = !(isValid);
-            cell4.Enabled = isValid;
+            DataGridViewDisableCheckBoxCell save_on_off_cell = (DataGridViewDisableCheckBoxCell)(this.dgvTargetList.Rows[no].Cells["colmnDataSaveOnOff"]);
+            save_on_off_cell.ReadOnly = !(isValid);
+            save_on_off_cell.Enabled = isValid;
             // An invalid row loses its save mark. Setting Value raises CellValueChanged, which
             // also clears m_SaveOnOffs for the row.
             if (isValid == false)
             {
-                cell4.Value = false;
+                save_on_off_cell.Value = false;
             }
 
             //保存項目選択タブ
-            DataGridViewDisableButtonCell cell5 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnSaveSetting"]);
-            cell5.Enabled = isValid;
+            DataGridViewDisableButtonCell save_setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnSaveSetting"]);
+            save_setting_cell.Enabled = isValid;
 
             // 計算処理
             target.m_Calculator = m_Calculator;
@@ -1458,14 +1458,14 @@ namespace PW_Communicator
                     temp_unlock = unlock;
                 }
                 //測定値を表示ボタン
-                DataGridViewDisableButtonCell regsit_cell2 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnDispMeasValue"]);
-                regsit_cell2.Enabled = temp_unlock;                 
+                DataGridViewDisableButtonCell disp_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnDispMeasValue"]);
+                disp_cell.Enabled = temp_unlock;                 
 
-                DataGridViewDisableButtonCell regsit_cell3 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnInstrumentSetting"]);
-                regsit_cell3.Enabled = temp_unlock;
+                DataGridViewDisableButtonCell setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnInstrumentSetting"]);
+                setting_cell.Enabled = temp_unlock;
 
-                DataGridViewDisableButtonCell regsit_cell5 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnSaveSetting"]);
-                regsit_cell5.Enabled = temp_unlock;
+                DataGridViewDisableButtonCell save_setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnSaveSetting"]);
+                save_setting_cell.Enabled = temp_unlock;
             }
             dgvTargetList.Invalidate();
             
