@@ -1950,45 +1950,45 @@ namespace PW_Communicator
             slowest_available = determine_interval_ms(slowest_available, this.SlowestIfSpeed, need_stop);
 
             //数字以外
-            System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex("[^0-9]");
+            System.Text.RegularExpressions.Regex non_digit = new System.Text.RegularExpressions.Regex("[^0-9]");
             //アルファベット以外
-            System.Text.RegularExpressions.Regex reg2 = new System.Text.RegularExpressions.Regex("[^a-z]");
+            System.Text.RegularExpressions.Regex non_letter = new System.Text.RegularExpressions.Regex("[^a-z]");
 
             for (int i = 0; i < interval_list.Count; i++)
             {
-                string tmpSave = interval_list[i].ToString();
+                string item_text = interval_list[i].ToString();
                 //数字
-                string tmp1 = reg1.Replace(tmpSave, "");
+                string digits = non_digit.Replace(item_text, "");
                 //アルファベット
-                string tmp2 = reg2.Replace(tmpSave, "");
-                int tmpInt;
+                string letters = non_letter.Replace(item_text, "");
+                int item_ms;
                 // TryParse runs first, so "ms" entries keep the parsed number as milliseconds.
                 // Other entries are seconds times 1000, and "min" entries are multiplied by 60
                 // again. Example: "100ms" is 100, "10s" is 10000 and "2min" is 120000. An entry
                 // without digits stays 0 and is always marked.
-                if (int.TryParse(tmp1, out tmpInt) && 0 > tmp2.IndexOf("ms"))
+                if (int.TryParse(digits, out item_ms) && 0 > letters.IndexOf("ms"))
                 {
-                    tmpInt *= m_DataRecieveIntervalMs_Slow; //単位をsからmsに変更
-                    if (0 <= tmp2.IndexOf("min"))
+                    item_ms *= m_DataRecieveIntervalMs_Slow; //単位をsからmsに変更
+                    if (0 <= letters.IndexOf("min"))
                     {
-                        tmpInt *= 60;//単位をminからsに変更
+                        item_ms *= 60;//単位をminからsに変更
                     }
                 }
-                if (tmpInt < slowest_available)
+                if (item_ms < slowest_available)
                 {
-                    if (0 > tmpSave.IndexOf("*"))
+                    if (0 > item_text.IndexOf("*"))
                     {
-                        interval_list[i] = tmpSave + "*";
+                        interval_list[i] = item_text + "*";
                     }
                 }
-                else if (0 <= tmpSave.IndexOf("*"))
+                else if (0 <= item_text.IndexOf("*"))
                 {
-                    interval_list[i] = tmpSave.Replace("*", "");
+                    interval_list[i] = item_text.Replace("*", "");
                 }
 
                 // The shown text is updated when it starts with this entry, with or without the
                 // mark, so the current choice gains or loses its "*" too.
-                if (0 == cmbIntervalTime.Text.IndexOf(tmpSave))
+                if (0 == cmbIntervalTime.Text.IndexOf(item_text))
                 {
                     this.cmbIntervalTime.Text = interval_list[i].ToString();
                 }
@@ -2064,7 +2064,6 @@ namespace PW_Communicator
             {
                 // 50[ms]が使えるかどうかを調べる
                 bool ret50ms = false;
-                int slowest_interval = this.SlowestInterval;
                 if (TargetNum == 1)
                 {
                     if (SlowestInterval <= m_DataRecieveIntervalMsFastest)
@@ -3715,7 +3714,6 @@ namespace PW_Communicator
             bool enable_operation = true;
 
             int master_num = GetSyncMasterNum();
-            int slave_num = GetSyncSlaveNum();
             {
                 if (1 < master_num)
                 {
