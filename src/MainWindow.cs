@@ -2532,11 +2532,11 @@ namespace PW_Communicator
                                 {
                                     // Laptime is the time since the previous line. The first line
                                     // of each file gets the time since the file was opened.
-                                    System.TimeSpan intarval_interval = sw_lap.Elapsed - prev_finish_time;
+                                    System.TimeSpan lap_time = sw_lap.Elapsed - prev_finish_time;
                                     prev_finish_time = sw_lap.Elapsed;
 
                                     //測定値文字列を作成する-(測定器, 演算式)-
-                                    string measDataString = MakeMeasDataString(intarval_interval);
+                                    string measDataString = MakeMeasDataString(lap_time);
 
                                     OutputFile.WriteLine(measDataString);
 
@@ -2560,7 +2560,7 @@ namespace PW_Communicator
 
                                         System.TimeSpan wait_time = next_start_time - sw_lap.Elapsed; // 現在から次の保存までの時間
 
-                                        if (!(ts_interval < one_communication_time))
+                                        if (ts_interval >= one_communication_time)
                                         {
                                             // A remaining wait under 400 ms is done in one call.
                                             // Longer waits go in slices of up to 400 ms with the
@@ -2669,7 +2669,7 @@ namespace PW_Communicator
 
         private bool update_file_save_condition( bool force_stop = false)
         {
-            bool to_break = false; ;
+            bool to_break = false;
             // Any one of these ends the save: finish time reached, abort requested, communication
             // thread no longer alive, or the caller's stopwatch limit passed. The thread check
             // also ends a save when the window closes, because closing stops that thread.
@@ -2975,25 +2975,25 @@ namespace PW_Communicator
             //年月日csvBase時分秒
             DateTime dt = DateTime.Now;
             TimeSpan dataTimeofDay = dt.TimeOfDay;
-            TimeSpan nowtimes1 = new TimeSpan(laptime.Days, laptime.Hours, laptime.Minutes, laptime.Seconds);
-            TimeSpan nowtimes = new TimeSpan(0, dataTimeofDay.Hours, dataTimeofDay.Minutes, dataTimeofDay.Seconds);
-            string timeText = dt.Date.ToString("d") + csvBase + nowtimes.ToString("g");
+            TimeSpan lap_seconds = new TimeSpan(laptime.Days, laptime.Hours, laptime.Minutes, laptime.Seconds);
+            TimeSpan now_seconds = new TimeSpan(0, dataTimeofDay.Hours, dataTimeofDay.Minutes, dataTimeofDay.Seconds);
+            string timeText = dt.Date.ToString("d") + csvBase + now_seconds.ToString("g");
 
             //ファイル保存ラップタイム
-            TimeSpan subtime = laptime - new TimeSpan(laptime.Hours, laptime.Minutes, laptime.Seconds);
+            TimeSpan lap_fraction = laptime - new TimeSpan(laptime.Hours, laptime.Minutes, laptime.Seconds);
             // The laptime is written as whole seconds plus a rounded millisecond column, and
             // rounding up to 1000 carries into the seconds. Example: 1.9996 s first gives 0:00:01
             // and 1000, which becomes 0:00:02 and 0.
-            int milliseconds = (int)Math.Round(subtime.TotalMilliseconds);
+            int milliseconds = (int)Math.Round(lap_fraction.TotalMilliseconds);
 
             if (milliseconds >= m_DataRecieveIntervalMs_Slow)
             {
-                nowtimes1 = nowtimes1 + new TimeSpan(0, 0, 1);
+                lap_seconds = lap_seconds + new TimeSpan(0, 0, 1);
                 milliseconds = 0;
             }
 
             //ファイル保存ラップタイム文字列
-            string laptimeString = timeText + csvBase + nowtimes1.ToString("g") + csvBase + milliseconds.ToString();
+            string laptimeString = timeText + csvBase + lap_seconds.ToString("g") + csvBase + milliseconds.ToString();
 
             string retString = laptimeString + measString;
             return retString;
