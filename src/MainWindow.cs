@@ -285,7 +285,7 @@ namespace PW_Communicator
 
         private delegate void UpdateAllTargetStatusDelegate();
         private delegate void UpdateTimeIntervalListDelegate();
-        private delegate void get_timer_value_from_timespan_Delegate(System.TimeSpan ts);
+        private delegate void set_timer_value_from_timespan_Delegate(System.TimeSpan ts);
 
         public CCommTarget m_CommTargetWork = new CCommTarget();
         /// <summary>
@@ -1821,7 +1821,7 @@ namespace PW_Communicator
         }
         
         #region // ターゲットを標準的に扱えるプロパティの追加
-        private int TargetNum
+        private int RegistedTargetNum
         {
             get
             {
@@ -2054,7 +2054,7 @@ namespace PW_Communicator
         }
 
         /// <summary>
-        /// TargetNum counts registered targets. With none, 50 ms is allowed. With one, it is
+        /// RegistedTargetNum counts registered targets. With none, 50 ms is allowed. With one, it is
         /// allowed only if that target's update rate is 50 ms or less. With two or more, it is
         /// never allowed.
         /// </summary>
@@ -2064,14 +2064,14 @@ namespace PW_Communicator
             {
                 // 50[ms]が使えるかどうかを調べる
                 bool ret50ms = false;
-                if (TargetNum == 1)
+                if (RegistedTargetNum == 1)
                 {
                     if (SlowestInterval <= m_DataRecieveIntervalMsFastest)
                     {
                         ret50ms = true;
                     }
                 }
-                else if ( TargetNum == 0 )
+                else if ( RegistedTargetNum == 0 )
                 {
                     ret50ms = true;
                 }
@@ -2632,7 +2632,7 @@ namespace PW_Communicator
                     // The flag was cleared first, so later display ticks stop overwriting the
                     // spinners before the stored value goes back. The pause that follows spans one
                     // display-timer period before the change handlers are attached again.
-                    this.Invoke(new MainWindow.get_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), old_ts_value);
+                    this.Invoke(new MainWindow.set_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), old_ts_value);
                     Thread.Sleep(DISP_UPDATE_PERIOD);
 
                     //タイマイベントを再度有効に
@@ -3561,7 +3561,7 @@ namespace PW_Communicator
                 {
                     // After the finish time the span is negative and shows as all zeros.
                     System.TimeSpan remain = m_FileSaveFinishTime - DateTime.Now;
-                    this.Invoke(new MainWindow.get_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), remain);
+                    this.Invoke(new MainWindow.set_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), remain);
                 }
                 // The flag is set by the communication thread and by several handlers. The list is
                 // rebuilt here on the UI thread. Invoke from the UI thread itself runs the call
@@ -4028,15 +4028,15 @@ namespace PW_Communicator
         {
             // Display entries stay off for an invalid sync setup, or for a missing, dead or failed
             // target.
-            bool is_in_range_ctrina_no = CheakCommCondition_Sync();
+            bool disp_enable = CheakCommCondition_Sync();
             CCommTarget target = m_CommSaveTargets.GetTarget(m_TargetNo);
             if (target == null || target.IsAliveTarget() == false || target.m_Status == CCommTarget.STATUS.ERROR)
             {
-                is_in_range_ctrina_no = false;
+                disp_enable = false;
             }
-            measValueToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-            detailListToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-            harmonicsToolStripMenuItem.Enabled = is_in_range_ctrina_no;
+            measValueToolStripMenuItem.Enabled = disp_enable;
+            detailListToolStripMenuItem.Enabled = disp_enable;
+            harmonicsToolStripMenuItem.Enabled = disp_enable;
         }
 
         private void dgvTargetList_CellContextMenuStripNeeded(object sender, DataGridViewCellContextMenuStripNeededEventArgs e)
@@ -4046,10 +4046,10 @@ namespace PW_Communicator
                 // The row is stored before any menu opens, so menu handlers act on this target.
                 m_TargetNo = e.RowIndex;
 
-                bool is_in_range_ctrina_no = CheakCommCondition_Sync();
-                measValueToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-                detailListToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-                harmonicsToolStripMenuItem.Enabled = is_in_range_ctrina_no;
+                bool disp_enable = CheakCommCondition_Sync();
+                measValueToolStripMenuItem.Enabled = disp_enable;
+                detailListToolStripMenuItem.Enabled = disp_enable;
+                harmonicsToolStripMenuItem.Enabled = disp_enable;
             }
         }
         #region //言語変更メニュー
