@@ -1788,10 +1788,10 @@ namespace PW_Communicator
 
         private void HarmListClosed(object sender, FormClosedEventArgs e)
         {
-            int targetNoindex = ((HarmList)sender).m_TargetNo;
+            int target_no = ((HarmList)sender).m_TargetNo;
             const int window_type_no = 2;
-            m_CommSaveTargets.GetTarget(targetNoindex).m_DispSetting[window_type_no].FormSizeInfo = m_HarmListDlg[targetNoindex].GetLocationAndSize();
-            CancelDataReceiveThread(targetNoindex);
+            m_CommSaveTargets.GetTarget(target_no).m_DispSetting[window_type_no].FormSizeInfo = m_HarmListDlg[target_no].GetLocationAndSize();
+            CancelDataReceiveThread(target_no);
         }
 
         private void UpdateSaveSetting()
@@ -2335,20 +2335,20 @@ namespace PW_Communicator
             }
             else if (cmbbxFileSplit.Text != "OFF")
             {
-                string time_text = string.Empty;
+                string number_text = string.Empty;
                 // All digit characters are joined and any separators or words are ignored, so
                 // "60,000" gives 60000. "OFF", text without digits and manual saves leave -1,
                 // which never splits.
-                foreach (char sng_text in cmbbxFileSplit.Text)//数値があったら格納
+                foreach (char ch in cmbbxFileSplit.Text)//数値があったら格納
                 {
-                    if ((0 <= sng_text.CompareTo('0')) && (sng_text.CompareTo('9') <= 0))
+                    if ((0 <= ch.CompareTo('0')) && (ch.CompareTo('9') <= 0))
                     {
-                        time_text += sng_text;
+                        number_text += ch;
                     }
                 }
 
                 int file_split_number;
-                if (int.TryParse(time_text, out file_split_number))
+                if (int.TryParse(number_text, out file_split_number))
                 {
                     line_limit = file_split_number;
                 }
@@ -3593,16 +3593,16 @@ namespace PW_Communicator
                 // One Shell32 icon is tried, then a second; when neither loads, the header keeps
                 // its text. The background is painted, the icon drawn, then the remaining parts on
                 // top, and Handled stops the default painting.
-                ImageList imageList1 = new ImageList();
+                ImageList icon_list = new ImageList();
                 int icon_no_Shell32;
 
                 icon_no_Shell32 = 258;
-                bool isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, imageList1);
+                bool isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, icon_list);
                 
                 icon_no_Shell32 = 194;
                 if (isIconExists == false)
                 {
-                    isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, imageList1);
+                    isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, icon_list);
                 }
 
                 if (isIconExists ) 
@@ -3620,16 +3620,16 @@ namespace PW_Communicator
                     pt.Offset(x, y);                    // move to position within the cell
 
 
-                    e.Graphics.DrawImage(imageList1.Images[0], new Rectangle(pt, size));
-                    DataGridViewPaintParts parts2 = e.PaintParts & ~(parts);
-                    e.Paint(e.ClipBounds, parts2);
+                    e.Graphics.DrawImage(icon_list.Images[0], new Rectangle(pt, size));
+                    DataGridViewPaintParts other_parts = e.PaintParts & ~(parts);
+                    e.Paint(e.ClipBounds, other_parts);
                     e.Handled = true;
                 }
                 else
                 {
                     dgvTargetList.Columns["colmnDataSaveOnOff"].HeaderText = PW_Communicator.Properties.Resources.IDS_FILE_SAVE;
                 }
-                imageList1.Dispose();
+                icon_list.Dispose();
             }
         }
 
