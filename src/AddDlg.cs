@@ -108,11 +108,11 @@ namespace PW_Communicator {
         }
 
         // GPIB BoardNo表示/非表示
-        bool flag = this.m_Option.HasFlag(OPTION.DISP_GPIB_BOARD_NO);
+        bool disp_board_no = this.m_Option.HasFlag(OPTION.DISP_GPIB_BOARD_NO);
         // This only sets the initial visibility. Selecting the GPIB tab later overrides it with
         // the Shift state.
-        lblBoardNo.Visible = flag;
-        numtxtbxGpibBoardNo.Visible = flag;
+        lblBoardNo.Visible = disp_board_no;
+        numtxtbxGpibBoardNo.Visible = disp_board_no;
 
         // This is attached after SetTargetInfo has written the stored baud rate, so that value is
         // shown without filtering.
@@ -133,10 +133,10 @@ namespace PW_Communicator {
       /// <param name="e"></param>
       private void cmbBaudRate_TextChanged(object sender, EventArgs e) {
         // 数値のチェック
-        int num = 0;
+        int baud_rate = 0;
         // Setting Text below raises this handler again. The second pass sees only digits, or the
         // same text, so it stops. For example, "96a00" becomes "9600".
-        if (!Int32.TryParse(cmbBaudRate.Text, out num)) {
+        if (!Int32.TryParse(cmbBaudRate.Text, out baud_rate)) {
           // 「半角数字以外」を「空文字」に置き換え、
           System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex("[^0-9]");
           string adjust_num = reg.Replace(cmbBaudRate.Text, "");
@@ -170,11 +170,11 @@ namespace PW_Communicator {
       /// <param name="target">測定器情報</param>
       /// <param name="update_target">測定器情報に対する反映を行うかのフラグ</param>
       private void SetTargetInfo(HIOKI_PWlink.CCommTarget target, bool update_target = true) {
-        HIOKI_PWlink.IComm m_If = null;
+        HIOKI_PWlink.IComm comm_if = null;
 
         // 測定器情報が無い場合は、新規に作成する。
         if (target == null) {
-          // When a new target is created, m_If stays null, so none of the interface fields below
+          // When a new target is created, comm_if stays null, so none of the interface fields below
           // are filled.
           m_CommTarget = new HIOKI_PWlink.CCommTarget();
         }
@@ -184,7 +184,7 @@ namespace PW_Communicator {
           // <IF>      : Interface Object
           // <INF1,></INF1,>: インターフェースタイプによる情報、通信情報１
           // <INF2,></INF2,>: インターフェースタイプによる情報、通信情報２
-          m_If = this.m_CommTarget.GetIf();
+          comm_if = this.m_CommTarget.GetIf();
         }
 
         // The index row is hidden when the constructor received an empty id.
@@ -211,9 +211,9 @@ namespace PW_Communicator {
         // ４つめのタブに利用するコントロール
         this.BuildUsb488DeviceList(false);
 
-        if (m_If != null) {
+        if (comm_if != null) {
           // インターフェースのタイプ情報
-          string option_type = m_If.GetOptionString("TYPE");
+          string option_type = comm_if.GetOptionString("TYPE");
           switch (option_type) {
             case "USB488":
               // USB488 接続情報を表示反映済
@@ -299,13 +299,13 @@ namespace PW_Communicator {
       /// </summary>
       /// <returns>Int型ボーレート値</returns>
       public int GetComBaudRateValue() {
-        // A failed TryParse sets num to 0, so 19200 is never returned. In that case the selected
+        // A failed TryParse sets baud_rate to 0, so 19200 is never returned. In that case the selected
         // list item is parsed instead.
-        int num = 19200;
-        if (!int.TryParse(this.cmbBaudRate.Text, out num)) {
-          num = int.Parse(this.cmbBaudRate.SelectedItem.ToString());
+        int baud_rate = 19200;
+        if (!int.TryParse(this.cmbBaudRate.Text, out baud_rate)) {
+          baud_rate = int.Parse(this.cmbBaudRate.SelectedItem.ToString());
         }
-        return num;
+        return baud_rate;
       }
 
       /// <summary>
@@ -361,7 +361,7 @@ namespace PW_Communicator {
           }
         }
         catch (Exception e) {
-          Console.WriteLine("AddDlg.BuildUsb488DeviceList(): err: {0} ", e); ;
+          Console.WriteLine("AddDlg.BuildUsb488DeviceList(): err: {0} ", e);
         }
       }
 
@@ -436,8 +436,8 @@ namespace PW_Communicator {
             }
           }
         }
-        catch (Exception xxx) {
-          Console.WriteLine("AddDlg.do_check: err: {0} ", xxx);
+        catch (Exception ex) {
+          Console.WriteLine("AddDlg.do_check: err: {0} ", ex);
         }
         finally {
           // This runs in finally, so m_CommTarget and the display are always replaced by
