@@ -25,11 +25,11 @@ namespace PW_Communicator
       this.IfType = new System.Windows.Forms.ColumnHeader();
       this.Address = new System.Windows.Forms.ColumnHeader();
       this.btnAdd = new System.Windows.Forms.Button();
-      this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
+      this.contextMenuStrip_Connect = new System.Windows.Forms.ContextMenuStrip(this.components);
       this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
       this.btnCancel = new System.Windows.Forms.Button();
-      this.contextMenuStrip1.SuspendLayout();
+      this.contextMenuStrip_Connect.SuspendLayout();
       this.SuspendLayout();
       // 
       // listViewConnect
@@ -82,13 +82,13 @@ namespace PW_Communicator
       this.btnAdd.UseVisualStyleBackColor = true;
       this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
       // 
-      // contextMenuStrip1
+      // contextMenuStrip_Connect
       // 
-      this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+      this.contextMenuStrip_Connect.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.editToolStripMenuItem,
             this.deleteToolStripMenuItem});
-      this.contextMenuStrip1.Name = "contextMenuStrip1";
-      resources.ApplyResources(this.contextMenuStrip1, "contextMenuStrip1");
+      this.contextMenuStrip_Connect.Name = "contextMenuStrip_Connect";
+      resources.ApplyResources(this.contextMenuStrip_Connect, "contextMenuStrip_Connect");
       // 
       // editToolStripMenuItem
       // 
@@ -120,7 +120,7 @@ namespace PW_Communicator
       this.Controls.Add(this.listViewConnect);
       this.Name = "ConnectListDlg";
       this.TopMost = true;
-      this.contextMenuStrip1.ResumeLayout(false);
+      this.contextMenuStrip_Connect.ResumeLayout(false);
       this.ResumeLayout(false);
     }
 
@@ -132,7 +132,7 @@ namespace PW_Communicator
     private System.Windows.Forms.ColumnHeader Address;
     private System.Windows.Forms.Button btnAdd;
     private System.Windows.Forms.ColumnHeader FarmVer;
-    private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
+    private System.Windows.Forms.ContextMenuStrip contextMenuStrip_Connect;
     private System.Windows.Forms.ToolStripMenuItem deleteToolStripMenuItem;
     private System.Windows.Forms.ToolStripMenuItem editToolStripMenuItem;
     private System.Windows.Forms.Button btnCancel;

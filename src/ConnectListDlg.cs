@@ -111,7 +111,7 @@ namespace PW_Communicator
       {
         return;
       }
-      contextMenuStrip1.Show(Cursor.Position);
+      contextMenuStrip_Connect.Show(Cursor.Position);
     }
 
     private void editToolStripMenuItem_Click(object sender, EventArgs e)
