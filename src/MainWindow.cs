@@ -552,10 +552,7 @@ namespace PW_Communicator
                 MakeCommTargetList(false);
                 UpdateTimeIntervalList();
 
-                {
-                    CFormSizeInformation stored_size = PW_Communicator.Properties.MainSetting.Default.FormSizeInfomation;
-                    m_FormSizeInfomation = stored_size;
-                }
+                m_FormSizeInfomation = PW_Communicator.Properties.MainSetting.Default.FormSizeInfomation;
             }
             catch (Exception ex)
             {
@@ -893,16 +890,13 @@ namespace PW_Communicator
                                     }
                                 }
 
+                                if (new_target.IsAliveTarget())
                                 {
-                                    CCommTarget target = new_target;
-                                    if (target.IsAliveTarget())
+                                    if (new_target.Open())
                                     {
-                                        if (target.Open())
-                                        {
-                                            target.SetItemListForDataUpdate();
-                                            target.UpdateSyncState();
-                                            target.Close();
-                                        }
+                                        new_target.SetItemListForDataUpdate();
+                                        new_target.UpdateSyncState();
+                                        new_target.Close();
                                     }
                                 }
                                 UpdateTargetList(target_no, m_CommSaveTargets.GetTarget(target_no));
@@ -1006,10 +1000,8 @@ namespace PW_Communicator
                         }
                     }
 
-                    CCommTarget target = m_CommSaveTargets.GetTarget(target_no);
-
                     //get formsize
-                    target.SetDispFormSizeAndPosition(window_type_no, save_item_setting.GetLocationAndSize());
+                    connect_target.SetDispFormSizeAndPosition(window_type_no, save_item_setting.GetLocationAndSize());
                 }
 
                 // 測定器の数が0にならない限り、何度でも呼んでOK
@@ -1796,7 +1788,7 @@ namespace PW_Communicator
 
         private void UpdateSaveSetting()
         {
-            bool enable = (0 != ((int)chkbxCountDownTimer.CheckState));
+            bool enable = (CheckState.Unchecked != chkbxCountDownTimer.CheckState);
 
             numudDay.Enabled = enable;
             numudHour.Enabled = enable;
