@@ -1441,23 +1441,23 @@ namespace PW_Communicator
                 DataGridViewDisableButtonCell regsit_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnRegist"]);
                 regsit_cell.Enabled = unlock;
 
-                bool temp_unlock = false;
+                bool row_unlock = false;
                 CCommTarget target = m_CommSaveTargets.GetTarget(i);
                 // Display, setting and save-item buttons come back only for alive targets. The
                 // register button comes back for every row.
                 if (target != null && target.IsAliveTarget())
                 {
-                    temp_unlock = unlock;
+                    row_unlock = unlock;
                 }
                 //測定値を表示ボタン
                 DataGridViewDisableButtonCell disp_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnDispMeasValue"]);
-                disp_cell.Enabled = temp_unlock;                 
+                disp_cell.Enabled = row_unlock;                 
 
                 DataGridViewDisableButtonCell setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnInstrumentSetting"]);
-                setting_cell.Enabled = temp_unlock;
+                setting_cell.Enabled = row_unlock;
 
                 DataGridViewDisableButtonCell save_setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnSaveSetting"]);
-                save_setting_cell.Enabled = temp_unlock;
+                save_setting_cell.Enabled = row_unlock;
             }
             dgvTargetList.Invalidate();
             
@@ -1877,15 +1877,15 @@ namespace PW_Communicator
                 SetTimerValueChangeEventEnable(false);
                 System.TimeSpan ts_locked;
                 {
-                    System.TimeSpan ts1 = new System.TimeSpan((int)numudDay.Value, (int)numudHour.Value, (int)numudMinute.Value, (int)numudSec.Value);
+                    System.TimeSpan ts_input = new System.TimeSpan((int)numudDay.Value, (int)numudHour.Value, (int)numudMinute.Value, (int)numudSec.Value);
 
-                    ts_locked = ts1;
+                    ts_locked = ts_input;
 
-                    if( ts1 > time_limit)
+                    if( ts_input > time_limit)
                     {
                         ts_locked = time_limit;
                     }
-                    else if (ts1 < min)
+                    else if (ts_input < min)
                     {
                         ts_locked = min;
                     }                     
