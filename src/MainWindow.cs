@@ -285,7 +285,7 @@ namespace PW_Communicator
 
         private delegate void UpdateAllTargetStatusDelegate();
         private delegate void UpdateTimeIntervalListDelegate();
-        private delegate void get_timer_value_from_timespan_Delegate(System.TimeSpan ts);
+        private delegate void set_timer_value_from_timespan_Delegate(System.TimeSpan ts);
 
         public CCommTarget m_CommTargetWork = new CCommTarget();
         /// <summary>
@@ -552,10 +552,7 @@ namespace PW_Communicator
                 MakeCommTargetList(false);
                 UpdateTimeIntervalList();
 
-                {
-                    CFormSizeInformation stored_size = PW_Communicator.Properties.MainSetting.Default.FormSizeInfomation;
-                    m_FormSizeInfomation = stored_size;
-                }
+                m_FormSizeInfomation = PW_Communicator.Properties.MainSetting.Default.FormSizeInfomation;
             }
             catch (Exception ex)
             {
@@ -893,16 +890,13 @@ namespace PW_Communicator
                                     }
                                 }
 
+                                if (new_target.IsAliveTarget())
                                 {
-                                    CCommTarget target = new_target;
-                                    if (target.IsAliveTarget())
+                                    if (new_target.Open())
                                     {
-                                        if (target.Open())
-                                        {
-                                            target.SetItemListForDataUpdate();
-                                            target.UpdateSyncState();
-                                            target.Close();
-                                        }
+                                        new_target.SetItemListForDataUpdate();
+                                        new_target.UpdateSyncState();
+                                        new_target.Close();
                                     }
                                 }
                                 UpdateTargetList(target_no, m_CommSaveTargets.GetTarget(target_no));
@@ -1006,10 +1000,8 @@ namespace PW_Communicator
                         }
                     }
 
-                    CCommTarget target = m_CommSaveTargets.GetTarget(target_no);
-
                     //get formsize
-                    target.SetDispFormSizeAndPosition(window_type_no, save_item_setting.GetLocationAndSize());
+                    connect_target.SetDispFormSizeAndPosition(window_type_no, save_item_setting.GetLocationAndSize());
                 }
 
                 // 測定器の数が0にならない限り、何度でも呼んでOK
@@ -1100,7 +1092,7 @@ namespace PW_Communicator
             }
         }
 
-        private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void dgvTargetList_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             try
             {
@@ -1121,7 +1113,7 @@ namespace PW_Communicator
                     //測定値を表示ボタンが押されたときの処理
                     else if (e.ColumnIndex == dgvTargetList.Columns["colmnDispMeasValue"].Index)
                     {
-                        // targetがnullの場合、contextMenuStrip1を使わない
+                        // targetがnullの場合、contextMenuStrip_DispMeasValueを使わない
                         if ( null != target)
                         { 
                             {
@@ -1172,7 +1164,7 @@ namespace PW_Communicator
             }
             catch (Exception ex)
             {
-                System.Console.WriteLine("MainWindow dataGridView1_CellContentClick():" + ex.Message);
+                System.Console.WriteLine("MainWindow dgvTargetList_CellContentClick():" + ex.Message);
             }
         }
 
@@ -1340,12 +1332,12 @@ namespace PW_Communicator
                 m_3390SlaveNum = 0;
                 for (int j = 0; j < m_TargetNum; j++)
                 {
-                    CCommTarget targetw = m_CommSaveTargets.GetTarget(j);
-                    if (targetw != null)
+                    CCommTarget target = m_CommSaveTargets.GetTarget(j);
+                    if (target != null)
                     { 
-                        if(targetw is C3390)
+                        if(target is C3390)
                         {
-                            if( targetw.m_SyncControl == CCommTarget.SYNC_CONT.SAMPLE_SLAVE )
+                            if( target.m_SyncControl == CCommTarget.SYNC_CONT.SAMPLE_SLAVE )
                             {
                                 m_3390SlaveNum++;
                             }
@@ -1366,9 +1358,9 @@ namespace PW_Communicator
                 // here only when no save runs.
                 if (false == m_SaveStatus)
                 {
-                    bool l_on = CheakCommCondition_Sync();
-                    btnExecIntervalSave.Enabled = l_on;
-                    btnExecOneShotSave.Enabled = l_on;
+                    bool sync_ok = CheakCommCondition_Sync();
+                    btnExecIntervalSave.Enabled = sync_ok;
+                    btnExecOneShotSave.Enabled = sync_ok;
                 }
             }
             catch (Exception e)
@@ -1389,29 +1381,29 @@ namespace PW_Communicator
             cell.Style.BackColor = isValid ? Color.White : Color.Gray;
 
             //測定値を表示タブ
-            DataGridViewDisableButtonCell cell2 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnDispMeasValue"]);
-            cell2.ReadOnly = !(isValid);
-            cell2.Enabled = isValid;
+            DataGridViewDisableButtonCell disp_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnDispMeasValue"]);
+            disp_cell.ReadOnly = !(isValid);
+            disp_cell.Enabled = isValid;
 
             //装置個別設定タブ
-            DataGridViewDisableButtonCell cell3 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnInstrumentSetting"]);
-            cell3.ReadOnly = !(isValid);
-            cell3.Enabled = isValid;
+            DataGridViewDisableButtonCell setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnInstrumentSetting"]);
+            setting_cell.ReadOnly = !(isValid);
+            setting_cell.Enabled = isValid;
 
             //保存ON/OFFチェック
-            DataGridViewDisableCheckBoxCell cell4 = (DataGridViewDisableCheckBoxCell)(this.dgvTargetList.Rows[no].Cells["colmnDataSaveOnOff"]);
-            cell4.ReadOnly = !(isValid);
-            cell4.Enabled = isValid;
+            DataGridViewDisableCheckBoxCell save_on_off_cell = (DataGridViewDisableCheckBoxCell)(this.dgvTargetList.Rows[no].Cells["colmnDataSaveOnOff"]);
+            save_on_off_cell.ReadOnly = !(isValid);
+            save_on_off_cell.Enabled = isValid;
             // An invalid row loses its save mark. Setting Value raises CellValueChanged, which
             // also clears m_SaveOnOffs for the row.
             if (isValid == false)
             {
-                cell4.Value = false;
+                save_on_off_cell.Value = false;
             }
 
             //保存項目選択タブ
-            DataGridViewDisableButtonCell cell5 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnSaveSetting"]);
-            cell5.Enabled = isValid;
+            DataGridViewDisableButtonCell save_setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[no].Cells["colmnSaveSetting"]);
+            save_setting_cell.Enabled = isValid;
 
             // 計算処理
             target.m_Calculator = m_Calculator;
@@ -1449,23 +1441,23 @@ namespace PW_Communicator
                 DataGridViewDisableButtonCell regsit_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnRegist"]);
                 regsit_cell.Enabled = unlock;
 
-                bool temp_unlock = false;
+                bool row_unlock = false;
                 CCommTarget target = m_CommSaveTargets.GetTarget(i);
                 // Display, setting and save-item buttons come back only for alive targets. The
                 // register button comes back for every row.
                 if (target != null && target.IsAliveTarget())
                 {
-                    temp_unlock = unlock;
+                    row_unlock = unlock;
                 }
                 //測定値を表示ボタン
-                DataGridViewDisableButtonCell regsit_cell2 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnDispMeasValue"]);
-                regsit_cell2.Enabled = temp_unlock;                 
+                DataGridViewDisableButtonCell disp_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnDispMeasValue"]);
+                disp_cell.Enabled = row_unlock;                 
 
-                DataGridViewDisableButtonCell regsit_cell3 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnInstrumentSetting"]);
-                regsit_cell3.Enabled = temp_unlock;
+                DataGridViewDisableButtonCell setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnInstrumentSetting"]);
+                setting_cell.Enabled = row_unlock;
 
-                DataGridViewDisableButtonCell regsit_cell5 = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnSaveSetting"]);
-                regsit_cell5.Enabled = temp_unlock;
+                DataGridViewDisableButtonCell save_setting_cell = (DataGridViewDisableButtonCell)(this.dgvTargetList.Rows[i].Cells["colmnSaveSetting"]);
+                save_setting_cell.Enabled = row_unlock;
             }
             dgvTargetList.Invalidate();
             
@@ -1788,15 +1780,15 @@ namespace PW_Communicator
 
         private void HarmListClosed(object sender, FormClosedEventArgs e)
         {
-            int targetNoindex = ((HarmList)sender).m_TargetNo;
+            int target_no = ((HarmList)sender).m_TargetNo;
             const int window_type_no = 2;
-            m_CommSaveTargets.GetTarget(targetNoindex).m_DispSetting[window_type_no].FormSizeInfo = m_HarmListDlg[targetNoindex].GetLocationAndSize();
-            CancelDataReceiveThread(targetNoindex);
+            m_CommSaveTargets.GetTarget(target_no).m_DispSetting[window_type_no].FormSizeInfo = m_HarmListDlg[target_no].GetLocationAndSize();
+            CancelDataReceiveThread(target_no);
         }
 
         private void UpdateSaveSetting()
         {
-            bool enable = (0 != ((int)chkbxCountDownTimer.CheckState));
+            bool enable = (CheckState.Unchecked != chkbxCountDownTimer.CheckState);
 
             numudDay.Enabled = enable;
             numudHour.Enabled = enable;
@@ -1821,7 +1813,7 @@ namespace PW_Communicator
         }
         
         #region // ターゲットを標準的に扱えるプロパティの追加
-        private int TargetNum
+        private int RegistedTargetNum
         {
             get
             {
@@ -1885,15 +1877,15 @@ namespace PW_Communicator
                 SetTimerValueChangeEventEnable(false);
                 System.TimeSpan ts_locked;
                 {
-                    System.TimeSpan ts1 = new System.TimeSpan((int)numudDay.Value, (int)numudHour.Value, (int)numudMinute.Value, (int)numudSec.Value);
+                    System.TimeSpan ts_input = new System.TimeSpan((int)numudDay.Value, (int)numudHour.Value, (int)numudMinute.Value, (int)numudSec.Value);
 
-                    ts_locked = ts1;
+                    ts_locked = ts_input;
 
-                    if( ts1 > time_limit)
+                    if( ts_input > time_limit)
                     {
                         ts_locked = time_limit;
                     }
-                    else if (ts1 < min)
+                    else if (ts_input < min)
                     {
                         ts_locked = min;
                     }                     
@@ -1950,45 +1942,45 @@ namespace PW_Communicator
             slowest_available = determine_interval_ms(slowest_available, this.SlowestIfSpeed, need_stop);
 
             //数字以外
-            System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex("[^0-9]");
+            System.Text.RegularExpressions.Regex non_digit = new System.Text.RegularExpressions.Regex("[^0-9]");
             //アルファベット以外
-            System.Text.RegularExpressions.Regex reg2 = new System.Text.RegularExpressions.Regex("[^a-z]");
+            System.Text.RegularExpressions.Regex non_letter = new System.Text.RegularExpressions.Regex("[^a-z]");
 
             for (int i = 0; i < interval_list.Count; i++)
             {
-                string tmpSave = interval_list[i].ToString();
+                string item_text = interval_list[i].ToString();
                 //数字
-                string tmp1 = reg1.Replace(tmpSave, "");
+                string digits = non_digit.Replace(item_text, "");
                 //アルファベット
-                string tmp2 = reg2.Replace(tmpSave, "");
-                int tmpInt;
+                string letters = non_letter.Replace(item_text, "");
+                int item_ms;
                 // TryParse runs first, so "ms" entries keep the parsed number as milliseconds.
                 // Other entries are seconds times 1000, and "min" entries are multiplied by 60
                 // again. Example: "100ms" is 100, "10s" is 10000 and "2min" is 120000. An entry
                 // without digits stays 0 and is always marked.
-                if (int.TryParse(tmp1, out tmpInt) && 0 > tmp2.IndexOf("ms"))
+                if (int.TryParse(digits, out item_ms) && 0 > letters.IndexOf("ms"))
                 {
-                    tmpInt *= m_DataRecieveIntervalMs_Slow; //単位をsからmsに変更
-                    if (0 <= tmp2.IndexOf("min"))
+                    item_ms *= m_DataRecieveIntervalMs_Slow; //単位をsからmsに変更
+                    if (0 <= letters.IndexOf("min"))
                     {
-                        tmpInt *= 60;//単位をminからsに変更
+                        item_ms *= 60;//単位をminからsに変更
                     }
                 }
-                if (tmpInt < slowest_available)
+                if (item_ms < slowest_available)
                 {
-                    if (0 > tmpSave.IndexOf("*"))
+                    if (0 > item_text.IndexOf("*"))
                     {
-                        interval_list[i] = tmpSave + "*";
+                        interval_list[i] = item_text + "*";
                     }
                 }
-                else if (0 <= tmpSave.IndexOf("*"))
+                else if (0 <= item_text.IndexOf("*"))
                 {
-                    interval_list[i] = tmpSave.Replace("*", "");
+                    interval_list[i] = item_text.Replace("*", "");
                 }
 
                 // The shown text is updated when it starts with this entry, with or without the
                 // mark, so the current choice gains or loses its "*" too.
-                if (0 == cmbIntervalTime.Text.IndexOf(tmpSave))
+                if (0 == cmbIntervalTime.Text.IndexOf(item_text))
                 {
                     this.cmbIntervalTime.Text = interval_list[i].ToString();
                 }
@@ -2054,7 +2046,7 @@ namespace PW_Communicator
         }
 
         /// <summary>
-        /// TargetNum counts registered targets. With none, 50 ms is allowed. With one, it is
+        /// RegistedTargetNum counts registered targets. With none, 50 ms is allowed. With one, it is
         /// allowed only if that target's update rate is 50 ms or less. With two or more, it is
         /// never allowed.
         /// </summary>
@@ -2064,15 +2056,14 @@ namespace PW_Communicator
             {
                 // 50[ms]が使えるかどうかを調べる
                 bool ret50ms = false;
-                int slowest_interval = this.SlowestInterval;
-                if (TargetNum == 1)
+                if (RegistedTargetNum == 1)
                 {
                     if (SlowestInterval <= m_DataRecieveIntervalMsFastest)
                     {
                         ret50ms = true;
                     }
                 }
-                else if ( TargetNum == 0 )
+                else if ( RegistedTargetNum == 0 )
                 {
                     ret50ms = true;
                 }
@@ -2336,20 +2327,20 @@ namespace PW_Communicator
             }
             else if (cmbbxFileSplit.Text != "OFF")
             {
-                string time_text = string.Empty;
+                string number_text = string.Empty;
                 // All digit characters are joined and any separators or words are ignored, so
                 // "60,000" gives 60000. "OFF", text without digits and manual saves leave -1,
                 // which never splits.
-                foreach (char sng_text in cmbbxFileSplit.Text)//数値があったら格納
+                foreach (char ch in cmbbxFileSplit.Text)//数値があったら格納
                 {
-                    if ((0 <= sng_text.CompareTo('0')) && (sng_text.CompareTo('9') <= 0))
+                    if ((0 <= ch.CompareTo('0')) && (ch.CompareTo('9') <= 0))
                     {
-                        time_text += sng_text;
+                        number_text += ch;
                     }
                 }
 
                 int file_split_number;
-                if (int.TryParse(time_text, out file_split_number))
+                if (int.TryParse(number_text, out file_split_number))
                 {
                     line_limit = file_split_number;
                 }
@@ -2533,11 +2524,11 @@ namespace PW_Communicator
                                 {
                                     // Laptime is the time since the previous line. The first line
                                     // of each file gets the time since the file was opened.
-                                    System.TimeSpan intarval_interval = sw_lap.Elapsed - prev_finish_time;
+                                    System.TimeSpan lap_time = sw_lap.Elapsed - prev_finish_time;
                                     prev_finish_time = sw_lap.Elapsed;
 
                                     //測定値文字列を作成する-(測定器, 演算式)-
-                                    string measDataString = MakeMeasDataString(intarval_interval);
+                                    string measDataString = MakeMeasDataString(lap_time);
 
                                     OutputFile.WriteLine(measDataString);
 
@@ -2561,7 +2552,7 @@ namespace PW_Communicator
 
                                         System.TimeSpan wait_time = next_start_time - sw_lap.Elapsed; // 現在から次の保存までの時間
 
-                                        if (!(ts_interval < one_communication_time))
+                                        if (ts_interval >= one_communication_time)
                                         {
                                             // A remaining wait under 400 ms is done in one call.
                                             // Longer waits go in slices of up to 400 ms with the
@@ -2633,7 +2624,7 @@ namespace PW_Communicator
                     // The flag was cleared first, so later display ticks stop overwriting the
                     // spinners before the stored value goes back. The pause that follows spans one
                     // display-timer period before the change handlers are attached again.
-                    this.Invoke(new MainWindow.get_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), old_ts_value);
+                    this.Invoke(new MainWindow.set_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), old_ts_value);
                     Thread.Sleep(DISP_UPDATE_PERIOD);
 
                     //タイマイベントを再度有効に
@@ -2670,7 +2661,7 @@ namespace PW_Communicator
 
         private bool update_file_save_condition( bool force_stop = false)
         {
-            bool to_break = false; ;
+            bool to_break = false;
             // Any one of these ends the save: finish time reached, abort requested, communication
             // thread no longer alive, or the caller's stopwatch limit passed. The thread check
             // also ends a save when the window closes, because closing stops that thread.
@@ -2976,25 +2967,25 @@ namespace PW_Communicator
             //年月日csvBase時分秒
             DateTime dt = DateTime.Now;
             TimeSpan dataTimeofDay = dt.TimeOfDay;
-            TimeSpan nowtimes1 = new TimeSpan(laptime.Days, laptime.Hours, laptime.Minutes, laptime.Seconds);
-            TimeSpan nowtimes = new TimeSpan(0, dataTimeofDay.Hours, dataTimeofDay.Minutes, dataTimeofDay.Seconds);
-            string timeText = dt.Date.ToString("d") + csvBase + nowtimes.ToString("g");
+            TimeSpan lap_seconds = new TimeSpan(laptime.Days, laptime.Hours, laptime.Minutes, laptime.Seconds);
+            TimeSpan now_seconds = new TimeSpan(0, dataTimeofDay.Hours, dataTimeofDay.Minutes, dataTimeofDay.Seconds);
+            string timeText = dt.Date.ToString("d") + csvBase + now_seconds.ToString("g");
 
             //ファイル保存ラップタイム
-            TimeSpan subtime = laptime - new TimeSpan(laptime.Hours, laptime.Minutes, laptime.Seconds);
+            TimeSpan lap_fraction = laptime - new TimeSpan(laptime.Hours, laptime.Minutes, laptime.Seconds);
             // The laptime is written as whole seconds plus a rounded millisecond column, and
             // rounding up to 1000 carries into the seconds. Example: 1.9996 s first gives 0:00:01
             // and 1000, which becomes 0:00:02 and 0.
-            int milliseconds = (int)Math.Round(subtime.TotalMilliseconds);
+            int milliseconds = (int)Math.Round(lap_fraction.TotalMilliseconds);
 
             if (milliseconds >= m_DataRecieveIntervalMs_Slow)
             {
-                nowtimes1 = nowtimes1 + new TimeSpan(0, 0, 1);
+                lap_seconds = lap_seconds + new TimeSpan(0, 0, 1);
                 milliseconds = 0;
             }
 
             //ファイル保存ラップタイム文字列
-            string laptimeString = timeText + csvBase + nowtimes1.ToString("g") + csvBase + milliseconds.ToString();
+            string laptimeString = timeText + csvBase + lap_seconds.ToString("g") + csvBase + milliseconds.ToString();
 
             string retString = laptimeString + measString;
             return retString;
@@ -3562,7 +3553,7 @@ namespace PW_Communicator
                 {
                     // After the finish time the span is negative and shows as all zeros.
                     System.TimeSpan remain = m_FileSaveFinishTime - DateTime.Now;
-                    this.Invoke(new MainWindow.get_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), remain);
+                    this.Invoke(new MainWindow.set_timer_value_from_timespan_Delegate(set_timer_value_from_timespan), remain);
                 }
                 // The flag is set by the communication thread and by several handlers. The list is
                 // rebuilt here on the UI thread. Invoke from the UI thread itself runs the call
@@ -3594,16 +3585,16 @@ namespace PW_Communicator
                 // One Shell32 icon is tried, then a second; when neither loads, the header keeps
                 // its text. The background is painted, the icon drawn, then the remaining parts on
                 // top, and Handled stops the default painting.
-                ImageList imageList1 = new ImageList();
+                ImageList icon_list = new ImageList();
                 int icon_no_Shell32;
 
                 icon_no_Shell32 = 258;
-                bool isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, imageList1);
+                bool isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, icon_list);
                 
                 icon_no_Shell32 = 194;
                 if (isIconExists == false)
                 {
-                    isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, imageList1);
+                    isIconExists = IconUtility.ImageAddIcon("Shell32.dll", icon_no_Shell32, icon_list);
                 }
 
                 if (isIconExists ) 
@@ -3621,16 +3612,16 @@ namespace PW_Communicator
                     pt.Offset(x, y);                    // move to position within the cell
 
 
-                    e.Graphics.DrawImage(imageList1.Images[0], new Rectangle(pt, size));
-                    DataGridViewPaintParts parts2 = e.PaintParts & ~(parts);
-                    e.Paint(e.ClipBounds, parts2);
+                    e.Graphics.DrawImage(icon_list.Images[0], new Rectangle(pt, size));
+                    DataGridViewPaintParts other_parts = e.PaintParts & ~(parts);
+                    e.Paint(e.ClipBounds, other_parts);
                     e.Handled = true;
                 }
                 else
                 {
                     dgvTargetList.Columns["colmnDataSaveOnOff"].HeaderText = PW_Communicator.Properties.Resources.IDS_FILE_SAVE;
                 }
-                imageList1.Dispose();
+                icon_list.Dispose();
             }
         }
 
@@ -3715,7 +3706,6 @@ namespace PW_Communicator
             bool enable_operation = true;
 
             int master_num = GetSyncMasterNum();
-            int slave_num = GetSyncSlaveNum();
             {
                 if (1 < master_num)
                 {
@@ -4030,15 +4020,15 @@ namespace PW_Communicator
         {
             // Display entries stay off for an invalid sync setup, or for a missing, dead or failed
             // target.
-            bool is_in_range_ctrina_no = CheakCommCondition_Sync();
+            bool disp_enable = CheakCommCondition_Sync();
             CCommTarget target = m_CommSaveTargets.GetTarget(m_TargetNo);
             if (target == null || target.IsAliveTarget() == false || target.m_Status == CCommTarget.STATUS.ERROR)
             {
-                is_in_range_ctrina_no = false;
+                disp_enable = false;
             }
-            measValueToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-            detailListToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-            harmonicsToolStripMenuItem.Enabled = is_in_range_ctrina_no;
+            measValueToolStripMenuItem.Enabled = disp_enable;
+            detailListToolStripMenuItem.Enabled = disp_enable;
+            harmonicsToolStripMenuItem.Enabled = disp_enable;
         }
 
         private void dgvTargetList_CellContextMenuStripNeeded(object sender, DataGridViewCellContextMenuStripNeededEventArgs e)
@@ -4048,10 +4038,10 @@ namespace PW_Communicator
                 // The row is stored before any menu opens, so menu handlers act on this target.
                 m_TargetNo = e.RowIndex;
 
-                bool is_in_range_ctrina_no = CheakCommCondition_Sync();
-                measValueToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-                detailListToolStripMenuItem.Enabled = is_in_range_ctrina_no;
-                harmonicsToolStripMenuItem.Enabled = is_in_range_ctrina_no;
+                bool disp_enable = CheakCommCondition_Sync();
+                measValueToolStripMenuItem.Enabled = disp_enable;
+                detailListToolStripMenuItem.Enabled = disp_enable;
+                harmonicsToolStripMenuItem.Enabled = disp_enable;
             }
         }
         #region //言語変更メニュー
@@ -4457,7 +4447,7 @@ namespace PW_Communicator
             this.dgvTargetList.RowHeadersVisible = false;
             this.dgvTargetList.RowTemplate.Height = 21;
             this.dgvTargetList.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.dgvTargetList.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellContentClick);
+            this.dgvTargetList.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvTargetList_CellContentClick);
             this.dgvTargetList.CellContextMenuStripNeeded += new System.Windows.Forms.DataGridViewCellContextMenuStripNeededEventHandler(this.dgvTargetList_CellContextMenuStripNeeded);
             this.dgvTargetList.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgvTargetList_CellPainting);
             this.dgvTargetList.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvTargetList_CellValueChanged);
